@@ -1,0 +1,11 @@
+using ZalraNo.Utils;
+
+namespace ZalraNo.Connection
+{
+    public class SC_Controller
+    {
+        public SC_Controller()
+        {
+        }
+    }
+}
