@@ -11,8 +11,6 @@ using System.Windows.Forms;
 
 using ZalraNo.Model;
 using ZalraNo.Parsing;
-using ZalraNo.PQube;
-using ZalraNo.SafeMode;
 using ZalraNo.Utils;
 using ZalraNo.Connection;
 

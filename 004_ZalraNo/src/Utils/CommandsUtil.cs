@@ -4,7 +4,6 @@ using System.Text;
 using System.Diagnostics;
 using System.Collections.Generic;
 
-using ZalraNo.ControlCommands.Commands.SystemInfo;
 
 namespace ZalraNo.Utils
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using ZalraNo.Model.Event;
 using MathNet.Numerics;
+using System.Numerics;
 
 namespace ZalraNo.Model.Event
 {
@@ -186,7 +187,7 @@ namespace ZalraNo.Model.Event
             {
                 // When the positive sequence equals exactly 1 (no dip), the denominator is zero.
                 Complex Vtemp = Vsymm2[i] / (Complex.One - Vsymm1[i]);
-                ret.Add((180.0 / Math.PI) * (Vtemp.Argument));
+                ret.Add((180.0 / Math.PI) * (Vtemp.Phase));
             }
             return ret;
         }
@@ -301,7 +302,7 @@ namespace ZalraNo.Model.Event
         {
             List<double> ret = new List<double>();
             foreach (Complex c in values)
-                ret.Add(c.Modulus);
+                ret.Add(c.Magnitude);
             return ret;
         }
     }

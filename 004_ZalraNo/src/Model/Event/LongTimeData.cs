@@ -424,7 +424,7 @@ namespace ZalraNo.Model.Event
             switch (ltdId)
             {
                 case ID_FLICKER_PST:
-                case ID_FLICKER_PLT_L2:
+                case ID_FLICKER_PST_L2:
                     return true;
                 default: break;
             }
@@ -467,7 +467,7 @@ namespace ZalraNo.Model.Event
             switch (ltdId)
             {
                 case ID_FLICKER_PLT:
-                case ID_FLICKER_PST_L2:
+                case ID_FLICKER_PLT_L2:
                     return true;
                 default: break;
             }
@@ -944,18 +944,18 @@ namespace ZalraNo.Model.Event
             {
                 switch (ltdType)
                 {
-                    case LtdType.VOLTAGE: return Resources.AppTextsCalrevel.VOLTAGE;
-                    case LtdType.CURRENT: return Resources.AppTextsCalrevel.CURRENT;
-                    case LtdType.THD_U: return Resources.AppTextsCalrevel.THD + " (U)";
-                    case LtdType.THD_I: return Resources.AppTextsCalrevel.THD + " (I)";
-                    case LtdType.IND_HARM_U: return Resources.AppTextsCalrevel.INDIVIDUAL_HARMONICS + " (U)";
-                    case LtdType.IND_HARM_I: return Resources.AppTextsCalrevel.INDIVIDUAL_HARMONICS + " (I)";
-                    case LtdType.FREQUENCY: return Resources.AppTextsCalrevel.FREQUENCY;
-                    case LtdType.UNBALANCE: return Resources.AppTextsCalrevel.UNBALANCE;
+                    case LtdType.VOLTAGE: return AppTextsCalrevel.VOLTAGE;
+                    case LtdType.CURRENT: return AppTextsCalrevel.CURRENT;
+                    case LtdType.THD_U: return AppTextsCalrevel.THD + " (U)";
+                    case LtdType.THD_I: return AppTextsCalrevel.THD + " (I)";
+                    case LtdType.IND_HARM_U: return AppTextsCalrevel.INDIVIDUAL_HARMONICS + " (U)";
+                    case LtdType.IND_HARM_I: return AppTextsCalrevel.INDIVIDUAL_HARMONICS + " (I)";
+                    case LtdType.FREQUENCY: return AppTextsCalrevel.FREQUENCY;
+                    case LtdType.UNBALANCE: return AppTextsCalrevel.UNBALANCE;
                
                     case LtdType.POWER_PF_COS_PHI: return GetName(ID_POWER_ENERGY);
                     case LtdType.POWER_P_Q_S: return GetName(ID_POWER_PARAMETERS);
-                    case LtdType.FLICKER: return Resources.AppTextsCalrevel.FLICKER;
+                    case LtdType.FLICKER: return AppTextsCalrevel.FLICKER;
                     case LtdType.GENERAL_INPUTS: return GetName(ID_GENERAL_INPUTS);
                     case LtdType.GENERAL_INPUT_1: return GetName(ID_GENERAL_INPUT_1);
                     case LtdType.GENERAL_INPUT_2: return GetName(ID_GENERAL_INPUT_2);
@@ -983,15 +983,15 @@ namespace ZalraNo.Model.Event
             {
                 switch (ltdId)
                 {
-                    case ID_PHASE: return Resources.AppTextsCalrevel.PHASE;
-                    case ID_ENERGY: return Resources.AppTextsCalrevel.ENERGY;
+                    case ID_PHASE: return AppTextsCalrevel.PHASE;
+                    case ID_ENERGY: return AppTextsCalrevel.ENERGY;
                     default:
                         break;
                 }
                 // Names for other ids come from resource keys of the form "LTD_DESCR_" plus the
                 // upper-cased id. A missing key gives null, not the id. The id is used only if the
                 // lookup throws.
-                result = Resources.AppTextsCalrevel.ResourceManager.GetString("LTD_DESCR_" + ltdId.ToUpper());
+                result = AppTextsCalrevel.ResourceManager.GetString("LTD_DESCR_" + ltdId.ToUpper());
             }
             catch
             {
@@ -1230,19 +1230,19 @@ namespace ZalraNo.Model.Event
                         index = -1;
                     break;
                 case ID_ENERGY_AI:
-                    if (!(chName1.ToLower().Equals(Resources.AppTextsCalrevel.ACTIVE.ToLower()) && chName2.ToLower().Equals(Resources.AppTextsCalrevel.IMPORTED.ToLower())))
+                    if (!(chName1.ToLower().Equals(AppTextsCalrevel.ACTIVE.ToLower()) && chName2.ToLower().Equals(AppTextsCalrevel.IMPORTED.ToLower())))
                         index = -1;
                     break;
                 case ID_ENERGY_AE:
-                    if (!(chName1.ToLower().Equals(Resources.AppTextsCalrevel.ACTIVE.ToLower()) && chName2.ToLower().Equals(Resources.AppTextsCalrevel.EXPORTED.ToLower())))
+                    if (!(chName1.ToLower().Equals(AppTextsCalrevel.ACTIVE.ToLower()) && chName2.ToLower().Equals(AppTextsCalrevel.EXPORTED.ToLower())))
                         index = -1;
                     break;
                 case ID_ENERGY_RI:
-                    if (!(chName1.ToLower().Equals(Resources.AppTextsCalrevel.REACTIVE.ToLower()) && chName2.ToLower().Equals(Resources.AppTextsCalrevel.IMPORTED.ToLower())))
+                    if (!(chName1.ToLower().Equals(AppTextsCalrevel.REACTIVE.ToLower()) && chName2.ToLower().Equals(AppTextsCalrevel.IMPORTED.ToLower())))
                         index = -1;
                     break;
                 case ID_ENERGY_RE:
-                    if (!(chName1.ToLower().Equals(Resources.AppTextsCalrevel.REACTIVE.ToLower()) && chName2.ToLower().Equals(Resources.AppTextsCalrevel.EXPORTED.ToLower())))
+                    if (!(chName1.ToLower().Equals(AppTextsCalrevel.REACTIVE.ToLower()) && chName2.ToLower().Equals(AppTextsCalrevel.EXPORTED.ToLower())))
                         index = -1;
                     break;
                 // The power channel records have no named sub-channels, so any name lookup reports
@@ -1272,9 +1272,9 @@ namespace ZalraNo.Model.Event
                     {
                         harmNo = int.Parse(chName1.Substring(1)) - 1;
                         index += 3 * harmNo;
-                        if (chName2.Equals(Resources.AppTextsCalrevel.MIN_SHORT_MINIMUM) || chName2.Equals("Q"))
+                        if (chName2.Equals(AppTextsCalrevel.MIN_SHORT_MINIMUM) || chName2.Equals("Q"))
                             index += 1;
-                        else if (chName2.Equals(Resources.AppTextsCalrevel.MAX_SHORT_MAXIMUM) || chName2.Equals("S"))
+                        else if (chName2.Equals(AppTextsCalrevel.MAX_SHORT_MAXIMUM) || chName2.Equals("S"))
                             index += 2;
                     }
                     break;
@@ -1343,24 +1343,24 @@ namespace ZalraNo.Model.Event
                         index += 1;
                     break;
                 case ID_ENERGY:
-                    if (chName1.ToLower().Equals(Resources.AppTextsCalrevel.ACTIVE.ToLower()))
+                    if (chName1.ToLower().Equals(AppTextsCalrevel.ACTIVE.ToLower()))
                     {
-                        if (chName2.ToLower().Equals(Resources.AppTextsCalrevel.IMPORTED.ToLower()))
+                        if (chName2.ToLower().Equals(AppTextsCalrevel.IMPORTED.ToLower()))
                         {
                             index = 0;
                         }
-                        else if (chName2.ToLower().Equals(Resources.AppTextsCalrevel.EXPORTED.ToLower()))
+                        else if (chName2.ToLower().Equals(AppTextsCalrevel.EXPORTED.ToLower()))
                         {
                             index = 1;
                         }
                     }
-                    else if (chName1.ToLower().Equals(Resources.AppTextsCalrevel.REACTIVE.ToLower()))
+                    else if (chName1.ToLower().Equals(AppTextsCalrevel.REACTIVE.ToLower()))
                     {
-                        if (chName2.ToLower().Equals(Resources.AppTextsCalrevel.IMPORTED.ToLower()))
+                        if (chName2.ToLower().Equals(AppTextsCalrevel.IMPORTED.ToLower()))
                         {
                             index = 2;
                         }
-                        else if (chName2.ToLower().Equals(Resources.AppTextsCalrevel.EXPORTED.ToLower()))
+                        else if (chName2.ToLower().Equals(AppTextsCalrevel.EXPORTED.ToLower()))
                         {
                             index = 3;
                         }
@@ -1486,8 +1486,8 @@ namespace ZalraNo.Model.Event
                     channels.Add("U2");
                     channels.Add("U3");
                     rows.Add("RMS");
-                    rows.Add(Resources.AppTextsCalrevel.MIN_SHORT_MINIMUM);
-                    rows.Add(Resources.AppTextsCalrevel.MAX_SHORT_MAXIMUM);
+                    rows.Add(AppTextsCalrevel.MIN_SHORT_MINIMUM);
+                    rows.Add(AppTextsCalrevel.MAX_SHORT_MAXIMUM);
                     break;
                 case ID_SUPPLY_VOLTAGE_L4:
                     channels.Add("U1");
@@ -1495,20 +1495,20 @@ namespace ZalraNo.Model.Event
                     channels.Add("U3");
                     channels.Add("U4");
                     rows.Add("RMS");
-                    rows.Add(Resources.AppTextsCalrevel.MIN_SHORT_MINIMUM);
-                    rows.Add(Resources.AppTextsCalrevel.MAX_SHORT_MAXIMUM);
+                    rows.Add(AppTextsCalrevel.MIN_SHORT_MINIMUM);
+                    rows.Add(AppTextsCalrevel.MAX_SHORT_MAXIMUM);
                     break;
                 case ID_POWER_FREQ:
-                    channels.Add(Resources.AppTextsCalrevel.FREQUENCY);
+                    channels.Add(AppTextsCalrevel.FREQUENCY);
                     break;
                 case ID_TOTAL_HARMONIC_DIST_U:
                     channels.Add("U1");
                     channels.Add("U2");
                     channels.Add("U3");
-                    rows.Add(Resources.AppTextsCalrevel.THD);
+                    rows.Add(AppTextsCalrevel.THD);
                     break;
                 case ID_UNBALANCE_FACTOR:
-                    channels.Add(Resources.AppTextsCalrevel.UNBALANCE);
+                    channels.Add(AppTextsCalrevel.UNBALANCE);
                     break;
                 case ID_UNBALANCE_FACTOR_UB:
                     channels.Add(CH_UB_PERC);
@@ -1552,10 +1552,10 @@ namespace ZalraNo.Model.Event
                     channels.Add("U1");
                     channels.Add("U2");
                     channels.Add("U3");
-                    rows.Add(Resources.AppTextsCalrevel.PHASE);
+                    rows.Add(AppTextsCalrevel.PHASE);
                     break;
                 case ID_SIGNALING_VOLT:
-                    channels.Add(Resources.AppTextsCalrevel.SIGNALLING_VOLTAGES);
+                    channels.Add(AppTextsCalrevel.SIGNALLING_VOLTAGES);
                     break;
                 case ID_INDIVIDUAL_VOLT_HARM:
                 case ID_INTERHARMONICS:
@@ -1579,8 +1579,8 @@ namespace ZalraNo.Model.Event
                     channels.Add("I3");
                     channels.Add("I4");
                     rows.Add("RMS");
-                    rows.Add(Resources.AppTextsCalrevel.MIN_SHORT_MINIMUM);
-                    rows.Add(Resources.AppTextsCalrevel.MAX_SHORT_MAXIMUM);
+                    rows.Add(AppTextsCalrevel.MIN_SHORT_MINIMUM);
+                    rows.Add(AppTextsCalrevel.MAX_SHORT_MAXIMUM);
                     break;
                 case ID_CURRENT_L1:
                     channels.Add("I1");
@@ -1601,20 +1601,20 @@ namespace ZalraNo.Model.Event
                     channels.Add("U3");
                     break;
                 case ID_ENERGY_AI:
-                    channels.Add(Resources.AppTextsCalrevel.ACTIVE);
-                    rows.Add(Resources.AppTextsCalrevel.IMPORTED);
+                    channels.Add(AppTextsCalrevel.ACTIVE);
+                    rows.Add(AppTextsCalrevel.IMPORTED);
                     break;
                 case ID_ENERGY_AE:
-                    channels.Add(Resources.AppTextsCalrevel.ACTIVE);
-                    rows.Add(Resources.AppTextsCalrevel.EXPORTED);
+                    channels.Add(AppTextsCalrevel.ACTIVE);
+                    rows.Add(AppTextsCalrevel.EXPORTED);
                     break;
                 case ID_ENERGY_RI:
-                    channels.Add(Resources.AppTextsCalrevel.REACTIVE);
-                    rows.Add(Resources.AppTextsCalrevel.IMPORTED);
+                    channels.Add(AppTextsCalrevel.REACTIVE);
+                    rows.Add(AppTextsCalrevel.IMPORTED);
                     break;
                 case ID_ENERGY_RE:
-                    channels.Add(Resources.AppTextsCalrevel.REACTIVE);
-                    rows.Add(Resources.AppTextsCalrevel.EXPORTED);
+                    channels.Add(AppTextsCalrevel.REACTIVE);
+                    rows.Add(AppTextsCalrevel.EXPORTED);
                     break;
                 case ID_INDIVIDUAL_CURR_HARM_L4:
                     channels.Add("I1");
@@ -1648,7 +1648,7 @@ namespace ZalraNo.Model.Event
                     channels.Add("I2");
                     channels.Add("I3");
                     channels.Add("I4");
-                    rows.Add(Resources.AppTextsCalrevel.THD);
+                    rows.Add(AppTextsCalrevel.THD);
                     break;
                 case ID_GENERAL_INPUTS:
                     channels.Add("G1");
@@ -1681,27 +1681,27 @@ namespace ZalraNo.Model.Event
                     break;
                 case ID_FFT_DATA_MMM_4096:
                     channels.Add("FFT");
-                    rows.Add(Resources.AppTextsCalrevel.AVG);
-                    rows.Add(Resources.AppTextsCalrevel.MIN_SHORT_MINIMUM);
-                    rows.Add(Resources.AppTextsCalrevel.MAX_SHORT_MAXIMUM);
+                    rows.Add(AppTextsCalrevel.AVG);
+                    rows.Add(AppTextsCalrevel.MIN_SHORT_MINIMUM);
+                    rows.Add(AppTextsCalrevel.MAX_SHORT_MAXIMUM);
                     break;
                 case ID_FFT_DATA_MMM_8192:
                     channels.Add("FFT");
-                    rows.Add(Resources.AppTextsCalrevel.AVG);
-                    rows.Add(Resources.AppTextsCalrevel.MIN_SHORT_MINIMUM);
-                    rows.Add(Resources.AppTextsCalrevel.MAX_SHORT_MAXIMUM);
+                    rows.Add(AppTextsCalrevel.AVG);
+                    rows.Add(AppTextsCalrevel.MIN_SHORT_MINIMUM);
+                    rows.Add(AppTextsCalrevel.MAX_SHORT_MAXIMUM);
                     break;
                 case ID_SUPPLY_VOLTAGE_L2:
                     channels.Add("U1");
                     channels.Add("U2");
                     rows.Add("RMS");
-                    rows.Add(Resources.AppTextsCalrevel.MIN_SHORT_MINIMUM);
-                    rows.Add(Resources.AppTextsCalrevel.MAX_SHORT_MAXIMUM);
+                    rows.Add(AppTextsCalrevel.MIN_SHORT_MINIMUM);
+                    rows.Add(AppTextsCalrevel.MAX_SHORT_MAXIMUM);
                     break;
                 case ID_THD_L2:
                     channels.Add("U1");
                     channels.Add("U2");
-                    rows.Add(Resources.AppTextsCalrevel.THD);
+                    rows.Add(AppTextsCalrevel.THD);
                     break;
                 case ID_FLICKER_PST_L2:
                     channels.Add("U1");
@@ -1726,13 +1726,13 @@ namespace ZalraNo.Model.Event
                         rows.Add("H" + i);
                     break;
                 case ID_TEMPERATURE:
-                    channels.Add(Resources.AppTextsCalrevel.TEMPERATURE);
+                    channels.Add(AppTextsCalrevel.TEMPERATURE);
                     break;
                 case ID_ENERGY:
-                    channels.Add(Resources.AppTextsCalrevel.ACTIVE);
-                    channels.Add(Resources.AppTextsCalrevel.REACTIVE);
-                    rows.Add(Resources.AppTextsCalrevel.IMPORTED);
-                    rows.Add(Resources.AppTextsCalrevel.EXPORTED);
+                    channels.Add(AppTextsCalrevel.ACTIVE);
+                    channels.Add(AppTextsCalrevel.REACTIVE);
+                    rows.Add(AppTextsCalrevel.IMPORTED);
+                    rows.Add(AppTextsCalrevel.EXPORTED);
                     break;
                 default: throw new Exception("Unrecognised long time data id");
             }

@@ -1,5 +1,4 @@
 using System;
-using CalrevelBusinessLayer.Model.Event;
 
 namespace ZalraNo.Model.Event
 {

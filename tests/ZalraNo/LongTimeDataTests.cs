@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+using ZalraNo;
+using ZalraNo.Model;
+using ZalraNo.Model.Event;
+using ZalraNo.Utils;
+
+namespace Tests.ZalraNo
+{
+    public class LongTimeDataTests
+    {
+        [Fact]
+        public void LtdHelperFindsEachKindOfSeries()
+        {
+            MPQ mpq = MpqParserTests.ParseSample();
+            LtdHelper helper = mpq.LongTimeDataHelper;
+
+            Assert.Equal("0001", helper.Voltage.Id);
+            Assert.Equal("0010", helper.Current.Id);
+            Assert.Equal("0003", helper.Frequency.Id);
+            Assert.Equal("0005", helper.THD_U.Id);
+            Assert.Equal("000C", helper.IndHarmonics_U.Id);
+            Assert.Equal("0009", helper.Pst.Id);
+            Assert.Null(helper.Plt);
+            Assert.Null(helper.InterHarmonics);
+            Assert.Equal(6.9, helper.IndHarmonics_U.GetChannelData_IndHarm_U("U2", 5).Values[0], 3);
+        }
+
+        [Fact]
+        public void LtdHelperTellsPstFromPltOnTwoPhaseMeters()
+        {
+            MPQ mpq = new MPQ();
+            DateTime start = new DateTime(2024, 3, 5);
+            mpq.LongTimeDataCollection.Add("0032", new LongTimeData("0032", 600, start, LongTimeData.LtdValueType.SINGLE, 3));
+            mpq.LongTimeDataCollection.Add("0033", new LongTimeData("0033", 7200, start, LongTimeData.LtdValueType.SINGLE, 3));
+
+            Assert.Equal("0032", mpq.LongTimeDataHelper.Pst.Id);
+            Assert.Equal("0033", mpq.LongTimeDataHelper.Plt.Id);
+        }
+
+        [Fact]
+        public void TrimToCutsWholeSamplesToTheWindow()
+        {
+            LongTimeData voltage = MpqParserTests.ParseSample().LongTimeDataCollection["0001"];
+            DateTime start = voltage.StartTime.AddHours(5);
+
+            LongTimeData trimmed = LongTimeData.TrimTo(voltage, start.AddMinutes(-30), start.AddHours(5));
+
+            Assert.Equal(start, trimmed.StartTime);
+            Assert.Equal(start.AddHours(5), trimmed.StopTime);
+            Assert.Equal(6, trimmed.ChannelData[4].Values.Count);
+            Assert.Equal(voltage.ChannelData[4].Values[5], trimmed.ChannelData[4].Values[0]);
+            Assert.Equal(51, voltage.ChannelData[4].Values.Count);
+        }
+
+        [Fact]
+        public void EnergyGivesHourValuesForEachFullDay()
+        {
+            LongTimeData energy = MpqParserTests.ParseSample().LongTimeDataCollection[LongTimeData.ID_ENERGY];
+
+            List<OneDayHourValues> days = LongTimeData.EnergyToHourValues(energy);
+
+            Assert.Equal(new[] { new DateTime(2024, 3, 5), new DateTime(2024, 3, 6) }, days.ConvertAll(d => d.Day).ToArray());
+            HourValue last = days[1].HourValues[23];
+            Assert.Equal(50.0, last.ActiveImported);
+            Assert.Equal(1.0, last.ActiveExported);
+            Assert.Equal(20.0, last.ReactiveImported);
+            Assert.Equal(0.0, last.ReactiveExported);
+            Assert.Equal(new[] { 1200.0, 24.0, 480.0, 0.0 }, days[0].GetDaySums());
+        }
+
+        [Fact]
+        public void SecondsAreFormattedAsATimeSpan()
+        {
+            SecondsToTimeFormatter f = new SecondsToTimeFormatter();
+
+            Assert.Equal("1 h 2 min 5 s", string.Format(f, "{0}", 3725.0));
+            Assert.Equal("1 d 1 h 1 min 1 s", string.Format(f, "{0}", 90061));
+            Assert.Equal("2 min 0 s", string.Format(f, "{0}", 120m));
+        }
+
+        [Fact]
+        public void NormsAreLoadedFromTheShippedFolder()
+        {
+            ReportNormsCollection norms = new ReportNormsCollection();
+            norms.LoadFromDirectory(Path.Combine(MpqParserTests.Dir, "norm_reports"));
+
+            Assert.Contains(ParameterCollection.NORM_EN_50160_LV, norms.Keys);
+            Assert.Contains(ParameterCollection.NORM_EIFS_UNDER_1KV, norms.Keys);
+            Assert.Contains(ParameterCollection.NORM_EIFS_OVER_45KV, norms.Keys);
+            Assert.Equal(10.0, norms[ParameterCollection.NORM_EN_50160_LV].NormVoltageMaxPOT.Value, 6);
+            Assert.Equal(230.0, norms[ParameterCollection.NORM_EN_50160_LV].NormNominalVoltage.Value, 6);
+            Assert.Throws<CalrevelGeneralException>(() => new ReportNormsCollection().LoadFromDirectory(Path.Combine(MpqParserTests.Dir, "no_such_dir")));
+        }
+    }
+}
