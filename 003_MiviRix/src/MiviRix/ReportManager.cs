@@ -123,7 +123,7 @@ namespace MiviRix
 
         static ReportManager()
         {
-            // For these keys the INDICATOR_PASSED_FAILED_BLANK type does not mean a 0 or 1
+            // For these keys the UC (pass/fail indicator) type does not mean a 0 or 1
             // verdict, so they fall through to their raw string value.
             intValuesNotPassedFailed.AddRange(new string[] { "H8", "H9", "HA", "HB", "HC" });
         }
@@ -221,16 +221,16 @@ namespace MiviRix
                 Object val = report[key];
                 // This throws NullReferenceException if the stored value is null.
                 Type type = val.GetType();
-                Parameter.ParameterType paramType = Parameter.ParameterType.DOUBLE;
+                Parameter.ParameterType paramType = Parameter.ParameterType.AF;
                 try
                 {
                     // Unknown keys throw here, and the exception is swallowed, so they keep the
-                    // DOUBLE default.
+                    // AF (double) default.
                     paramType = Parser.SysParams[key].Type;
                 }
                 catch
                 {
-                    // maybe not found in Parser.SysParams, which is ok and means paramType will be DOUBLE
+                    // maybe not found in Parser.SysParams, which is ok and means paramType will be AF (double)
                 }
                 // Doubles are checked before the parameter type, so a double-valued indicator
                 // prints as a number and not as a verdict. ToString uses the current culture.
@@ -238,7 +238,7 @@ namespace MiviRix
                 {
                     return ((Double)val).ToString();
                 }
-                else if (paramType == Parameter.ParameterType.INDICATOR_PASSED_FAILED_BLANK)
+                else if (paramType == Parameter.ParameterType.UC)
                 {                   
                     // Any value other than "0", including an empty string, is shown as failed.
                     // Excluded keys fall through to val.ToString().
