@@ -11,7 +11,7 @@ using ZalraNo.Model.Event;
 using ZalraNo.Parsing;
 using ZalraNo.Utils;
 using TeldaVo.Model;
-using TeldaVo.Model.UnitModel;
+using static TeldaVo.Model.UnitModel;
 using TeldaVo.Utils;
 
 namespace TeldaVo
@@ -376,13 +376,13 @@ namespace TeldaVo
         public static int GetHmChannel(LongTimeData hmLtd, String channel, int harmonic)
         {
             LongTimeData.LtdType ltdType = ZalraNo.Model.Event.LongTimeData.GetLtdType(hmLtd.Id);
-            if (ltdType == LongTimeData.LtdType.LTD14)
+            if (ltdType == LongTimeData.LtdType.INTERHARMONICS)
             {
                 // Channel lists are searched with the tag "H<n>" and a limit of 50 for LTD14 or 25
                 // for LTD15, e.g. harmonic 5 gives "H5".
                 return ZalraNo.Model.Event.LongTimeData.GetChannelIndex(hmLtd.Id, channel, "H" + harmonic, 50);
             }
-            if (ltdType == LongTimeData.LtdType.LTD15)
+            if (ltdType == LongTimeData.LtdType.POWER_HARMONICS)
             {
                 // LTD15 stores P and Q harmonics under the U channel name, with the first letter
                 // of the original channel as the tag prefix. For example, P2 with harmonic 3

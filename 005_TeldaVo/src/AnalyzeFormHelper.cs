@@ -13,7 +13,7 @@ using TeldaVo.Utils;
 using MiviRix;
 
 using System.Drawing.Drawing2D;
-using TeldaVo.Model.UnitModel;
+using static TeldaVo.Model.UnitModel;
 
 using ZalraNo;
 using TeldaVo.Properties;
@@ -412,7 +412,7 @@ namespace TeldaVo
                                 string limitText = AppTextsCalrevel.LIMIT + ", " + analyzeForm.SelectedNorm.ReportNormName.Replace("EIFS 2011", "EIFS 2013");
                                 LineItem curve1 = myPane.AddCurve(limitText, gv4Ppl_3s_Max, Color.Black, SymbolType.None);
                                 curve1.Line.Style = System.Drawing.Drawing2D.DashStyle.Dash;
-                                curve1.IsLegendLabelVisible = true;
+                                curve1.Label.IsVisible = true;
 
                                 curve1.Line.Width = 1.0F;
                             }
@@ -421,7 +421,7 @@ namespace TeldaVo
                             {
                                 LineItem curve1 = myPane.AddCurve("", gv4Ppl_3s, Color.Black, SymbolType.None);
                                 curve1.Line.Style = System.Drawing.Drawing2D.DashStyle.Dash;
-                                curve1.IsLegendLabelVisible = false;
+                                curve1.Label.IsVisible = false;
 
                                 curve1.Line.Width = 1.0F;
                             }
@@ -432,7 +432,7 @@ namespace TeldaVo
 
                                 LineItem curve1 = myPane.AddCurve(limitText, gv4Ppl_1min_Max, Color.Black, SymbolType.None);
                                 curve1.Line.Style = System.Drawing.Drawing2D.DashStyle.DashDotDot;
-                                curve1.IsLegendLabelVisible = true;
+                                curve1.Label.IsVisible = true;
 
                                 curve1.Line.Width = 1.0F;
                             }
@@ -441,7 +441,7 @@ namespace TeldaVo
                             {
                                 LineItem curve1 = myPane.AddCurve("", gv4Ppl_1min, Color.Black, SymbolType.None);
                                 curve1.Line.Style = System.Drawing.Drawing2D.DashStyle.DashDotDot;
-                                curve1.IsLegendLabelVisible = false;
+                                curve1.Label.IsVisible = false;
 
                                 curve1.Line.Width = 1.0F;
                             }
@@ -462,9 +462,9 @@ namespace TeldaVo
                 {
                     // Digital inputs show no Y scale because the stacked offsets carry no unit.
                     // Starting the axis at -0.5 keeps the lowest trace off the border.
-                    myPane.YAxis.IsScaleVisible = false;
-                    myPane.YAxis.Min = -0.5;
-                    myPane.YAxis.IsShowGrid = true;
+                    myPane.YAxis.Scale.IsVisible = false;
+                    myPane.YAxis.Scale.Min = -0.5;
+                    myPane.YAxis.MajorGrid.IsVisible = true;
                 }
 
                 // if THD => slider
@@ -489,10 +489,10 @@ namespace TeldaVo
                     AxisSettings ax = (AxisSettings)analyzeForm.zedGraphControl.axisSettingsFormArrayList[i];
                     if (!ax.checkBox_AutoScale.Checked)
                     {
-                        myPane.YAxis.Min = Convert.ToDouble(ax.textBox_Y1min.Text);
-                        myPane.YAxis.Max = Convert.ToDouble(ax.textBox_Y1max.Text);
-                        myPane.Y2Axis.Min = Convert.ToDouble(ax.textBox_Y2min.Text);
-                        myPane.Y2Axis.Max = Convert.ToDouble(ax.textBox_Y2max.Text);
+                        myPane.YAxis.Scale.Min = Convert.ToDouble(ax.textBox_Y1min.Text);
+                        myPane.YAxis.Scale.Max = Convert.ToDouble(ax.textBox_Y1max.Text);
+                        myPane.Y2Axis.Scale.Min = Convert.ToDouble(ax.textBox_Y2min.Text);
+                        myPane.Y2Axis.Scale.Max = Convert.ToDouble(ax.textBox_Y2max.Text);
                     }
                 }
                 catch
@@ -503,12 +503,12 @@ namespace TeldaVo
                 String comment = AnalyzeControler.GetComment(ch);
                 if (comment.Length > 0)
                 {
-                    TextItem commentText = new TextItem(comment, 1, 0);
+                    TextObj commentText = new TextObj(comment, 1, 0);
                     commentText.Location.AlignH = AlignH.Right;
                     commentText.Location.AlignV = AlignV.Top;
                     commentText.Location.CoordinateFrame = CoordType.PaneFraction;
                     commentText.Tag = "COMMENT";
-                    myPane.GraphItemList.Add(commentText);
+                    myPane.GraphObjList.Add(commentText);
                 }
 
                 // rita ev crosshairs-info (text)
@@ -529,7 +529,7 @@ namespace TeldaVo
             analyzeForm.zedGraphControl.MasterPane = master;
 
             // create text
-            TextItem masterText = new TextItem(FormUtils.GraphString, 0.69F, 0.999F);
+            TextObj masterText = new TextObj(FormUtils.GraphString, 0.69F, 0.999F);
             masterText.Location.CoordinateFrame = CoordType.PaneFraction;
 
             masterText.FontSpec.Size = 11;
@@ -539,7 +539,7 @@ namespace TeldaVo
             masterText.Location.AlignH = AlignH.Left;
             masterText.Location.AlignV = AlignV.Bottom;
 
-            master.GraphItemList.Add(masterText);
+            master.GraphObjList.Add(masterText);
 
             
             // zooma in ev
@@ -567,14 +567,14 @@ namespace TeldaVo
             // from harmonicsPane.YAxis.Max and before the panes are zoomed together.
             using (Graphics g = analyzeForm.CreateGraphics())
             {
-                master.AutoPaneLayout(g, PaneLayout.ForceMinPaneHeight);
+                master.AutoPaneLayout(g, PaneLayoutExtras.ForceMinPaneHeight);
                 master.AxisChange(g);
                 analyzeForm.zedGraphControl.UpdateAxisSettingsForms(); // Update the axis settings form from this axes
                 g.Dispose();
 
                 if (harmonicsPane != null)
                 {
-                    HarmonicsWithSlider.GetInstance_U().SetBarMax(harmonicsPane.YAxis.Max);
+                    HarmonicsWithSlider.GetInstance_U().SetBarMax(harmonicsPane.YAxis.Scale.Max);
                 }
 
                 if (firstWithData>=0 && master.PaneList.Count>firstWithData)
@@ -597,10 +597,10 @@ namespace TeldaVo
                 // Any previous readouts are removed by tag first, so repeated calls replace the
                 // texts instead of stacking them. Missing tags throw, and all exceptions here are
                 // swallowed.
-                gp.GraphItemList.Remove(gp.GraphItemList["CROSSHAIRS_INFO_A"]);
-                gp.GraphItemList.Remove(gp.GraphItemList["CROSSHAIRS_INFO_B"]);
-                gp.GraphItemList.Remove(gp.GraphItemList["CROSSHAIRS_INFO_DELTA"]);
-                gp.GraphItemList.Remove(gp.GraphItemList["CROSSHAIRS_INFO_BOX"]);
+                gp.GraphObjList.Remove(gp.GraphObjList["CROSSHAIRS_INFO_A"]);
+                gp.GraphObjList.Remove(gp.GraphObjList["CROSSHAIRS_INFO_B"]);
+                gp.GraphObjList.Remove(gp.GraphObjList["CROSSHAIRS_INFO_DELTA"]);
+                gp.GraphObjList.Remove(gp.GraphObjList["CROSSHAIRS_INFO_BOX"]);
 
                 string txtA = null;
                 string txtB = null;
@@ -611,29 +611,29 @@ namespace TeldaVo
                 // side by side from the right.
                 float v = 0.99F;
 
-                if (gp.CrossAlt != null)
+                if (gp.CrossAlt() != null)
                 {
-                    txtA = "AX: " + (isLtd ? GetValueAsDate(gp.CrossAlt.X) : GetValueAsDefault(gp.CrossAlt.X)) + Environment.NewLine + "AY: " + GetValueAsDefault(gp.CrossAlt.Y);
+                    txtA = "AX: " + (isLtd ? GetValueAsDate(gp.CrossAlt().X) : GetValueAsDefault(gp.CrossAlt().X)) + Environment.NewLine + "AY: " + GetValueAsDefault(gp.CrossAlt().Y);
                 }
 
-                if (gp.CrossAltCtrl != null)
+                if (gp.CrossAltCtrl() != null)
                 {
-                    txtB = "BX: " + (isLtd ? GetValueAsDate(gp.CrossAltCtrl.X) : GetValueAsDefault(gp.CrossAltCtrl.X)) + Environment.NewLine + "BY: " + GetValueAsDefault(gp.CrossAltCtrl.Y);
+                    txtB = "BX: " + (isLtd ? GetValueAsDate(gp.CrossAltCtrl().X) : GetValueAsDefault(gp.CrossAltCtrl().X)) + Environment.NewLine + "BY: " + GetValueAsDefault(gp.CrossAltCtrl().Y);
 
-                    if (gp.CrossAlt != null)
+                    if (gp.CrossAlt() != null)
                     {
                         // For date axes the delta is shown as a time span from B to A. Otherwise
                         // it is the plain numeric difference.
-                        txtT = "ΔX: " + (isLtd ? GetValueAsTimeSpan(gp.CrossAltCtrl.X, gp.CrossAlt.X) : GetValueAsDefault(gp.CrossAltCtrl.X - gp.CrossAlt.X)) + Environment.NewLine + "ΔY: " + GetValueAsDefault(gp.CrossAltCtrl.Y - gp.CrossAlt.Y);
+                        txtT = "ΔX: " + (isLtd ? GetValueAsTimeSpan(gp.CrossAltCtrl().X, gp.CrossAlt().X) : GetValueAsDefault(gp.CrossAltCtrl().X - gp.CrossAlt().X)) + Environment.NewLine + "ΔY: " + GetValueAsDefault(gp.CrossAltCtrl().Y - gp.CrossAlt().Y);
                     }
                 }
 
                 // rita ut text
                 if (txtT != null)
                 {
-                    TextItem text = CreateCrossHairTextItem(txtT, v, 0.01F);
+                    TextObj text = CreateCrossHairTextItem(txtT, v, 0.01F);
                     text.Tag = "CROSSHAIRS_INFO_DELTA";
-                    gp.GraphItemList.Add(text);
+                    gp.GraphObjList.Add(text);
 
                     v -= isLtd ? 0.2F : 0.15F;
                 }
@@ -641,9 +641,9 @@ namespace TeldaVo
                 // rita ut text
                 if (txtB != null)
                 {
-                    TextItem text = CreateCrossHairTextItem(txtB, v, 0.01F);
+                    TextObj text = CreateCrossHairTextItem(txtB, v, 0.01F);
                     text.Tag = "CROSSHAIRS_INFO_B";
-                    gp.GraphItemList.Add(text);
+                    gp.GraphObjList.Add(text);
 
                     v -= isLtd ? 0.2F : 0.15F;
                 }
@@ -651,9 +651,9 @@ namespace TeldaVo
                 // rita ut text
                 if (txtA != null)
                 {
-                    TextItem text = CreateCrossHairTextItem(txtA, v, 0.01F);
+                    TextObj text = CreateCrossHairTextItem(txtA, v, 0.01F);
                     text.Tag = "CROSSHAIRS_INFO_A";
-                    gp.GraphItemList.Add(text);
+                    gp.GraphObjList.Add(text);
 
                     v -= isLtd ? 0.2F : 0.15F;
 
@@ -662,14 +662,14 @@ namespace TeldaVo
                 // rita ev box runt texterna
                 if (v < 0.95F)
                 {
-                    BoxItem newCustomRect = new BoxItem();
-                    newCustomRect.Location.CoordinateFrame = CoordType.AxisFraction;
+                    BoxObj newCustomRect = new BoxObj();
+                    newCustomRect.Location.CoordinateFrame = CoordType.ChartFraction;
                     newCustomRect.Location.TopLeft = new PointF(v - 0.01f, 0F);
                     newCustomRect.Location.Width = 1f - v + 0.01f;
                     newCustomRect.Location.Height = 0.1f;
-                    newCustomRect.ZOrder = ZOrder.F_BehindLegend;
+                    newCustomRect.ZOrder = ZOrder.B_BehindLegend;
                     newCustomRect.Tag = "CROSSHAIRS_INFO_BOX";
-                    gp.GraphItemList.Add(newCustomRect);
+                    gp.GraphObjList.Add(newCustomRect);
                 }
 
                 analyzeForm.zedGraphControl.Refresh();
@@ -687,13 +687,13 @@ namespace TeldaVo
         /// <param name="txtTotal"></param>
         /// <param name="yTopCorner"></param>
         /// <returns></returns>
-        private static TextItem CreateCrossHairTextItem(string txtTotal, float xTopCorner, float yTopCorner)
+        private static TextObj CreateCrossHairTextItem(string txtTotal, float xTopCorner, float yTopCorner)
         {
-            TextItem text = new TextItem(txtTotal, xTopCorner, yTopCorner, CoordType.AxisFraction);
+            TextObj text = new TextObj(txtTotal, xTopCorner, yTopCorner, CoordType.ChartFraction);
             text.Location.AlignH = AlignH.Right;
             text.Location.AlignV = AlignV.Top;
             text.FontSpec.StringAlignment = StringAlignment.Near;
-            text.ZOrder = ZOrder.F_TopMost;
+            text.ZOrder = ZOrder.A_InFront;
             text.FontSpec.Border.IsVisible = false;
             text.FontSpec.Size = 10;
             return text;
@@ -821,8 +821,8 @@ namespace TeldaVo
             curve1.IsY2Axis = gm.IsY2Axis;
 
             curve1.Line.Width = 0.7f;
-            curve1.IsExportable = true;
-            curve1.ToolTipLabel = gm.GraphName;
+            curve1.SetExportable(true);
+            curve1.SetToolTipLabel(gm.GraphName);
 
             if (gm.IsY2Axis)
             {
@@ -839,7 +839,7 @@ namespace TeldaVo
                 flagCurve.IsY2Axis = gm.IsY2Axis;
                 flagCurve.Symbol.Fill = new Fill(Color.White);
                 flagCurve.Line.IsVisible = false;
-                flagCurve.IsLegendLabelVisible = false;
+                flagCurve.Label.IsVisible = false;
             }
 
             // minY and maxY start at the extremes, so these always take minVal and maxVal.
@@ -914,12 +914,12 @@ namespace TeldaVo
                 // span, in the graph's colour and on the same Y axis.
                 curve_min_lineitem.Line.Style = DashStyle.Dot;
                 curve_min_lineitem.IsY2Axis = gm.IsY2Axis;
-                curve_min_lineitem.IsLegendLabelVisible = false;
+                curve_min_lineitem.Label.IsVisible = false;
 
                 LineItem curve_max_lineitem = myPane.AddCurve("MAX", ppl_max, gm.Color, SymbolType.None);
                 curve_max_lineitem.Line.Style = DashStyle.Dot;
                 curve_max_lineitem.IsY2Axis = gm.IsY2Axis;
-                curve_max_lineitem.IsLegendLabelVisible = false;
+                curve_max_lineitem.Label.IsVisible = false;
 
                 curve_min_lineitem.Line.Width=curve_max_lineitem.Line.Width = 0.7f;
             }
@@ -966,10 +966,10 @@ namespace TeldaVo
 
         public static void SetMasterPaneLook(MasterPane master)
         {
-            master.PaneFill = new Fill(Color.FromArgb(255, 225, 225, 200));
-            master.MarginAll = 2f;
+            master.Fill = new Fill(Color.FromArgb(255, 225, 225, 200));
+            master.Margin.All = 2f;
             master.InnerPaneGap = 2f;
-            master.IsShowTitle = false;
+            master.Title.IsVisible = false;
             master.Legend.IsVisible = false;
         }
 
@@ -1004,9 +1004,9 @@ namespace TeldaVo
                 axisTitleSize = 16;
             }
 
-            myPane.MarginAll = 4f;
-            myPane.XAxis.IsShowGrid = true;
-            myPane.YAxis.IsShowGrid = true;
+            myPane.Margin.All = 4f;
+            myPane.XAxis.MajorGrid.IsVisible = true;
+            myPane.YAxis.MajorGrid.IsVisible = true;
 
             string titleText = ch.ChartName;
             string name;
@@ -1021,20 +1021,20 @@ namespace TeldaVo
                 }
             }
 
-            myPane.IsShowTitle = false;
-            TextItem chartText = new TextItem(titleText, 0.01F, 0.01F);
+            myPane.Title.IsVisible = false;
+            TextObj chartText = new TextObj(titleText, 0.01F, 0.01F);
             chartText.Location.AlignH = AlignH.Left;
             chartText.Location.AlignV = AlignV.Top;
             chartText.FontSpec.Size = titleSize;
-            myPane.MarginTop = marginTop;
+            myPane.Margin.Top = marginTop;
             chartText.FontSpec.IsBold = true;
             chartText.FontSpec.Border.IsVisible = false;
 
             chartText.FontSpec.StringAlignment = StringAlignment.Near;
             chartText.Location.CoordinateFrame = CoordType.PaneFraction;
-            myPane.GraphItemList.Add(chartText);
+            myPane.GraphObjList.Add(chartText);
 
-            myPane.XAxis.Title = ch.XAxisLabel;
+            myPane.XAxis.Title.Text = ch.XAxisLabel;
             String year = "";
             // Year stays empty for start times outside the accepted range, so the label then reads
             // only "Year: ".
@@ -1045,7 +1045,7 @@ namespace TeldaVo
 
             if (isLtd)
             {
-                TextItem myCurveText = new TextItem(AppTexts.GetText("YEAR", "Year") + ": " + year, 0.04F, 0.99F);
+                TextObj myCurveText = new TextObj(AppTexts.GetText("YEAR", "Year") + ": " + year, 0.04F, 0.99F);
                 myCurveText.Location.CoordinateFrame = CoordType.PaneFraction;
                 myCurveText.FontSpec.Size = axisScaleSize;
                 myCurveText.FontSpec.IsBold = true;
@@ -1053,39 +1053,39 @@ namespace TeldaVo
                 myCurveText.FontSpec.Fill.IsVisible = false;
                 myCurveText.Location.AlignH = AlignH.Left;
                 myCurveText.Location.AlignV = AlignV.Bottom;
-                myPane.GraphItemList.Add(myCurveText);
+                myPane.GraphObjList.Add(myCurveText);
             }
 
             if (isLtd)
             {
                 myPane.XAxis.Type = AxisType.Date;
-                myPane.XAxis.MajorUnit = DateUnit.Second;
-                myPane.XAxis.IsPreventLabelOverlap = true;
-                myPane.XAxis.ScaleFormat = "dd MMM HH:mm";
-                myPane.XAxis.ScaleFormatAuto = false;
-                myPane.XAxis.ScaleFontSpec.Angle = 0;
-                myPane.XAxis.ScaleFontSpec.StringAlignment = StringAlignment.Near;
+                myPane.XAxis.Scale.MajorUnit = DateUnit.Second;
+                myPane.XAxis.Scale.IsPreventLabelOverlap = true;
+                myPane.XAxis.Scale.Format = "dd MMM HH:mm";
+                myPane.XAxis.Scale.FormatAuto = false;
+                myPane.XAxis.Scale.FontSpec.Angle = 0;
+                myPane.XAxis.Scale.FontSpec.StringAlignment = StringAlignment.Near;
             }
 
-            myPane.YAxis.IsUseTenPower = false;
-            myPane.YAxis.Title = ch.Y1AxisLabel;
+            myPane.YAxis.Scale.IsUseTenPower = false;
+            myPane.YAxis.Title.Text = ch.Y1AxisLabel;
 
-            myPane.Y2Axis.Title = ch.Y2AxisLabel;
-            myPane.IsShowTitle = true;
+            myPane.Y2Axis.Title.Text = ch.Y2AxisLabel;
+            myPane.Title.IsVisible = true;
 
             // Y-skala
-            myPane.YAxis.ScaleFontSpec.Size = axisScaleSize;
-            myPane.Y2Axis.ScaleFontSpec.Size = axisScaleSize;
+            myPane.YAxis.Scale.FontSpec.Size = axisScaleSize;
+            myPane.Y2Axis.Scale.FontSpec.Size = axisScaleSize;
 
             // X-skala
-            myPane.XAxis.ScaleFontSpec.Size = axisScaleSize;
+            myPane.XAxis.Scale.FontSpec.Size = axisScaleSize;
 
             // X-titel
-            myPane.XAxis.TitleFontSpec.Size = axisTitleSize;
+            myPane.XAxis.Title.FontSpec.Size = axisTitleSize;
 
             // Y-titel
-            myPane.YAxis.TitleFontSpec.Size = axisTitleSize;
-            myPane.Y2Axis.TitleFontSpec.Size = axisTitleSize;
+            myPane.YAxis.Title.FontSpec.Size = axisTitleSize;
+            myPane.Y2Axis.Title.FontSpec.Size = axisTitleSize;
 
             // Legend
             myPane.Legend.FontSpec.Size = axisTitleSize;
@@ -1095,7 +1095,7 @@ namespace TeldaVo
             if (!addUnitName)
             {
                 myPane.Legend.Position = LegendPos.TopCenter;
-                myPane.MarginTop = 8;
+                myPane.Margin.Top = 8;
             }
 
         }
@@ -1121,7 +1121,7 @@ namespace TeldaVo
                 // The graph area is the client size minus the tab control, a 10 px gap and 70 px
                 // of height. It is placed 25 px from the top.
                 Rectangle rect = Rectangle.FromLTRB(0, 0, analyzeForm.ClientSize.Width - analyzeForm.tabControl1.Width - 10, analyzeForm.ClientSize.Height - 70);
-                analyzeForm.zedGraphControl.MasterPane.PaneRect = rect;
+                analyzeForm.zedGraphControl.MasterPane.Rect = rect;
                 analyzeForm.zedGraphControl.Height = rect.Height;
                 analyzeForm.zedGraphControl.Width = rect.Width;
                 analyzeForm.zedGraphControl.Top = 25;
@@ -1419,7 +1419,7 @@ namespace TeldaVo
                         c = createHarmonicsChartModel(dispInPercent, false);
                     }
 
-                    c.AddGraph(getHarmonicGraph(key, dh, dispInPercent, LongTimeData.LtdType.HARMONICS));
+                    c.AddGraph(getHarmonicGraph(key, dh, dispInPercent, LongTimeData.LtdType.IND_HARM_U));
                 }
             }
 
@@ -1446,7 +1446,7 @@ namespace TeldaVo
                         c.ChartName = LongTimeData.GetName("0016");
                     }
 
-                    c.AddGraph(getHarmonicGraph(key, dh, dispInPercent, LongTimeData.LtdType.HARMONICS_INTER));
+                    c.AddGraph(getHarmonicGraph(key, dh, dispInPercent, LongTimeData.LtdType.INTERHARMONICS));
                 }
             }
 
@@ -1470,10 +1470,10 @@ namespace TeldaVo
                     if (c == null)
                     {
                         c = createHarmonicsChartModel(dispInPercent, true);
-                        c.ChartName = LongTimeData.GetName(LongTimeData.LtdType.HARMONICS_POWER);
+                        c.ChartName = LongTimeData.GetName(LongTimeData.LtdType.POWER_HARMONICS);
                     }
 
-                    c.AddGraph(getHarmonicGraph(key, dh, dispInPercent, LongTimeData.LtdType.HARMONICS_POWER));
+                    c.AddGraph(getHarmonicGraph(key, dh, dispInPercent, LongTimeData.LtdType.POWER_HARMONICS));
                 }
             }
 
@@ -1509,7 +1509,7 @@ namespace TeldaVo
                             }
                         }
 
-                        c.AddGraph(getHarmonicGraph(key, dh, dispInPercent, LongTimeData.LtdType.HARMONICS));
+                        c.AddGraph(getHarmonicGraph(key, dh, dispInPercent, LongTimeData.LtdType.IND_HARM_U));
                     }
                 }
             }
@@ -1561,11 +1561,11 @@ namespace TeldaVo
 
             Unit unit = (channel.StartsWith("I") ? Unit.CURRENT : Unit.VOLTAGE);
             LongTimeData hmLtd = AnalyzeControler.GetHmLtd(unit);
-            if(ltdType == LongTimeData.LtdType.HARMONICS_INTER)
+            if(ltdType == LongTimeData.LtdType.INTERHARMONICS)
             {
                 hmLtd = AnalyzeControler.Mpq.LongTimeDataHelper.InterHarmonics;
             }
-            else if (ltdType == LongTimeData.LtdType.HARMONICS_POWER)
+            else if (ltdType == LongTimeData.LtdType.POWER_HARMONICS)
             {
                 hmLtd = AnalyzeControler.Mpq.LongTimeDataHelper.PowerHarmonics;
             }

@@ -43,7 +43,7 @@ namespace TeldaVo {
             {
                 this.Icon = TeldaVo.Properties.Resources.CAIxralin;
             }
-            if (TeldaVo.Utils.FormUtils.IPPMode)
+            if (TeldaVo.Utils.FormUtils.BELRANIXMode)
             {
                 this.Icon = null;
             }

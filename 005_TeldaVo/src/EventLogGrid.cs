@@ -47,7 +47,7 @@ namespace TeldaVo
 
             // IPP mode is checked last, so it wins over CA mode; ReBind picks the sensor text in
             // the same order.
-            if ( FormUtils.IPPMode )
+            if ( FormUtils.BELRANIXMode )
             {
                 Icon = null;
 
@@ -816,7 +816,7 @@ namespace TeldaVo
                 gridEvents.Refresh();
 
                 string sensorText = (FormUtils.CAMode) ? "CA Ixralin" : "Calrevel Sweden AB";
-                if (FormUtils.IPPMode) sensorText = "IPP";
+                if (FormUtils.BELRANIXMode) sensorText = "IPP";
 
                 mGrid.AddStandardMenuItems(menuEventGrid, gridViewEvents, printableComponentLink1, colLightning, AppTextsCalrevel.EVENTS + " " + AnalyzeControler.FileName, sensorText);
 

@@ -62,7 +62,7 @@ namespace TeldaVo
         /// </summary>
         public string CurrentSerialNumber = "";
 
-        public ZedGraphControl zedGraphControl = new ZedGraphControl();
+        public ZedGraphControlEx zedGraphControl = new ZedGraphControlEx();
 
         private ReportNormsCollection norms = new ReportNormsCollection();
         private ParameterCollection selectedNorm = new ParameterCollection();
@@ -479,7 +479,7 @@ namespace TeldaVo
             {
                 this.Icon = TeldaVo.Properties.Resources.CAIxralin;
                 picturePanelLogga.AddImage(
-                Properties.Resources.Logo_Ixralin, ZalraNo.Utils.PicturePanel.PicturePanelAlign.RIGHT_CORNER);
+                Properties.Resources.Logo_Ixralin, ZalraNo.Utils.PicturePanel.PicturePanelAlign.RIGHT);
                 btnHarmSliderU.Visible = btnAnalysisProfessional.Visible = lblClass.Visible = false;
             }
 
@@ -489,7 +489,7 @@ namespace TeldaVo
             {
                 this.Icon = TeldaVo.Properties.Resources.CAIxralin;
             }
-            else if (FormUtils.IPPMode)
+            else if (FormUtils.BELRANIXMode)
             {
                 this.Icon = null;
                 // As in CA mode, this overrides the licence-based visibility set earlier.
@@ -498,7 +498,7 @@ namespace TeldaVo
             else
             {
                 picturePanelLogga.AddImage(
-                    Properties.Resources.Calrevel_logga, ZalraNo.Utils.PicturePanel.PicturePanelAlign.RIGHT_CORNER);
+                    Properties.Resources.Calrevel_logga, ZalraNo.Utils.PicturePanel.PicturePanelAlign.RIGHT);
             }
 
             eventLogGrid = new EventLogGrid(this);
@@ -515,7 +515,7 @@ namespace TeldaVo
 
             settingsForm = new ConfigurationForm();
 
-            zedGraphControl = new ZedGraph.ZedGraphControl();
+            zedGraphControl = new ZedGraph.ZedGraphControlEx();
             initialFileName = filename;
 
 
@@ -536,7 +536,7 @@ namespace TeldaVo
             this.zedGraphControl.ZoomEvent += new ZedGraphControl.ZoomEventHandler(zedGraphControl_ZoomEvent);
             this.zedGraphControl.Paint += new System.Windows.Forms.PaintEventHandler(this.zedGraphControl_Paint);
             this.zedGraphControl.EnableCrossHairs = true;
-            this.zedGraphControl.CrossHairChanged += new ZedGraphControl.CrossHairChangeEventHandler(zedGraphControl_CrossHairChanged);
+            this.zedGraphControl.CrossHairChanged += new ZedGraphControlEx.CrossHairChangeEventHandler(zedGraphControl_CrossHairChanged);
             // The control is added to the form only after all of its properties and handlers are
             // set.
             this.Controls.Add(this.zedGraphControl);
@@ -603,7 +603,7 @@ namespace TeldaVo
             // then the four-part assembly version.
             if (FormUtils.CAMode)
                 this.Text = "Qual-View ";
-            else if (FormUtils.IPPMode)
+            else if (FormUtils.BELRANIXMode)
                 this.Text = "IPP Viewer ";
             else
                 this.Text = "Calrevel PQ Viewer ";
@@ -624,8 +624,8 @@ namespace TeldaVo
             grpEnergyReactive.Text = AppTextsCalrevel.REACTIVE;
             chkActImp.Text = chkReactImp.Text = AppTextsCalrevel.IMPORTED;
             chkActExp.Text = chkReactExp.Text = AppTextsCalrevel.EXPORTED;
-            btnInterHarm.Text = ZalraNo.Model.Event.LongTimeData.GetName(ZalraNo.Model.Event.LongTimeData.LtdType.Interharmonics);
-            btnPowHarmonics.Text = ZalraNo.Model.Event.LongTimeData.GetName(ZalraNo.Model.Event.LongTimeData.LtdType.PowerHarmonics);
+            btnInterHarm.Text = ZalraNo.Model.Event.LongTimeData.GetName(ZalraNo.Model.Event.LongTimeData.LtdType.INTERHARMONICS);
+            btnPowHarmonics.Text = ZalraNo.Model.Event.LongTimeData.GetName(ZalraNo.Model.Event.LongTimeData.LtdType.POWER_HARMONICS);
 
             // When hosted by another application, the whole menu is hidden, and the culture is
             // left unchanged as noted above.
@@ -643,8 +643,8 @@ namespace TeldaVo
             // after every zoom or pan. Work added here runs once per pane per paint.
             foreach (GraphPane pane in ((ZedGraphControl)sender).MasterPane.PaneList)
             {
-                double x1 = pane.XAxis.Min;
-                double x2 = pane.XAxis.Max;
+                double x1 = pane.XAxis.Scale.Min;
+                double x2 = pane.XAxis.Scale.Max;
 
                 SetFilterBounds(pane, x1, x2);
             }

@@ -53,7 +53,7 @@ namespace TeldaVo
             this.Icon = Properties.Resources.Calrevel;
             if (FormUtils.CAMode)
                 this.Icon = Properties.Resources.CAIxralin;
-            if (FormUtils.IPPMode)
+            if (FormUtils.BELRANIXMode)
                 this.Icon = null;
 
             slider.ValueChanged += new EventHandler(slider_ValueChanged);
@@ -87,7 +87,7 @@ namespace TeldaVo
                     pane.XAxis.Type = AxisType.Text;
                     pane.Legend.IsVisible = false;
 
-                    pane.Title = AppTextsCalrevel.INDIVIDUAL_HARMONICS;
+                    pane.Title.Text = AppTextsCalrevel.INDIVIDUAL_HARMONICS;
 
                     List<int> added = new List<int>();
                     List<string> chanAdded = new List<string>();
@@ -173,6 +173,7 @@ namespace TeldaVo
                         {
                             bar.Bar.Fill = new Fill(colors[s].ToArray());
                             bar.Bar.Fill.Type = FillType.GradientByX;
+                            bar.Bar.Fill.SecondaryValueGradientColor = Color.Empty;
                             bar.Bar.Fill.RangeMin = 0;
                             bar.Bar.Fill.RangeMax = added.Count - 1;
                         }
@@ -180,16 +181,16 @@ namespace TeldaVo
                             bar.Bar.Fill.Type = FillType.Solid;
                     }
                     
-                    pane.XAxis.TextLabels = labels.ToArray();
+                    pane.XAxis.Scale.TextLabels = labels.ToArray();
 
-                    pane.YAxis.Title = AnalysisHarmonicsModel.GetInstance().PercOfFundamental ? AppTextsCalrevel.VOLTAGE_PERC_OF_FUNDAMENTAL : AppTextsCalrevel.VOLTAGE+" (V)";
+                    pane.YAxis.Title.Text = AnalysisHarmonicsModel.GetInstance().PercOfFundamental ? AppTextsCalrevel.VOLTAGE_PERC_OF_FUNDAMENTAL : AppTextsCalrevel.VOLTAGE+" (V)";
                     
-                    pane.YAxis.Max = yMaxValueBars;
+                    pane.YAxis.Scale.Max = yMaxValueBars;
 
                     zedBars.MasterPane.PaneList.Add(pane);
 
                     Graphics g = CreateGraphics();
-                    zedBars.MasterPane.AutoPaneLayout(g);
+                    zedBars.MasterPane.SetLayout(g, PaneLayout.SquareColPreferred);
                     zedBars.MasterPane.AxisChange(g);
 
                     zedBars.Invalidate();
@@ -209,16 +210,16 @@ namespace TeldaVo
         private void ShowValueInThdGraph(int p)
         {
             GraphPane pane = zedCurve.GraphPane;
-            pane.GraphItemList.Clear();
+            pane.GraphObjList.Clear();
 
             foreach (GraphModel gm in thdGraphModels)
             {
                 double val = ((PointF)gm.Points[p]).Y;
                 XDate curveDate = new XDate(gm.StartTime);
                 curveDate.AddSeconds(((PointF)gm.Points[p]).X);
-                TextItem TI = new TextItem(val.ToString("N", Parser.NfiView), (float)curveDate, (float)val, CoordType.AxisXY2Scale, AlignH.Right, AlignV.Top);
+                TextObj TI = new TextObj(val.ToString("N", Parser.NfiView), (float)curveDate, (float)val, CoordType.AxisXY2Scale, AlignH.Right, AlignV.Top);
                 TI.FontSpec.FontColor = gm.Color;
-                pane.GraphItemList.Add(TI);
+                pane.GraphObjList.Add(TI);
             }
             zedCurve.MasterPane.AxisChange(CreateGraphics());
             zedCurve.Invalidate();
@@ -311,7 +312,7 @@ namespace TeldaVo
                 GraphPane pane = new GraphPane();
                 AnalyzeFormHelper.SetMasterPaneLook(zedCurve.MasterPane);
                 AnalyzeFormHelper.SetGraphTextsAndLooks(true, thdChart, pane, 2);
-                pane.Title = "THD";
+                pane.Title.Text = "THD";
                 
                 // The shown time axis begins at the earlier of the two start times.
                 DateTime startTime = ltd.StartTime < THD.StartTime ? ltd.StartTime : THD.StartTime;
@@ -365,13 +366,13 @@ namespace TeldaVo
                 XDate fromDate = new XDate(startTime);
                 XDate toDate = new XDate(stopTime);
 
-                ( (Axis) pane.XAxis).Min =  (double) fromDate;
-                ( (Axis) pane.XAxis).Max =  (double) toDate;
+                ( (Axis) pane.XAxis).Scale.Min =  (double) fromDate;
+                ( (Axis) pane.XAxis).Scale.Max =  (double) toDate;
 
                 zedCurve.MasterPane.Add(pane);
 
                 Graphics g = CreateGraphics();
-                zedCurve.MasterPane.AutoPaneLayout(g);
+                zedCurve.MasterPane.SetLayout(g, PaneLayout.SquareColPreferred);
                 zedCurve.MasterPane.AxisChange(g);
             }
             catch (Exception)

@@ -27,7 +27,7 @@ namespace TeldaVo
             this.type = type;
             if (type == HarmonicType.POW_HARM)
             {
-                Text = LongTimeData.GetName(LongTimeData.LtdType.POW_HARM);
+                Text = LongTimeData.GetName(LongTimeData.LtdType.POWER_HARMONICS);
                 chekShowU.Text = "P";
                 chkShowI.Text = "Q";
                 // Index 0 is an empty placeholder, so the names line up with the 1-based column
@@ -44,7 +44,7 @@ namespace TeldaVo
             channelNames = new string[] { "", "U1", "U2", "U3", "U4", "I1", "I2", "I3", "I4" };
             if (type == HarmonicType.INTERHARM)
             {
-                Text = LongTimeData.GetName(LongTimeData.LtdType.INTERHARM);
+                Text = LongTimeData.GetName(LongTimeData.LtdType.INTERHARMONICS);
                 chkShowI.Visible = chekShowU.Visible = false;
                 return;
             }
@@ -75,7 +75,7 @@ namespace TeldaVo
             {
                 Icon = Properties.Resources.CAIxralin;
             }
-            if (FormUtils.IPPMode)
+            if (FormUtils.BELRANIXMode)
             {
                 Icon = null;
             }

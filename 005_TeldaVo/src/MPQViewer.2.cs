@@ -360,7 +360,7 @@ namespace TeldaVo
         private void btnAnalysisProfessional_Click(object sender, EventArgs e)
         {
             // The analysis opens only for an event that has recorded event data.
-            if (CurrentlyShownEvent != null && CurrentlyShownEvent.GetRecordedData(RecordDataModel.EventDataType.DataEvent) != null)
+            if (CurrentlyShownEvent != null && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.WAVE) != null)
             {
                 EventAnalysisProfessional analysisForm = new EventAnalysisProfessional(CurrentlyShownEvent);
                 analysisForm.Show();

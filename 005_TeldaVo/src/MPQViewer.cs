@@ -114,25 +114,25 @@ namespace TeldaVo
     }
 
 
-    private void zedGraphControl_ContextMenuBuilder(ZedGraphControl sender, ContextMenu menu, System.Drawing.Point mousePt)
+    private void zedGraphControl_ContextMenuBuilder(ZedGraphControl sender, ContextMenuStrip menu, System.Drawing.Point mousePt, ZedGraphControl.ContextMenuObjectState objState)
     {
-      // Items are addressed by position in ZedGraph's built-in context menu, so these indices
-      // depend on its item order. Items 7 and 8 both reset the shared zoom of all charts.
-      menu.MenuItems[9].Visible = false;
+      // Items are addressed by their names in ZedGraph's built-in context menu. "unzoom" and
+      // "undo_all" both reset the shared zoom of all charts.
+      menu.Items["set_default"].Visible = false;
       // attach tag for event to identify which chart we're in
-      menu.MenuItems[7].Tag = sender;
+      menu.Items["unzoom"].Tag = sender;
       // attach handler
-      menu.MenuItems[7].Click += new System.EventHandler(UndoZoom_Click);
-      menu.MenuItems[8].Tag = sender;
-      menu.MenuItems[8].Click += new System.EventHandler(UndoZoom_Click);
+      menu.Items["unzoom"].Click += new System.EventHandler(UndoZoom_Click);
+      menu.Items["undo_all"].Tag = sender;
+      menu.Items["undo_all"].Click += new System.EventHandler(UndoZoom_Click);
 
       selectedPane = sender.MasterPane.FindPane(mousePt);
       // The pane Tag is cast to ChartModel, so any pane with a Tag must carry a ChartModel. A
       // comment entry is offered only when the chart type maps to a non-empty tag.
       if (selectedPane != null && selectedPane.Tag != null && AnalyzeControler.GetTagFromChartType((ChartModel)selectedPane.Tag).Length > 0)
       {
-        MenuItem item = new MenuItem(AppTextsCalrevel.ADD_EDIT_COMMENT);
-        menu.MenuItems.Add(item);
+        ToolStripMenuItem item = new ToolStripMenuItem(AppTextsCalrevel.ADD_EDIT_COMMENT);
+        menu.Items.Add(item);
         item.Tag = selectedPane.Tag;
         item.Click += new System.EventHandler(commentItem_Click);
       }
@@ -148,8 +148,8 @@ namespace TeldaVo
       // window.
       foreach (ZedGraph.GraphPane pane in sender.MasterPane.PaneList)
       {
-        double min = newState.XAxisState.Min;
-        double max = newState.XAxisState.Max;
+        double min = newState.XAxisState().Min;
+        double max = newState.XAxisState().Max;
 
         SetFilterBounds(pane, min, max);
       }
@@ -175,7 +175,7 @@ namespace TeldaVo
 
       // The pixel width of the whole master pane is passed along with the widened range.
       pane.SetFilterBounds(min, max,
-      (int)zedGraphControl.MasterPane.PaneRect.Width);
+      (int)zedGraphControl.MasterPane.Rect.Width);
     }
 
     private void UndoZoom_Click(object sender, System.EventArgs e)
@@ -185,7 +185,7 @@ namespace TeldaVo
 
     private void commentItem_Click(object sender, System.EventArgs e)
     {
-      MenuItem item = (MenuItem)sender;
+      ToolStripMenuItem item = (ToolStripMenuItem)sender;
       ChartModel cm = (ChartModel)item.Tag;
       // The same tag check as in the menu builder is repeated before the comment window is opened.
       if (AnalyzeControler.GetTagFromChartType(cm).Length > 0)
@@ -861,11 +861,11 @@ namespace TeldaVo
           default: break;
         }
 
-        if (typeTag == "RMS" && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.DIGITDATA) == null && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.WAVEFORMDATA) != null)
+        if (typeTag == "RMS" && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.RMS) == null && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.WAVE) != null)
         {
           typeTag = "WAVE";
          }
-        if (typeTag == "WAVE" && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.WAVEFORMDATA) == null && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.DIGITDATA) != null)
+        if (typeTag == "WAVE" && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.WAVE) == null && EventHelper.GetRecordedData(CurrentlyShownEvent, RecordDataModel.EventDataType.RMS) != null)
         {
           typeTag = "RMS";
         }

@@ -148,7 +148,7 @@ namespace TeldaVo
       // 
       // reportListBindingSource
       // 
-      this.reportListBindingSource.DataSource = typeof(ZalraNo.Model.Event.ReportList);
+      this.reportListBindingSource.DataSource = new ZalraNo.Model.Event.ReportList();
       // 
       // gridView1
       // 
@@ -439,7 +439,7 @@ namespace TeldaVo
         Icon = TeldaVo.Properties.Resources.CAIxralin;
       }
 
-      if (FormUtils.IPPMode)
+      if (FormUtils.BELRANIXMode)
       {
         Icon = null;
       }

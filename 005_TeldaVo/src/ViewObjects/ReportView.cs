@@ -1,4 +1,3 @@
-using MiviRix.Meters;
 
 namespace TeldaVo.ViewObjects
 {
