@@ -16,27 +16,6 @@ namespace Tests.Viewer
     /// </summary>
     public class ViewerTests
     {
-        static readonly string SamplePath = Path.Combine(Path.GetDirectoryName(typeof(ViewerTests).Assembly.Location), "data", "ZalraNo", "sample.mpq");
-
-        static MPQ ParseSample()
-        {
-            return MPQParser.ParseMPQFile(new MemoryStream(File.ReadAllBytes(SamplePath)));
-        }
-
-        static T Find<T>(Control c, Func<T, bool> match) where T : Control
-        {
-            T t = c as T;
-            if (t != null && match(t))
-                return t;
-            foreach (Control child in c.Controls)
-            {
-                T found = Find(child, match);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
         [Fact]
         public void StartsOnAFileShowsItsVoltageAndSavesTheTickedChannelsOnClose()
         {
@@ -47,29 +26,23 @@ namespace Tests.Viewer
             settings["SaveChannelsToView"] = true;
             settings["ChannelsToView"] = "VC_U1_AVG";
 
-            // As Program.Main: the skin first, then the main form on the file.
-            AnalyzeControler.SetSkin(false);
-            MPQViewer viewer = new MPQViewer(SamplePath, false, true);
-            viewer.Show();
-            for (int i = 0; i < 50 && AnalyzeControler.Mpq == null; i++)
-                Application.DoEvents();
-            Application.DoEvents();
+            MPQViewer viewer = ViewerHarness.Start(ViewerHarness.SamplePath);
 
             // The saved channel is ticked; its tab draws the voltage chart.
-            CheckBox u1Avg = Find<CheckBox>(viewer, c => "VC_U1_AVG".Equals(c.Tag));
+            CheckBox u1Avg = ViewerHarness.Find<CheckBox>(viewer, c => "VC_U1_AVG".Equals(c.Tag));
             Assert.True(u1Avg.Checked);
-            TabControl tabs = Find<TabControl>(viewer, c => true);
+            TabControl tabs = ViewerHarness.Find<TabControl>(viewer, c => true);
             tabs.SelectedTab = (TabPage)u1Avg.Parent.Parent;
             Application.DoEvents();
 
             CurveItem curve = viewer.zedGraphControl.MasterPane.PaneList
                 .SelectMany(p => p.CurveList).Single(c => c.Label.Text == "U1 AVG");
-            double[] expected = ParseSample().LongTimeDataCollection["0001"].ChannelData[0].Values.ToArray();
+            double[] expected = ViewerHarness.ParseSample().LongTimeDataCollection["0001"].ChannelData[0].Values.ToArray();
             Assert.Equal(expected, Enumerable.Range(0, curve.Points.Count).Select(i => curve.Points[i].Y).ToArray());
 
             // Closing saves the ticked channels: read back from the settings file.
             u1Avg.Checked = false;
-            Find<CheckBox>(viewer, c => "VC_U2_MAX".Equals(c.Tag)).Checked = true;
+            ViewerHarness.Find<CheckBox>(viewer, c => "VC_U2_MAX".Equals(c.Tag)).Checked = true;
             viewer.Close();
             settings.Reload();
             string saved = (string)settings["ChannelsToView"];
@@ -81,16 +54,16 @@ namespace Tests.Viewer
         public void AdvancedAnalysisShowsTheDipsRmsAndClass()
         {
             // The form sits behind the viewer's licence check; the test begins behind it.
-            Event sag = ParseSample().Events[2];
+            Event sag = ViewerHarness.ParseSample().Events[2];
             EventHelper.PostAnalyze(sag);
 
             using (EventAnalysisProfessional form = new EventAnalysisProfessional(sag))
             {
-                ZedGraphControl chart = Find<ZedGraphControl>(form, c => true);
+                ZedGraphControl chart = ViewerHarness.Find<ZedGraphControl>(form, c => true);
                 CurveItem u3 = chart.MasterPane.PaneList[0].CurveList.Single(c => c.Label.Text == "U3");
                 Assert.Equal(sag.PostAnalysis.RMS_U3, Enumerable.Range(0, u3.Points.Count).Select(i => u3.Points[i].Y));
                 Assert.Equal(3, chart.MasterPane.PaneList[1].CurveList.Count);
-                Assert.NotNull(Find<System.Windows.Forms.Label>(form, l => l.Text == AnalyzeControler.GetDipClassText(sag.PostAnalysis.DipClass)));
+                Assert.NotNull(ViewerHarness.Find<System.Windows.Forms.Label>(form, l => l.Text == AnalyzeControler.GetDipClassText(sag.PostAnalysis.DipClass)));
             }
         }
     }
