@@ -238,7 +238,7 @@ namespace TorviLix
             }
             catch (Exception ex)
             {
-                Utils.Logger.Log(ex.ToString());
+                ZalraNo.Utils.Logger.Log(ex.ToString());
             }
         }
 

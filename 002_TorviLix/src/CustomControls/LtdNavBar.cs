@@ -92,10 +92,10 @@ namespace TorviLix.CustomControls
 
 				// For these four types the second combo hides its select-all entry; the other
 				// combos keep it.
-				bool doWeNeedSelectAll = (ltdType == LongTimeData.LtdType.dM1l ||
-										ltdType == LongTimeData.LtdType.dM2l ||
-										ltdType == LongTimeData.LtdType.E1l ||
-										ltdType == LongTimeData.LtdType.E2l) &&
+				bool doWeNeedSelectAll = (ltdType == LongTimeData.LtdType.IND_HARM_U ||
+										ltdType == LongTimeData.LtdType.IND_HARM_I ||
+										ltdType == LongTimeData.LtdType.INTERHARMONICS ||
+										ltdType == LongTimeData.LtdType.POWER_HARMONICS) &&
 										cmb.Equals(cmb2);
 				if (doWeNeedSelectAll)
 				{
@@ -115,9 +115,9 @@ namespace TorviLix.CustomControls
 				}
 			}
 
-			// Only TV and TW groups start enabled; this also sets the icon unless HideCheckBox has
+			// Only VOLTAGE and CURRENT groups start enabled; this also sets the icon unless HideCheckBox has
 			// already run.
-			Enabled = ltdType == LongTimeData.LtdType.TV || ltdType == LongTimeData.LtdType.TW;
+			Enabled = ltdType == LongTimeData.LtdType.VOLTAGE || ltdType == LongTimeData.LtdType.CURRENT;
 		}
 
 		/// <summary>
@@ -136,20 +136,20 @@ namespace TorviLix.CustomControls
 
 			switch (type)
 			{
-				case LongTimeData.LtdType.TV:
-				case LongTimeData.LtdType.TW:
+				case LongTimeData.LtdType.VOLTAGE:
+				case LongTimeData.LtdType.CURRENT:
 					// TV
 					return !cmb.Equals(cmb2) || index == 0;
-				case LongTimeData.LtdType.RES:
+				case LongTimeData.LtdType.UNBALANCE:
 					// DOF
 					return !cmb.Equals(cmb1) || index == 0;
-				case LongTimeData.LtdType.GUESS:
+				case LongTimeData.LtdType.POWER_P_Q_S:
 					// misc
 					return cmb.Equals(cmb3);
-				case LongTimeData.LtdType.dM1l:
-				case LongTimeData.LtdType.dM2l:
-				case LongTimeData.LtdType.E1l:
-				case LongTimeData.LtdType.E2l:
+				case LongTimeData.LtdType.IND_HARM_U:
+				case LongTimeData.LtdType.IND_HARM_I:
+				case LongTimeData.LtdType.INTERHARMONICS:
+				case LongTimeData.LtdType.POWER_HARMONICS:
 					// MM1
 					return cmb.Equals(cmb1) || s.Equals("H3") || s.Equals("QH3") || s.Equals("PH3");
 				default:
@@ -263,9 +263,9 @@ namespace TorviLix.CustomControls
 		{
 			ChannelSelection selection = new ChannelSelection();
 
-			// FREQ ignores the combos and always returns a single frequency channel with subtypes
+			// FREQUENCY ignores the combos and always returns a single frequency channel with subtypes
 			// turned off.
-			if (ltdType == LongTimeData.LtdType.FREQ)
+			if (ltdType == LongTimeData.LtdType.FREQUENCY)
 			{
 				// the FREQ selection needs to be hard coded
 				selection.MainChannels.Add(AppTextsCalrevel.FREQUENCY);

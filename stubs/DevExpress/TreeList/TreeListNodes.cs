@@ -278,7 +278,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
         }
     }
 
-    /// <summary>A row on screen: its bounds and those of its expand button and check box.</summary>
+    /// <summary>A row on screen: its node, and the bounds of the row, its expand button and its check box.</summary>
     public class RowInfo
     {
         internal RowInfo(TreeListNode node)
@@ -287,8 +287,7 @@ namespace DevExpress.XtraTreeList.ViewInfo
         }
 
         public TreeListNode Node { get; private set; }
-        public Rectangle Bounds { get; internal set; }
-        public Rectangle ButtonBounds { get; internal set; }
+        internal Rectangle Bounds, ButtonBounds;
         public Rectangle CheckBounds { get; internal set; }
         /// <summary>Where the first column's text starts, right of the indent, button and check box.</summary>
         internal int DataLeft;
@@ -323,7 +322,7 @@ namespace DevExpress.XtraTreeList
 {
     public class CheckNodeEventArgs : EventArgs
     {
-        public CheckNodeEventArgs(TreeListNode node, CheckState prevState, CheckState state)
+        internal CheckNodeEventArgs(TreeListNode node, CheckState prevState, CheckState state)
         {
             Node = node;
             PrevState = prevState;
@@ -340,7 +339,7 @@ namespace DevExpress.XtraTreeList
 
     public class NodeEventArgs : EventArgs
     {
-        public NodeEventArgs(TreeListNode node)
+        internal NodeEventArgs(TreeListNode node)
         {
             Node = node;
         }
@@ -386,12 +385,12 @@ namespace DevExpress.XtraTreeList
 
         /// <summary>The column of the header or cell under the point.</summary>
         public TreeListColumn Column { get; private set; }
-        public TreeListNode Node { get; private set; }
+        internal TreeListNode Node;
         internal bool InHeader, InButton, InCheckBox;
     }
 
     /// <summary>The selected nodes, in the order they were selected.</summary>
-    public class TreeListMultiSelection : IEnumerable<TreeListNode>
+    public class TreeListMultiSelection
     {
         private readonly TreeList treeList;
         internal readonly List<TreeListNode> List = new List<TreeListNode>();
@@ -406,25 +405,10 @@ namespace DevExpress.XtraTreeList
             get { return List.Count; }
         }
 
-        public TreeListNode this[int index]
-        {
-            get { return List[index]; }
-        }
-
         /// <summary>Unselects every node and raises SelectionChanged once.</summary>
         public void Clear()
         {
             treeList.SelectOnly(null);
-        }
-
-        public IEnumerator<TreeListNode> GetEnumerator()
-        {
-            return List.GetEnumerator();
-        }
-
-        IEnumerator IEnumerable.GetEnumerator()
-        {
-            return List.GetEnumerator();
         }
     }
 
