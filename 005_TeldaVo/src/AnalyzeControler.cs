@@ -294,7 +294,8 @@ namespace TeldaVo
                     channel = "DC " + channel;
                 }
 
-                ChannelDataModel channelDataModel = recordDataModel.GetChannelDataByChannelName(channel);
+                // Digital inputs have no channel names; they are asked for by their keys "0" to "3".
+                ChannelDataModel channelDataModel = recordDataModel.GetChannelDataByChannelName(channel) ?? recordDataModel.getChannelData(channel);
                 if (channelDataModel != null)
                 {
                     return channelDataModel.getValues();

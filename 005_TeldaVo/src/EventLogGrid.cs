@@ -818,6 +818,8 @@ namespace TeldaVo
                 string sensorText = (FormUtils.CAMode) ? "CA Ixralin" : "Calrevel Sweden AB";
                 if (FormUtils.BELRANIXMode) sensorText = "IPP";
 
+                // Each load adds the Print/Export item again, so the previous file's item goes first.
+                menuEventGrid.Items.Clear();
                 mGrid.AddStandardMenuItems(menuEventGrid, gridViewEvents, printableComponentLink1, colLightning, AppTextsCalrevel.EVENTS + " " + AnalyzeControler.FileName, sensorText);
 
             }

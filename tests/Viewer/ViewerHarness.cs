@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using TeldaVo;
 using ZalraNo.Model.Event;
@@ -23,12 +24,42 @@ namespace Tests.Viewer
         public static MPQViewer Start(string path, bool independentApp = true)
         {
             AnalyzeControler.SetSkin(false);
+            // The viewer keeps its tagged controls in one static table (one main window a process): each start begins it afresh.
+            ((System.Collections.Hashtable)typeof(MPQViewer).Assembly.GetType("TeldaVo.AnalyzeFormHelper").GetProperty("KeyControlHash").GetValue(null, null)).Clear();
             MPQViewer viewer = new MPQViewer(path, false, independentApp);
             viewer.Show();
             for (int i = 0; i < 50 && AnalyzeControler.Mpq == null; i++)
                 Application.DoEvents();
             Application.DoEvents();
             return viewer;
+        }
+
+        /// <summary>Runs an action that shows a modal window: from Application.Idle that window is handed to look, then closed.
+        /// Returns what look returned, or the default when no modal window came.</summary>
+        public static T WhileModal<T>(Action action, Func<Form, T> look)
+        {
+            T seen = default(T);
+            bool done = false;
+            EventHandler idle = delegate
+            {
+                Form modal = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !f.InvokeRequired);
+                if (modal != null && !done)
+                {
+                    done = true;
+                    seen = look(modal);
+                    modal.Close();
+                }
+            };
+            Application.Idle += idle;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+            }
+            return seen;
         }
 
         public static T Find<T>(Control c, Func<T, bool> match) where T : Control
