@@ -26,6 +26,7 @@ namespace Tests.Viewer
             AnalyzeControler.SetSkin(false);
             // The viewer keeps its tagged controls in one static table (one main window a process): each start begins it afresh.
             ((System.Collections.Hashtable)typeof(MPQViewer).Assembly.GetType("TeldaVo.AnalyzeFormHelper").GetProperty("KeyControlHash").GetValue(null, null)).Clear();
+            AnalyzeControler.Mpq = null;
             MPQViewer viewer = new MPQViewer(path, false, independentApp);
             viewer.Show();
             for (int i = 0; i < 50 && AnalyzeControler.Mpq == null; i++)

@@ -514,7 +514,8 @@ namespace ZalraNo.Model.Event
         /// <summary>
         /// Channels are stored phase-major, with DescriptionByte harmonics for each phase. The
         /// index is phase * DescriptionByte + (harmNo - 1). Example: with DescriptionByte 50, "U3"
-        /// H5 gives 100 + 4 = 104. Returns null when that index is not present.
+        /// H5 gives 100 + 4 = 104. Returns null when the phase holds no such harmonic or that index
+        /// is not present.
         /// </summary>
         public ChannelDataModel GetChannelData_IndHarm_U(string channel, int harmNo)
         {
@@ -540,7 +541,7 @@ namespace ZalraNo.Model.Event
                     throw new Exception("Unrecognised channel " + channel);
             }
             noOfChannelsSelector += (harmNo - 1);
-            if (ChannelData.ContainsKey(noOfChannelsSelector))
+            if (harmNo <= DescriptionByte && ChannelData.ContainsKey(noOfChannelsSelector))
             {
                 return ChannelData[noOfChannelsSelector];
             }
