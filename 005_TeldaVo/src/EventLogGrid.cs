@@ -890,9 +890,9 @@ namespace TeldaVo
                         case "030":
                             //Slidingreference
                             labels[12] = AppTextsCalrevel.SLIDING_REFERENCE;
-                            // S1 equal to "1" means sliding reference is on; any other value shows
+                            // S1 equal to 1 means sliding reference is on; any other value shows
                             // no.
-                            if ( ev.S1.Equals( "1" ) )
+                            if ( ev.S1.Equals( 1 ) )
                             {
                                 data[12] = AppTextsCalrevel.YES;
                             }
