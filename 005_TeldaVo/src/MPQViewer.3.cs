@@ -1,7 +1,7 @@
 namespace TeldaVo {
     partial class MPQViewer {
         /// <summary>
-        /// Most colour buttons share colorChange_Click and carry distinct Tag strings.
+        /// The colour buttons share colorChange_Click and carry distinct Tag strings.
         /// </summary>
         private void InitializeComponent() {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MPQViewer));
@@ -3192,6 +3192,7 @@ namespace TeldaVo {
             this.button2.TabIndex = 4;
             this.button2.Tag = "EN_R_E_COLOR";
             this.button2.UseVisualStyleBackColor = false;
+            this.button2.Click += new System.EventHandler(this.colorChange_Click);
             // 
             // button3
             // 
@@ -3203,6 +3204,7 @@ namespace TeldaVo {
             this.button3.TabIndex = 4;
             this.button3.Tag = "EN_R_I_COLOR";
             this.button3.UseVisualStyleBackColor = false;
+            this.button3.Click += new System.EventHandler(this.colorChange_Click);
             // 
             // grpEnergyActive
             // 
@@ -3245,6 +3247,7 @@ namespace TeldaVo {
             this.button5.TabIndex = 4;
             this.button5.Tag = "EN_A_E_COLOR";
             this.button5.UseVisualStyleBackColor = false;
+            this.button5.Click += new System.EventHandler(this.colorChange_Click);
             // 
             // button4
             // 
@@ -3256,6 +3259,7 @@ namespace TeldaVo {
             this.button4.TabIndex = 4;
             this.button4.Tag = "EN_A_I_COLOR";
             this.button4.UseVisualStyleBackColor = false;
+            this.button4.Click += new System.EventHandler(this.colorChange_Click);
             // 
             // menuStrip1
             // 

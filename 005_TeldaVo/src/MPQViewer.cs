@@ -464,11 +464,12 @@ namespace TeldaVo
           AnalyzeControler.FileName = shortMpqFileName;
 
 
-        rightPanel.Enabled = true;
-
         try
         {
           AnalyzeControler.Mpq = MPQParser.ParseMPQFile(new FileStream(mpqFile, FileMode.Open));
+          // Enabled only once a file has been read: the tabs' redraw needs the harmonics tables
+          // that a loaded file fills.
+          rightPanel.Enabled = true;
           if (!string.IsNullOrEmpty(unitNameForced))
             AnalyzeControler.Mpq.UnitName = unitNameForced;
           // The overview of the previous file is disposed before a new one is created.

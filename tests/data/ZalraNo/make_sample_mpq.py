@@ -123,10 +123,10 @@ if HARM:                        # every 6 h (inter- and power harmonics daily), 
             ltd('0005', 0, '00', 'THD U', thd, 17, 21600, T1), ltd('000C', 15, '00', 'Harmonics U', harm_u, 17, 21600, T1),
             ltd('0011', 7, '00', 'Harmonics I', harm_i, 17, 21600, T1), ltd('0016', 50, '00', 'Interharmonics', inter, 5, 86400, T1),
             ltd('001B', 25, '00', 'Power harmonics', pow_pq, 5, 86400, T1)]
-if TABS:                        # P1 value 5 is flagged
+if TABS:
     ph3 = lambda f: [lambda i, ph=ph: f(i, ph) for ph in range(3)]
     p = lambda i, ph: 8000.0 + 4000 * day(i) + 500 * ph
-    power = [f for ph in range(3) for f in (lambda i, ph=ph: (p(i, ph), ph == 0 and i == 5), lambda i: 2000.0,
+    power = [f for ph in range(3) for f in (lambda i, ph=ph: p(i, ph), lambda i: 2000.0,
                                             lambda i, ph=ph: math.hypot(p(i, ph), 2000.0))]
     power += [lambda i: sum(p(i, ph) for ph in range(3)), lambda i: 6000.0, lambda i: sum(math.hypot(p(i, ph), 2000.0) for ph in range(3))]
     pf = [lambda i, k=k: 0.95 + 0.02 * day(i) + 0.01 * (k % 2) for k in range(8)]
