@@ -423,19 +423,19 @@ namespace DevExpress.XtraGrid.Views.Base
 namespace DevExpress.XtraGrid.Views.Base.Menu
 {
     /// <summary>Namespace imported by the energy window; no member of it is used.</summary>
-    public class GridViewMenu : ContextMenuStrip { }
+    public class GridViewMenu { }
 }
 
 namespace DevExpress.XtraGrid.Views.BandedGrid
 {
     /// <summary>Namespace imported by CalrevelGrid; no member of it is used.</summary>
-    public class BandedGridView : GridView { }
+    public class BandedGridView { }
 }
 
 namespace DevExpress.XtraGrid.Views.Layout
 {
     /// <summary>Namespace imported by CalrevelGrid; no member of it is used.</summary>
-    public class LayoutView : GridView { }
+    public class LayoutView { }
 }
 
 namespace DevExpress.XtraGrid.Localization

@@ -87,15 +87,6 @@ namespace DevExpress.XtraPrinting
             XlsxWriter.Write(path, Cells(asText));
         }
 
-        /// <summary>Writes the document's texts as comma-separated lines.</summary>
-        public void ExportToCsv(string path)
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (object[] row in Cells(true))
-                sb.AppendLine(string.Join(",", row.Select(c => "\"" + Convert.ToString(c).Replace("\"", "\"\"") + "\"").ToArray()));
-            File.WriteAllText(path, sb.ToString(), Encoding.UTF8);
-        }
-
         IEnumerable<object[]> Cells(bool asText)
         {
             PrintTable t = Document ?? new PrintTable();
@@ -121,8 +112,6 @@ namespace DevExpress.XtraPrinting
     /// <summary>Prints a component (a GridControl): CreateDocument takes its rows, ShowPreviewDialog shows them modally.</summary>
     public class PrintableComponentLink : Component
     {
-        public PrintableComponentLink() : this(null) { }
-
         public PrintableComponentLink(IContainer container) { container?.Add(this); }
         public IComponent Component { get; set; }
         public ImageCollection ImageCollection { get; } = new ImageCollection();
@@ -260,7 +249,7 @@ namespace DevExpress.XtraPrinting
             }
         }
 
-        /// <summary>The print preview: one page at a time, with Print, Export (.xlsx or .csv) and page buttons.</summary>
+        /// <summary>The print preview: one page at a time, with Print, Export (.xlsx) and page buttons.</summary>
         class PreviewDialog : Form
         {
             readonly List<Bitmap> pages;
@@ -292,13 +281,9 @@ namespace DevExpress.XtraPrinting
                 });
                 bar.Items.Add("Export\u2026", null, delegate
                 {
-                    using (SaveFileDialog sfd = new SaveFileDialog { Filter = "Excel workbook (*.xlsx)|*.xlsx|CSV (*.csv)|*.csv" })
+                    using (SaveFileDialog sfd = new SaveFileDialog { Filter = "Excel workbook (*.xlsx)|*.xlsx" })
                     {
-                        if (system == null || sfd.ShowDialog(this) != DialogResult.OK)
-                            return;
-                        if (sfd.FileName.EndsWith(".csv", StringComparison.OrdinalIgnoreCase))
-                            system.ExportToCsv(sfd.FileName);
-                        else
+                        if (system != null && sfd.ShowDialog(this) == DialogResult.OK)
                             system.ExportToXlsx(sfd.FileName);
                     }
                 });
@@ -401,5 +386,5 @@ namespace DevExpress.XtraPrinting
 namespace DevExpress.XtraPrintingLinks
 {
     /// <summary>Namespace imported by CalrevelGrid; no member of it is used.</summary>
-    public class CompositeLink : XtraPrinting.PrintableComponentLink { }
+    public class CompositeLink { }
 }

@@ -154,9 +154,7 @@ namespace DevExpress.Utils.Drawing
         public Data.ColumnSortOrder SortOrder { get; set; }
     }
 
-    public class StyleObjectInfoArgs : ObjectInfoArgs { }
-
-    public class HeaderObjectInfoArgs : StyleObjectInfoArgs
+    public class HeaderObjectInfoArgs : ObjectInfoArgs
     {
         public string Caption { get; set; }
         public Rectangle CaptionRect { get; set; }
@@ -229,7 +227,7 @@ namespace DevExpress.Utils.Paint
 namespace DevExpress.Utils.Menu
 {
     /// <summary>Namespace imported by the energy window; no member of it is used.</summary>
-    public class DXPopupMenu : ContextMenuStrip { }
+    public class DXPopupMenu { }
 }
 
 namespace DevExpress.Utils.Localization.Internal
@@ -260,20 +258,11 @@ namespace DevExpress.LookAndFeel
 
 namespace DevExpress.Skins
 {
-    /// <summary>Keeps the skin settings; skins themselves are not drawn by this stand-in.</summary>
+    /// <summary>Takes the skin calls; skins are not drawn by this stand-in.</summary>
     public class SkinManager
     {
-        static readonly SkinManager defaultManager = new SkinManager();
-        readonly List<Assembly> assemblies = new List<Assembly>();
-        public static SkinManager Default => defaultManager;
-        public static bool FormSkinsEnabled { get; private set; }
-        public static void EnableFormSkins() { FormSkinsEnabled = true; }
-        public IList<Assembly> RegisteredAssemblies => assemblies.AsReadOnly();
-
-        public void RegisterAssembly(Assembly assembly)
-        {
-            if (!assemblies.Contains(assembly))
-                assemblies.Add(assembly);
-        }
+        public static SkinManager Default { get; } = new SkinManager();
+        public static void EnableFormSkins() { }
+        public void RegisterAssembly(Assembly assembly) { }
     }
 }

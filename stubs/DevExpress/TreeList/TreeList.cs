@@ -311,16 +311,16 @@ namespace DevExpress.XtraTreeList
                 if (pt.X >= ci.Bounds.Left && pt.X < ci.Bounds.Right)
                     col = ci.Column;
             if (vi.HeaderBounds.Contains(pt))
-                return new TreeListHitInfo(col, null, true, false, false);
+                return new TreeListHitInfo(col, null, false, false);
             foreach (RowInfo ri in vi.RowsInfo.Rows)
             {
                 if (ri.Bounds.Contains(pt))
                 {
                     bool inButton = !ri.ButtonBounds.IsEmpty && Rectangle.Inflate(ri.ButtonBounds, 3, 3).Contains(pt);
-                    return new TreeListHitInfo(col, ri.Node, false, inButton, ri.CheckBounds.Contains(pt));
+                    return new TreeListHitInfo(col, ri.Node, inButton, ri.CheckBounds.Contains(pt));
                 }
             }
-            return new TreeListHitInfo(null, null, false, false, false);
+            return new TreeListHitInfo(null, null, false, false);
         }
 
         /// <summary>

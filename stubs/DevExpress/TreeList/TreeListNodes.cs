@@ -374,11 +374,10 @@ namespace DevExpress.XtraTreeList
 
     public class TreeListHitInfo
     {
-        internal TreeListHitInfo(TreeListColumn column, TreeListNode node, bool inHeader, bool inButton, bool inCheckBox)
+        internal TreeListHitInfo(TreeListColumn column, TreeListNode node, bool inButton, bool inCheckBox)
         {
             Column = column;
             Node = node;
-            InHeader = inHeader;
             InButton = inButton;
             InCheckBox = inCheckBox;
         }
@@ -386,7 +385,7 @@ namespace DevExpress.XtraTreeList
         /// <summary>The column of the header or cell under the point.</summary>
         public TreeListColumn Column { get; private set; }
         internal TreeListNode Node;
-        internal bool InHeader, InButton, InCheckBox;
+        internal bool InButton, InCheckBox;
     }
 
     /// <summary>The selected nodes, in the order they were selected.</summary>
