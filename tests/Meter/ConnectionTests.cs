@@ -42,7 +42,7 @@ namespace Tests.Meter
 
         static List<double> Stored(string ltdId, int channel)
         {
-            return Parse(StandInMeter.Sample).LongTimeDataCollection[ltdId].ChannelData[channel].Values;
+            return Tests.Viewer.ViewerHarness.ParseSample().LongTimeDataCollection[ltdId].ChannelData[channel].Values;
         }
 
         static ConnectionManager Connected(StandInMeter meter)
@@ -53,7 +53,7 @@ namespace Tests.Meter
         }
 
         [Fact]
-        public void Connect_LogsIn_AndDisconnectClosesTheLink()
+        public void Connect_LogsIn_AndDisconnectClosesTheLink_AnotherSerialNumberFailsTheLogin()
         {
             using (StandInMeter meter = new StandInMeter())
             {
@@ -62,14 +62,7 @@ namespace Tests.Meter
                 manager.Disconnect();
                 Assert.True(meter.Printed("client left"));
                 Assert.Throws<CalrevelConnectionException>(() => manager.GetRealTimeData());
-            }
-        }
 
-        [Fact]
-        public void Connect_WithAnotherSerialNumber_FailsTheLogin()
-        {
-            using (StandInMeter meter = new StandInMeter())
-            {
                 Exception e = Assert.Throws<Exception>(() => new ConnectionManager(meter.Meter("0508019999")).Connect());
                 Assert.Equal(AppTextsCalrevel.LOGIN_FAILED, e.Message);
             }

@@ -14,13 +14,12 @@ namespace Tests.Meter
     sealed class StandInMeter : IDisposable
     {
         public const string Serial = "0508013300";
-        public static readonly string Sample = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "ZalraNo", "sample.mpq");
         readonly Process process;
         readonly List<string> output = new List<string>();
 
         public StandInMeter(string options = "")
         {
-            ProcessStartInfo start = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MeterStandIn.exe"), "0 \"" + Sample + "\" " + options);
+            ProcessStartInfo start = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "MeterStandIn.exe"), "0 \"" + Tests.Viewer.ViewerHarness.SamplePath + "\" " + options);
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;
             process = Process.Start(start);

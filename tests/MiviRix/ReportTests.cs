@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using MiviRix;
+using Tests.Viewer;
 using Xunit;
 using ZalraNo;
 using ZalraNo.External;
@@ -33,7 +34,7 @@ namespace Tests.MiviRix
             {
                 File.Copy(t, Path.Combine(ReportManager.TemplateDir, Path.GetFileName(t)), true);
             }
-            List<ReportHeaderAndData> reports = new ConnectionManager(null).GetReports(Path.Combine(Bin, "data", "ZalraNo", "sample.mpq"));
+            List<ReportHeaderAndData> reports = new ConnectionManager(null).GetReports(ViewerHarness.SamplePath);
             ReportHeaderAndData ok = reports.Single(r => !r.ReportData.IsReportFailed);
             ReportHeaderAndData bad = reports.Single(r => r.ReportData.IsReportFailed);
 

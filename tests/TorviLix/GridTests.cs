@@ -15,6 +15,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using TorviLix;
 using TorviLix.CustomControls;
+using Tests.Viewer;
 using Xunit;
 using ZalraNo.Utils;
 
@@ -96,16 +97,7 @@ namespace Tests.TorviLix
             ContextMenuStrip menu = new ContextMenuStrip();
             calrevelGrid.AddStandardMenuItems(menu, view, link, colName, "Events x.mpq", "Company");
 
-            bool? hiddenInPreview = null;
-            UiSteps.Run(() => menu.Items[0].PerformClick(), () =>
-            {
-                Form preview = UiSteps.OwnModalForms().FirstOrDefault();
-                if (preview == null)
-                    return false;
-                hiddenInPreview = !colName.Visible;
-                preview.Close();
-                return true;
-            });
+            bool? hiddenInPreview = ViewerHarness.WhileModal<bool?>(() => menu.Items[0].PerformClick(), preview => !colName.Visible);
 
             Assert.True(hiddenInPreview);
             Assert.True(colName.Visible);
@@ -134,36 +126,6 @@ namespace Tests.TorviLix
             File.Delete(path);
             Assert.Contains("<c r=\"B3\" t=\"inlineStr\"><is><t xml:space=\"preserve\">NaN</t></is></c>", sheet);
             Assert.Contains("<c r=\"B2\"><v>2</v></c>", sheet);
-        }
-    }
-
-    /// <summary>Runs an action that opens modal windows, doing each step from Application.Idle until it returns true.</summary>
-    static class UiSteps
-    {
-        public static void Run(Action action, params Func<bool>[] steps)
-        {
-            int next = 0;
-            EventHandler idle = delegate
-            {
-                if (next < steps.Length && steps[next]())
-                    next++;
-            };
-            Application.Idle += idle;
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Application.Idle -= idle;
-            }
-            Assert.Equal(steps.Length, next);
-        }
-
-        /// <summary>The modal windows this thread shows (other test classes may show windows on their threads).</summary>
-        public static IEnumerable<Form> OwnModalForms()
-        {
-            return Application.OpenForms.Cast<Form>().ToList().Where(f => f.Modal && !f.InvokeRequired);
         }
     }
 }

@@ -11,6 +11,7 @@ using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraNavBar;
 using TorviLix;
 using TorviLix.CustomControls;
+using Tests.Viewer;
 using Xunit;
 using ZalraNo;
 using ZalraNo.Model.Event;
@@ -148,22 +149,12 @@ namespace Tests.TorviLix
             string path = Path.Combine(Path.GetTempPath(), "torvilix-tree-" + Guid.NewGuid().ToString("N") + ".xlsx");
 
             // The menu asks for the file name in a modal dialog: type it in and press Save.
-            UiSteps.Run(() => menu.Items[0].PerformClick(), () =>
+            Assert.True(ViewerHarness.WhileModal(() => menu.Items[0].PerformClick(), f =>
             {
-                foreach (Form f in UiSteps.OwnModalForms())
-                {
-                    List<Control> all = Descendants(f).ToList();
-                    Button save = all.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Save");
-                    ComboBox name = all.OfType<ComboBox>().FirstOrDefault(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
-                    if (save != null && name != null)
-                    {
-                        name.Text = path;
-                        save.PerformClick();
-                        return true;
-                    }
-                }
-                return false;
-            });
+                ViewerHarness.Find<ComboBox>(f, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                ViewerHarness.Find<Button>(f, b => b.Text.Replace("&", "") == "Save").PerformClick();
+                return true;
+            }));
 
             Assert.True(use.Visible);
             string sheet;
@@ -175,16 +166,6 @@ namespace Tests.TorviLix
             Assert.Contains(">  U1<", sheet);
             Assert.Contains(">" + 230.5.ToString() + "<", sheet);
             Assert.DoesNotContain(">Use<", sheet);
-        }
-
-        static IEnumerable<Control> Descendants(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control d in Descendants(child))
-                    yield return d;
-            }
         }
 
         static LtdNavBar AddGroup(NavBarControl bar, LongTimeData.LtdType type)

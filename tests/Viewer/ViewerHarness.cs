@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -61,6 +62,17 @@ namespace Tests.Viewer
                 Application.Idle -= idle;
             }
             return seen;
+        }
+
+        /// <summary>The viewer's user settings (internal class TeldaVo.Properties.Settings).</summary>
+        public static ApplicationSettingsBase Settings()
+        {
+            return (ApplicationSettingsBase)typeof(MPQViewer).Assembly.GetType("TeldaVo.Properties.Settings").GetProperty("Default").GetValue(null, null);
+        }
+
+        public static T Named<T>(Control c, string name) where T : Control
+        {
+            return Find<T>(c, x => x.Name == name);
         }
 
         public static T Find<T>(Control c, Func<T, bool> match) where T : Control

@@ -19,9 +19,7 @@ namespace Tests.Viewer
         [Fact]
         public void StartsOnAFileShowsItsVoltageAndSavesTheTickedChannelsOnClose()
         {
-            // The viewer's user settings (internal class TeldaVo.Properties.Settings).
-            ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(MPQViewer).Assembly
-                .GetType("TeldaVo.Properties.Settings").GetProperty("Default").GetValue(null, null);
+            ApplicationSettingsBase settings = ViewerHarness.Settings();
             settings["OpenOverviewOnLoad"] = false;
             settings["SaveChannelsToView"] = true;
             settings["ChannelsToView"] = "VC_U1_AVG";

@@ -33,17 +33,10 @@ namespace Tests.ViewerEvents
 
         static MPQViewer Start()
         {
-            ApplicationSettingsBase settings = (ApplicationSettingsBase)typeof(MPQViewer).Assembly
-                .GetType("TeldaVo.Properties.Settings").GetProperty("Default").GetValue(null, null);
+            ApplicationSettingsBase settings = ViewerHarness.Settings();
             settings["OpenOverviewOnLoad"] = false;
             settings["SaveChannelsToView"] = false;     // the designer's ticks: U1, U2, U3
-            AnalyzeControler.Mpq = null;
             return ViewerHarness.Start(EventsPath);
-        }
-
-        static T Named<T>(Control c, string name) where T : Control
-        {
-            return ViewerHarness.Find<T>(c, t => t.Name == name);
         }
 
         static string[] PaneTitles(MPQViewer viewer)
@@ -83,13 +76,13 @@ namespace Tests.ViewerEvents
             try
             {
                 Event sag = MPQParser.ParseMPQFile(new MemoryStream(File.ReadAllBytes(EventsPath))).Events[2];
-                Button next = Named<Button>(viewer, "taNextButton");
-                Assert.Equal("3/11", Named<Label>(viewer, "ea_currEventLabel").Text);
-                Assert.Equal("3", Named<Label>(viewer, "ea_triggerPhaseLabel").Text);
-                Assert.Equal(sag.DisplayDuration, Named<Label>(viewer, "ea_Duration").Text);
-                Assert.Equal(sag.DisplayVoltage, Named<Label>(viewer, "ea_voltage").Text);
-                Assert.Equal(sag.DisplayPercentageOfUnom, Named<Label>(viewer, "ea_PercOfUnom").Text);
-                Assert.Equal(AppTextsCalrevel.UPSTREAM, Named<Label>(viewer, "ea_Dir").Text);
+                Button next = ViewerHarness.Named<Button>(viewer, "taNextButton");
+                Assert.Equal("3/11", ViewerHarness.Named<Label>(viewer, "ea_currEventLabel").Text);
+                Assert.Equal("3", ViewerHarness.Named<Label>(viewer, "ea_triggerPhaseLabel").Text);
+                Assert.Equal(sag.DisplayDuration, ViewerHarness.Named<Label>(viewer, "ea_Duration").Text);
+                Assert.Equal(sag.DisplayVoltage, ViewerHarness.Named<Label>(viewer, "ea_voltage").Text);
+                Assert.Equal(sag.DisplayPercentageOfUnom, ViewerHarness.Named<Label>(viewer, "ea_PercOfUnom").Text);
+                Assert.Equal(AppTextsCalrevel.UPSTREAM, ViewerHarness.Named<Label>(viewer, "ea_Dir").Text);
                 Assert.Contains("(RMS)", Assert.Single(PaneTitles(viewer)));
 
                 // The digital trig: RMS and the four digital inputs, stacked 1.5 apart.
@@ -99,7 +92,7 @@ namespace Tests.ViewerEvents
 
                 // The DC trig draws one chart per domain, AC 1 Hz included.
                 next.PerformClick();
-                CheckBox ac1Hz = Named<CheckBox>(viewer, "chkAC1Hz");
+                CheckBox ac1Hz = ViewerHarness.Named<CheckBox>(viewer, "chkAC1Hz");
                 Assert.True(ac1Hz.Visible && ac1Hz.Checked);
                 string[] domains = { "(DC 5 Hz)", "(DC 1 Hz)", "(AC 5 Hz)", "(AC 1 Hz)" };
                 Assert.Equal(domains, PaneTitles(viewer).Select(t => domains.Single(t.Contains)));
@@ -107,16 +100,16 @@ namespace Tests.ViewerEvents
 
                 // The transient shows its waveform; the swell after it has no data and is skipped.
                 next.PerformClick();
-                Assert.Equal("6/11", Named<Label>(viewer, "ea_currEventLabel").Text);
+                Assert.Equal("6/11", ViewerHarness.Named<Label>(viewer, "ea_currEventLabel").Text);
                 Assert.Contains("(waveform)", Assert.Single(PaneTitles(viewer)));
                 Assert.False(next.Enabled);
 
                 // Without Auto the ticked views are drawn.
                 for (int i = 0; i < 3; i++)
-                    Named<Button>(viewer, "taPreviousButton").PerformClick();
-                Named<CheckBox>(viewer, "chkAuto").Checked = false;
-                Named<CheckBox>(viewer, "eaCurvCheckBox").Checked = true;
-                Named<Button>(viewer, "reDrawButton").PerformClick();
+                    ViewerHarness.Named<Button>(viewer, "taPreviousButton").PerformClick();
+                ViewerHarness.Named<CheckBox>(viewer, "chkAuto").Checked = false;
+                ViewerHarness.Named<CheckBox>(viewer, "eaCurvCheckBox").Checked = true;
+                ViewerHarness.Named<Button>(viewer, "reDrawButton").PerformClick();
                 Assert.Equal(2, PaneTitles(viewer).Count(t => t.Contains("(RMS)") || t.Contains("(waveform)")));
             }
             finally
@@ -129,7 +122,7 @@ namespace Tests.ViewerEvents
         public void EventLogOpensTheClickedEventFollowsTheMainWindowAndPrints()
         {
             MPQViewer viewer = Start();
-            Named<Button>(viewer, "showEventLogbutton").PerformClick();
+            ViewerHarness.Named<Button>(viewer, "showEventLogbutton").PerformClick();
             EventLogGrid log = Application.OpenForms.OfType<EventLogGrid>().Single();
             try
             {
@@ -140,11 +133,11 @@ namespace Tests.ViewerEvents
 
                 view.FocusedRowHandle = Rows(view).FindIndex(r => ((EventView)r).GetEvent().EventId == 3);
                 ClickFocusedCell(grid, null);
-                Assert.Equal("4/11", Named<Label>(viewer, "ea_currEventLabel").Text);
-                Assert.Equal("Trig channel", Named<Label>(log, "label_2").Text);
-                Assert.Equal("2", Named<Label>(log, "label_data_2").Text);
+                Assert.Equal("4/11", ViewerHarness.Named<Label>(viewer, "ea_currEventLabel").Text);
+                Assert.Equal("Trig channel", ViewerHarness.Named<Label>(log, "label_2").Text);
+                Assert.Equal("2", ViewerHarness.Named<Label>(log, "label_data_2").Text);
 
-                Named<Button>(viewer, "taNextButton").PerformClick();
+                ViewerHarness.Named<Button>(viewer, "taNextButton").PerformClick();
                 Assert.Equal(4, ((EventView)view.GetFocusedRow()).GetEvent().EventId);
 
                 // Loading the file again keeps one Print/Export item.
@@ -168,7 +161,7 @@ namespace Tests.ViewerEvents
                 File.Copy(t, Path.Combine(ReportManager.TemplateDir, Path.GetFileName(t)), true);
 
             MPQViewer viewer = Start();
-            Named<Button>(viewer, "btnReportLog").PerformClick();
+            ViewerHarness.Named<Button>(viewer, "btnReportLog").PerformClick();
             ReportLogGrid reports = Application.OpenForms.OfType<ReportLogGrid>().Single();
             try
             {

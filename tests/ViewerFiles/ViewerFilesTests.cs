@@ -33,21 +33,14 @@ namespace Tests.ViewerFiles
         static readonly string TabsPath = Path.Combine(Bin, "data", "ZalraNo", "tabs.mpq");
         static readonly MPQ Tabs = MPQParser.ParseMPQFile(new MemoryStream(File.ReadAllBytes(TabsPath)));
 
-        static ApplicationSettingsBase Settings()
+        /// <summary>The viewer on a file, with no saved channels (the designer's ticks).</summary>
+        static MPQViewer Start(string path, bool independentApp = true, bool overview = false)
         {
-            return (ApplicationSettingsBase)typeof(MPQViewer).Assembly.GetType("TeldaVo.Properties.Settings").GetProperty("Default").GetValue(null, null);
-        }
-
-        /// <summary>The viewer on a file; the saved channels are set to the given ones (none: the designer's ticks) unless null.</summary>
-        static MPQViewer Start(string path, bool independentApp = true, bool overview = false, string channels = "")
-        {
-            if (channels != null)
-                Settings()["ChannelsToView"] = channels;
+            ViewerHarness.Settings()["ChannelsToView"] = "";
             AnalyzeControler.CombineU_I = AnalyzeControler.ShowMaxMinLines = false;
-            Settings()["OpenOverviewOnLoad"] = overview;
-            Settings()["ClearLtdChkBoxesOnFileLoad"] = false;
-            Settings()["SaveChannelsToView"] = true;
-            AnalyzeControler.Mpq = null;
+            ViewerHarness.Settings()["OpenOverviewOnLoad"] = overview;
+            ViewerHarness.Settings()["ClearLtdChkBoxesOnFileLoad"] = false;
+            ViewerHarness.Settings()["SaveChannelsToView"] = true;
             return ViewerHarness.Start(path, independentApp);
         }
 
@@ -56,11 +49,6 @@ namespace Tests.ViewerFiles
             string dir = Path.Combine(Path.GetTempPath(), "viewerfiles_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
-        }
-
-        static T Named<T>(Control c, string name) where T : Control
-        {
-            return ViewerHarness.Find<T>(c, x => x.Name == name);
         }
 
         static CheckBox Box(MPQViewer viewer, string tag)
@@ -77,8 +65,8 @@ namespace Tests.ViewerFiles
         /// <summary>Redraws the long-time data charts (on a tab other than the events one).</summary>
         static void ReDraw(MPQViewer viewer)
         {
-            Named<TabControl>(viewer, "tabControl1").SelectedTab = Named<TabPage>(viewer, "frequencyTabPage");
-            Named<Button>(viewer, "reDrawButton").PerformClick();
+            ViewerHarness.Named<TabControl>(viewer, "tabControl1").SelectedTab = ViewerHarness.Named<TabPage>(viewer, "frequencyTabPage");
+            ViewerHarness.Named<Button>(viewer, "reDrawButton").PerformClick();
             Application.DoEvents();
         }
 
@@ -163,12 +151,12 @@ namespace Tests.ViewerFiles
             {
                 Assert.Contains("Unable to load data", Assert.IsType<ErrorForm>(shown[1]).InfoMessage);
                 // Nothing loaded: the tabs stay off, "Load data" takes the next file.
-                Assert.False(Named<Panel>(viewer, "rightPanel").Enabled);
-                Button load = Named<Button>(viewer, "loadDataButton");
+                Assert.False(ViewerHarness.Named<Panel>(viewer, "rightPanel").Enabled);
+                Button load = ViewerHarness.Named<Button>(viewer, "loadDataButton");
                 Answering(load.PerformClick, d => Pick(d, TabsPath));
-                Assert.True(Named<Panel>(viewer, "rightPanel").Enabled);
+                Assert.True(ViewerHarness.Named<Panel>(viewer, "rightPanel").Enabled);
                 Assert.Equal(Tabs.LongTimeDataCollection.Keys.OrderBy(k => k), AnalyzeControler.Mpq.LongTimeDataCollection.Keys.OrderBy(k => k));
-                Assert.EndsWith("tabs.mpq", Named<System.Windows.Forms.Label>(viewer, "fileNameLabel").Text);
+                Assert.EndsWith("tabs.mpq", ViewerHarness.Named<System.Windows.Forms.Label>(viewer, "fileNameLabel").Text);
 
                 // A damaged file after it: the message, and the loaded measurement stays.
                 MPQ loaded = AnalyzeControler.Mpq;
@@ -216,8 +204,8 @@ namespace Tests.ViewerFiles
             {
                 Answering(Menu(viewer, "pqdifToolStripMenuItem").PerformClick, d => Pick(d, Path.Combine(dir, "site.mpq")), Close);
                 Assert.True(File.Exists(Path.Combine(dir, "site.pqd")));
-                Answering(Named<Button>(viewer, "loadDataButton").PerformClick, d => Pick(d, Path.Combine(dir, "site.pqd")));
-                Assert.EndsWith("site_generated.mpq", Named<System.Windows.Forms.Label>(viewer, "fileNameLabel").Text);
+                Answering(ViewerHarness.Named<Button>(viewer, "loadDataButton").PerformClick, d => Pick(d, Path.Combine(dir, "site.pqd")));
+                Assert.EndsWith("site_generated.mpq", ViewerHarness.Named<System.Windows.Forms.Label>(viewer, "fileNameLabel").Text);
                 Assert.Equal(Values(Tabs, "0012", 0), Values(AnalyzeControler.Mpq, "0012", 0));
                 Assert.Equal(Tabs.LongTimeDataCollection.Count, AnalyzeControler.Mpq.LongTimeDataCollection.Count);
             }
@@ -233,7 +221,7 @@ namespace Tests.ViewerFiles
             MPQViewer viewer = Start(TabsPath);
             try
             {
-                Named<Button>(viewer, "unselectAllButton").PerformClick();
+                ViewerHarness.Named<Button>(viewer, "unselectAllButton").PerformClick();
                 foreach (string tag in new[] { "VC_U1_AVG", "VC_I2_MAX", "PO_P1", "PO_COS1", "FL_U1_PLT", "FL_U2_IFL", "HM_I1_THD", "UB_NEG", "GI_mean1", "FR_U1" })
                     Box(viewer, tag).Checked = true;
                 ViewerHarness.Find<Button>(viewer, b => "VC_U1_COLOR".Equals(b.Tag)).BackColor = Color.Teal;
@@ -265,7 +253,7 @@ namespace Tests.ViewerFiles
                     Control page = colour;
                     while (!(page is TabPage))
                         page = page.Parent;
-                    Named<TabControl>(viewer, "tabControl1").SelectedTab = (TabPage)page;
+                    ViewerHarness.Named<TabControl>(viewer, "tabControl1").SelectedTab = (TabPage)page;
                     Assert.Equal("Color", Answering(colour.PerformClick, Close)[0].Text);
                 }
             }
@@ -282,7 +270,7 @@ namespace Tests.ViewerFiles
             MPQ sample = ViewerHarness.ParseSample();
             try
             {
-                Named<Button>(viewer, "unselectAllButton").PerformClick();
+                ViewerHarness.Named<Button>(viewer, "unselectAllButton").PerformClick();
                 foreach (string tag in new[] { "VC_U1_AVG", "VC_I1_AVG", "FR_U1" })
                     Box(viewer, tag).Checked = true;
                 viewer.checkBoxShowFlaggedValues.Checked = false;
@@ -291,7 +279,7 @@ namespace Tests.ViewerFiles
                 Assert.Single(Pane(viewer, ChartModel.ChartType.FREQUENCY).CurveList);
 
                 // U and I in one pane (I on Y2); the flagged frequency value (the 11th) circled; min and max lines.
-                Named<CheckBox>(viewer, "chkCombine_U_I").Checked = true;
+                ViewerHarness.Named<CheckBox>(viewer, "chkCombine_U_I").Checked = true;
                 viewer.checkBoxShowFlaggedValues.Checked = true;
                 viewer.checkBox_ShowMinMaxLines.Checked = true;
                 ReDraw(viewer);
@@ -305,27 +293,27 @@ namespace Tests.ViewerFiles
                 Assert.Equal(new[] { values.Max(), values.Max() }, Ys(frequency.CurveList["MAX"]));
 
                 // Harmonic 3 of U1 in volts, once "in per cent of the fundamental" is off; the fundamental can then be ticked.
-                Named<TabControl>(viewer, "tabControl1").SelectedTab = Named<TabPage>(viewer, "harmonicsTabPage");
-                Named<Button>(viewer, "btnIndHarm").PerformClick();
+                ViewerHarness.Named<TabControl>(viewer, "tabControl1").SelectedTab = ViewerHarness.Named<TabPage>(viewer, "harmonicsTabPage");
+                ViewerHarness.Named<Button>(viewer, "btnIndHarm").PerformClick();
                 IndividualHarm harm = Application.OpenForms.OfType<IndividualHarm>().Single(f => f.Type == IndividualHarm.HarmonicType.IND_HARM && f.Visible);
                 List<List<Panel>> grid = (List<List<Panel>>)typeof(IndividualHarm).GetField("harmsToDisplayGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(harm);
                 ((CheckBox)grid[0][3].Controls[1]).Checked = true;
                 harm.Hide();
-                Named<CheckBox>(viewer, "harmInPercCheckBox").Checked = false;
+                ViewerHarness.Named<CheckBox>(viewer, "harmInPercCheckBox").Checked = false;
                 ReDraw(viewer);
                 Assert.Equal(Values(sample, "000C", 2), Ys(Pane(viewer, ChartModel.ChartType.HARMONICS).CurveList["U1 3"]));
                 Assert.True(grid[0][1].Controls[1].Enabled);
 
                 // Unselect all clears the channels (not the options): an empty chart.
-                Named<Button>(viewer, "unselectAllButton").PerformClick();
+                ViewerHarness.Named<Button>(viewer, "unselectAllButton").PerformClick();
                 ReDraw(viewer);
                 Assert.Empty(viewer.zedGraphControl.MasterPane.PaneList.Single().CurveList);
                 Assert.True(viewer.checkBox_ShowMinMaxLines.Checked);
             }
             finally
             {
-                Named<CheckBox>(viewer, "harmInPercCheckBox").Checked = true;
-                Named<CheckBox>(viewer, "chkCombine_U_I").Checked = false;
+                ViewerHarness.Named<CheckBox>(viewer, "harmInPercCheckBox").Checked = true;
+                ViewerHarness.Named<CheckBox>(viewer, "chkCombine_U_I").Checked = false;
                 viewer.checkBox_ShowMinMaxLines.Checked = false;
                 viewer.Close();
             }
@@ -337,10 +325,10 @@ namespace Tests.ViewerFiles
             MPQViewer viewer = Start(TabsPath);
             try
             {
-                Named<Button>(viewer, "unselectAllButton").PerformClick();
+                ViewerHarness.Named<Button>(viewer, "unselectAllButton").PerformClick();
                 Box(viewer, "VC_U1_AVG").Checked = Box(viewer, "FR_U1").Checked = viewer.checkBox_ShowNormLimits.Checked = true;
                 // The file's own norm first, then those of norm_reports (EIFS 2011 named 2013); the file's nominal voltage.
-                ComboBox norms = Named<ComboBox>(viewer, "comboBoxNorm");
+                ComboBox norms = ViewerHarness.Named<ComboBox>(viewer, "comboBoxNorm");
                 string[] names = norms.Items.Cast<string>().ToArray();
                 Assert.EndsWith("(EN 50160 LV)", names[0]);
                 Assert.Equal(new[] { "EIFS 2013 1KV 36KV", "EIFS 2013 36KV 45KV", "EIFS 2013 OVER 45KV", "EIFS 2013 UNDER 1KV", "EN 50160 LV" }, names.Skip(1).OrderBy(n => n));
@@ -372,8 +360,8 @@ namespace Tests.ViewerFiles
             MPQViewer viewer = Start(ViewerHarness.SamplePath);
             try
             {
-                Answering(Named<Button>(viewer, "loadDataButton").PerformClick, d => Pick(d, TabsPath));
-                Named<Button>(viewer, "unselectAllButton").PerformClick();
+                Answering(ViewerHarness.Named<Button>(viewer, "loadDataButton").PerformClick, d => Pick(d, TabsPath));
+                ViewerHarness.Named<Button>(viewer, "unselectAllButton").PerformClick();
                 Box(viewer, "VC_U1_AVG").Checked = true;
                 ReDraw(viewer);
 
@@ -390,9 +378,9 @@ namespace Tests.ViewerFiles
                     return Application.OpenForms.OfType<GraphComment>().Single();
                 };
                 GraphComment comment = openComment();
-                Named<TextBox>(comment, "textBox1").Text = "Feeder switched";
-                Named<TextBox>(comment, "textBox2").Text = "at noon";
-                Named<Button>(comment, "button1").PerformClick();
+                ViewerHarness.Named<TextBox>(comment, "textBox1").Text = "Feeder switched";
+                ViewerHarness.Named<TextBox>(comment, "textBox2").Text = "at noon";
+                ViewerHarness.Named<Button>(comment, "button1").PerformClick();
                 Application.DoEvents();
                 string text = "Feeder switched" + Environment.NewLine + "at noon";
                 Assert.Equal(text, ((TextObj)chart.MasterPane.PaneList[0].GraphObjList["COMMENT"]).Text);
@@ -402,7 +390,7 @@ namespace Tests.ViewerFiles
                 viewer.LoadDataFromFile(saved);
                 Assert.Equal(text, ((TextObj)chart.MasterPane.PaneList[0].GraphObjList["COMMENT"]).Text);
                 using (GraphComment edit = openComment())
-                    Assert.Equal("at noon", Named<TextBox>(edit, "textBox2").Text);
+                    Assert.Equal("at noon", ViewerHarness.Named<TextBox>(edit, "textBox2").Text);
             }
             finally
             {
@@ -425,12 +413,12 @@ namespace Tests.ViewerFiles
                 ConfigurationForm settings = Application.OpenForms.OfType<ConfigurationForm>().Single(f => f.Visible);
                 ViewerHarness.Find<CheckBox>(settings, c => c.Text.Contains("overview")).Checked = false;
                 ViewerHarness.Find<Button>(settings, b => b.Text == AppTextsCalrevel.OK).PerformClick();
-                Settings().Reload();
-                Assert.False((bool)Settings()["OpenOverviewOnLoad"]);
+                ViewerHarness.Settings().Reload();
+                Assert.False((bool)ViewerHarness.Settings()["OpenOverviewOnLoad"]);
                 viewer.LoadDataFromFile(TabsPath);
                 Assert.DoesNotContain(Application.OpenForms.OfType<MPQ_OverView>(), f => f.Visible && f.Owner == viewer);
 
-                Named<Button>(viewer, "buttonSummary").PerformClick();
+                ViewerHarness.Named<Button>(viewer, "buttonSummary").PerformClick();
                 overview = Application.OpenForms.OfType<MPQ_OverView>().Single(f => f.Visible && f.Owner == viewer);
                 Assert.Contains(ViewerHarness.Find<ListView>(overview, l => true).Items.Cast<ListViewItem>(),
                     i => i.Text == AppTextsCalrevel.LONG_TIME_DATA && i.SubItems[1].Text == "14");
@@ -442,10 +430,10 @@ namespace Tests.ViewerFiles
         }
 
         [Fact]
-        public void TheChosenLanguageAppliesAtTheNextStartAndExitSavesTheTickedChannels()
+        public void TheChosenLanguageAppliesAtTheNextStartAfterExit()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
-            Settings()["Language"] = "en-US";
+            ViewerHarness.Settings()["Language"] = "en-US";
             MPQViewer viewer = Start(ViewerHarness.SamplePath);
             try
             {
@@ -456,22 +444,18 @@ namespace Tests.ViewerFiles
                 ViewerHarness.Find<Button>(language, b => b.Text == AppTextsCalrevel.OK).PerformClick();
                 Assert.Equal("en-US", Thread.CurrentThread.CurrentCulture.Name);
 
-                Named<Button>(viewer, "unselectAllButton").PerformClick();
-                Box(viewer, "FR_U1").Checked = true;
                 Menu(viewer, "exitToolStripMenuItem").PerformClick();
                 Assert.True(viewer.IsDisposed);
 
-                viewer = Start(ViewerHarness.SamplePath, true, false, null);
+                viewer = Start(ViewerHarness.SamplePath);
                 Assert.Equal("sv-SE", Thread.CurrentThread.CurrentCulture.Name);
                 Assert.Equal("sv-SE", Thread.CurrentThread.CurrentUICulture.Name);
-                Assert.True(Box(viewer, "FR_U1").Checked);
-                Assert.False(Box(viewer, "VC_U1_AVG").Checked);
             }
             finally
             {
                 viewer.Close();
-                Settings()["Language"] = "en-US";
-                Settings().Save();
+                ViewerHarness.Settings()["Language"] = "en-US";
+                ViewerHarness.Settings().Save();
                 Thread.CurrentThread.CurrentCulture = culture;
                 Thread.CurrentThread.CurrentUICulture = uiCulture;
             }
@@ -480,7 +464,7 @@ namespace Tests.ViewerFiles
         [Fact]
         public void AHostShowsTheViewerWithoutMenuLoadsOpensAndDisablesThroughItsCallsAndClosingOnlyHides()
         {
-            Settings()["OpenOverviewOnLoad"] = true;
+            ViewerHarness.Settings()["OpenOverviewOnLoad"] = true;
             MPQViewer viewer = Start("fulhack_avoidloadingfile", false, true);
             try
             {
@@ -499,9 +483,9 @@ namespace Tests.ViewerFiles
 
                 viewer.DisableLongTimeDataTabs();
                 viewer.DisableNormLimitControls();
-                Assert.Null(Named<TabPage>(viewer, "voltageCurrentTabPage"));
-                Assert.False(Named<Button>(viewer, "btnReportLog").Enabled);
-                Assert.False(Named<ComboBox>(viewer, "comboBoxNorm").Visible);
+                Assert.Null(ViewerHarness.Named<TabPage>(viewer, "voltageCurrentTabPage"));
+                Assert.False(ViewerHarness.Named<Button>(viewer, "btnReportLog").Enabled);
+                Assert.False(ViewerHarness.Named<ComboBox>(viewer, "comboBoxNorm").Visible);
 
                 viewer.Close();
                 Assert.False(viewer.Visible);

@@ -32,34 +32,23 @@ namespace Tests.ViewerHarmonics
         static readonly string HarmonicsPath = Path.Combine(Path.GetDirectoryName(ViewerHarness.SamplePath), "harmonics.mpq");
         static readonly MPQ Data = MPQParser.ParseMPQFile(new MemoryStream(File.ReadAllBytes(HarmonicsPath)));
 
-        static ApplicationSettingsBase Settings()
-        {
-            return (ApplicationSettingsBase)typeof(MPQViewer).Assembly.GetType("TeldaVo.Properties.Settings").GetProperty("Default").GetValue(null, null);
-        }
-
         /// <summary>The viewer on harmonics.mpq, nothing selected (Unselect all), on the given tab.</summary>
         static MPQViewer Start(string tab)
         {
-            ApplicationSettingsBase settings = Settings();
+            ApplicationSettingsBase settings = ViewerHarness.Settings();
             settings["OpenOverviewOnLoad"] = false;
             settings["SaveChannelsToView"] = true;
             settings["ChannelsToView"] = "SHOW_FLAGS";
-            AnalyzeControler.Mpq = null;
             MPQViewer viewer = ViewerHarness.Start(HarmonicsPath);
-            Named<Button>(viewer, "unselectAllButton").PerformClick();
-            Named<TabControl>(viewer, "tabControl1").SelectedTab = Named<TabPage>(viewer, tab);
+            ViewerHarness.Named<Button>(viewer, "unselectAllButton").PerformClick();
+            ViewerHarness.Named<TabControl>(viewer, "tabControl1").SelectedTab = ViewerHarness.Named<TabPage>(viewer, tab);
             Application.DoEvents();
             return viewer;
         }
 
-        static T Named<T>(Control c, string name) where T : Control
-        {
-            return ViewerHarness.Find<T>(c, x => x.Name == name);
-        }
-
         static IndividualHarm Open(MPQViewer viewer, string button, IndividualHarm.HarmonicType type)
         {
-            Named<Button>(viewer, button).PerformClick();
+            ViewerHarness.Named<Button>(viewer, button).PerformClick();
             return Application.OpenForms.OfType<IndividualHarm>().Single(f => f.Type == type && f.Visible);
         }
 
@@ -116,10 +105,10 @@ namespace Tests.ViewerHarmonics
             try
             {
                 IndividualHarm harm = Open(viewer, "btnIndHarm", IndividualHarm.HarmonicType.IND_HARM);
-                Named<TextBox>(harm, "txtMaxEven").Text = "3";
-                Assert.False(Named<Button>(harm, "btnCheckEven").Enabled);
-                Named<TextBox>(harm, "txtMaxOdd").Text = "7";
-                Named<Button>(harm, "btnCheckOdd").PerformClick();
+                ViewerHarness.Named<TextBox>(harm, "txtMaxEven").Text = "3";
+                Assert.False(ViewerHarness.Named<Button>(harm, "btnCheckEven").Enabled);
+                ViewerHarness.Named<TextBox>(harm, "txtMaxOdd").Text = "7";
+                ViewerHarness.Named<Button>(harm, "btnCheckOdd").PerformClick();
                 Cell(harm, 2, 4).Checked = true;
                 // Odd harmonics 3..7 of all eight channels and the one ticked by hand; each cell shows a colour of its own.
                 List<int> ticked = Ticked(harm);
@@ -127,24 +116,24 @@ namespace Tests.ViewerHarmonics
                 List<Button> colours = ticked.Select(c => (Button)Cell(harm, c / 100, c % 100).Parent.Controls[0]).ToList();
                 Assert.All(colours, b => Assert.True(b.Visible));
                 Assert.Equal(colours.Count, colours.Select(b => b.BackColor).Where(c => c != Color.Transparent).Distinct().Count());
-                Named<Button>(harm, "btnClose").PerformClick();
+                ViewerHarness.Named<Button>(harm, "btnClose").PerformClick();
 
                 // Interharmonics: voltage channels only, even up to 4.
                 IndividualHarm inter = Open(viewer, "btnInterHarm", IndividualHarm.HarmonicType.INTERHARM);
-                Named<TextBox>(inter, "txtMaxEven").Text = "4";
-                Named<Button>(inter, "btnCheckEven").PerformClick();
+                ViewerHarness.Named<TextBox>(inter, "txtMaxEven").Text = "4";
+                ViewerHarness.Named<Button>(inter, "btnCheckEven").PerformClick();
                 Assert.Equal(Cells(Enumerable.Range(1, 4), 2, 4), Ticked(inter));
-                Named<Button>(inter, "btnClose").PerformClick();
+                ViewerHarness.Named<Button>(inter, "btnClose").PerformClick();
 
                 // Power harmonics: P and Q of phases 1..3 (P4 and Q4 are off), all up to 3.
                 IndividualHarm power = Open(viewer, "btnPowHarmonics", IndividualHarm.HarmonicType.POW_HARM);
-                Named<TextBox>(power, "txtMax_All").Text = "3";
-                Named<Button>(power, "btnCheckAll").PerformClick();
+                ViewerHarness.Named<TextBox>(power, "txtMax_All").Text = "3";
+                ViewerHarness.Named<Button>(power, "btnCheckAll").PerformClick();
                 Assert.Equal(Cells(new[] { 1, 2, 3, 5, 6, 7 }, 2, 3), Ticked(power));
-                Named<Button>(power, "btnClose").PerformClick();
+                ViewerHarness.Named<Button>(power, "btnClose").PerformClick();
 
                 ViewerHarness.Find<CheckBox>(viewer, c => "HM_U1_THD".Equals(c.Tag)).Checked = true;
-                Named<Button>(viewer, "reDrawButton").PerformClick();
+                ViewerHarness.Named<Button>(viewer, "reDrawButton").PerformClick();
 
                 // One extra pane per selection, in per cent of the fundamental (U up to 15 and I up to 7 per phase in the file).
                 GraphPane u = Pane(viewer.zedGraphControl, ChartModel.ChartType.HARMONICS);
@@ -168,8 +157,8 @@ namespace Tests.ViewerHarmonics
                 viewer.Close();
             }
             // Closing saves the individual harmonics with the ticked channels (THD U1).
-            Settings().Reload();
-            string[] saved = ((string)Settings()["ChannelsToView"]).Split(';');
+            ViewerHarness.Settings().Reload();
+            string[] saved = ((string)ViewerHarness.Settings()["ChannelsToView"]).Split(';');
             string[] names = { "", "U1", "U2", "U3", "U4", "I1", "I2", "I3", "I4" };
             Assert.Equal(Cells(Enumerable.Range(1, 8), 3, 5, 7).Select(c => "INDH_" + names[c / 100] + "_" + c % 100).Concat(new[] { "INDH_U2_4" }).OrderBy(s => s),
                 saved.Where(s => s.StartsWith("INDH_")).OrderBy(s => s));
@@ -184,7 +173,7 @@ namespace Tests.ViewerHarmonics
             try
             {
                 FieldInfo text = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm").GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                Button open = Named<Button>(viewer, "btnHarmSliderU");
+                Button open = ViewerHarness.Named<Button>(viewer, "btnHarmSliderU");
                 // Without a ticked THD U box and a harmonic selection: the code's message, no window.
                 string message = ViewerHarness.WhileModal(() => open.PerformClick(), f => (string)text.GetValue(f));
                 Assert.Equal(new ResourceManager("TeldaVo.AppTexts_TeldaVo", typeof(MPQViewer).Assembly).GetString("SELECT_THD_HARM_FIRST"), message);
@@ -196,17 +185,17 @@ namespace Tests.ViewerHarmonics
                 Cell(harm, 1, 3).Checked = true;
                 Cell(harm, 2, 5).Checked = true;
                 Cell(harm, 1, 16).Checked = true;    // beyond the 15 harmonics a phase the file holds: no bar
-                Named<Button>(harm, "btnClose").PerformClick();
+                ViewerHarness.Named<Button>(harm, "btnClose").PerformClick();
                 Assert.Null(ViewerHarness.WhileModal(() => open.PerformClick(), f => "modal"));
                 Assert.True(slider.Visible);
 
-                ZedGraphControl curve = Named<ZedGraphControl>(slider, "zedCurve");
+                ZedGraphControl curve = ViewerHarness.Named<ZedGraphControl>(slider, "zedCurve");
                 AssertPoints(Values("0005", 1), curve.GraphPane.CurveList["U2 THD"]);
-                Named<TrackBar>(slider, "slider").Value = 3;
+                ViewerHarness.Named<TrackBar>(slider, "slider").Value = 3;
                 // The THD values at the slider's time are written on the curve; the bars are the harmonics at that time.
                 Assert.Equal(new[] { Values("0005", 0)[3], Values("0005", 1)[3] }.Select(v => v.ToString("N", Parser.NfiView)),
                     curve.GraphPane.GraphObjList.OfType<TextObj>().Select(t => t.Text));
-                GraphPane bars = Named<ZedGraphControl>(slider, "zedBars").GraphPane;
+                GraphPane bars = ViewerHarness.Named<ZedGraphControl>(slider, "zedBars").GraphPane;
                 Assert.Equal(new[] { "3 (U1)", "5 (U2)" }, bars.XAxis.Scale.TextLabels);
                 Assert.Equal(new[] { Percent("000C", 2, 0)[3], 0 }, Ys(bars.CurveList["U1"]));
                 Assert.Equal(new[] { 0, Percent("000C", 15 + 4, 15)[3] }, Ys(bars.CurveList["U2"]));
@@ -222,13 +211,13 @@ namespace Tests.ViewerHarmonics
         public void EnergySummaryGivesHoursDaysMonthsAndYearsSumsTheSelectedRowsAndPrints()
         {
             MPQViewer viewer = Start("tabEnergy");
-            Named<Button>(viewer, "btnEnergySummary").PerformClick();
+            ViewerHarness.Named<Button>(viewer, "btnEnergySummary").PerformClick();
             Energy energy = Application.OpenForms.OfType<Energy>().Single();
             try
             {
                 GridControl grid = ViewerHarness.Find<GridControl>(energy, g => true);
                 GridView view = (GridView)grid.MainView;
-                ComboBoxEdit period = Named<ComboBoxEdit>(energy, "cmbPeriod");
+                ComboBoxEdit period = ViewerHarness.Named<ComboBoxEdit>(energy, "cmbPeriod");
                 double[] ai = Values("001A", 0), re = Values("001A", 3);
                 // Energy in a day (hour 0 of 29 Dec is value 1 to value 2) and in the days from one to another.
                 Func<double[], int, int, double> used = (v, from, to) => v[1 + 24 * to] - v[1 + 24 * from];
@@ -247,8 +236,8 @@ namespace Tests.ViewerHarmonics
                 DataGridView rows = ViewerHarness.Find<DataGridView>(grid, g => true);
                 rows.ClearSelection();
                 rows.Rows[1].Selected = rows.Rows[3].Selected = true;
-                Assert.Equal(used(ai, 1, 2) + used(ai, 3, 4), (double)Named<TextEdit>(energy, "txtActiveImp").EditValue, 6);
-                Assert.Equal(used(re, 1, 2) + used(re, 3, 4), (double)Named<TextEdit>(energy, "txtReactExp").EditValue, 6);
+                Assert.Equal(used(ai, 1, 2) + used(ai, 3, 4), (double)ViewerHarness.Named<TextEdit>(energy, "txtActiveImp").EditValue, 6);
+                Assert.Equal(used(re, 1, 2) + used(re, 3, 4), (double)ViewerHarness.Named<TextEdit>(energy, "txtReactExp").EditValue, 6);
 
                 period.SelectedIndex = 2;
                 Assert.Equal(new[] { used(ai, 0, 3), used(ai, 3, 4) }.Select(v => Math.Round(v, 6)), Rows(view).Select(m => Math.Round(m.ActiveImported, 6)));
@@ -282,7 +271,7 @@ namespace Tests.ViewerHarmonics
             {
                 foreach (string tag in new[] { "EN_A_I", "EN_A_E", "EN_R_I", "EN_R_E" })
                     ViewerHarness.Find<CheckBox>(viewer, c => tag.Equals(c.Tag)).Checked = true;
-                Named<TabControl>(viewer, "tabControl1").SelectedTab = Named<TabPage>(viewer, "tabEnergy");
+                ViewerHarness.Named<TabControl>(viewer, "tabControl1").SelectedTab = ViewerHarness.Named<TabPage>(viewer, "tabEnergy");
                 Application.DoEvents();
 
                 GraphPane pane = Pane(viewer.zedGraphControl, ChartModel.ChartType.ENERGY);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Tests.Viewer;
 using Xunit;
 using ZalraNo;
 using ZalraNo.Model;
@@ -14,7 +15,7 @@ namespace Tests.ZalraNo
         [Fact]
         public void LtdHelperFindsEachKindOfSeries()
         {
-            MPQ mpq = MpqParserTests.ParseSample();
+            MPQ mpq = ViewerHarness.ParseSample();
             LtdHelper helper = mpq.LongTimeDataHelper;
 
             Assert.Equal("0001", helper.Voltage.Id);
@@ -26,24 +27,20 @@ namespace Tests.ZalraNo
             Assert.Null(helper.Plt);
             Assert.Null(helper.InterHarmonics);
             Assert.Equal(6.9, helper.IndHarmonics_U.GetChannelData_IndHarm_U("U2", 5).Values[0], 3);
-        }
 
-        [Fact]
-        public void LtdHelperTellsPstFromPltOnTwoPhaseMeters()
-        {
-            MPQ mpq = new MPQ();
+            // Two-phase meters store Pst and Plt under their own ids.
+            MPQ twoPhase = new MPQ();
             DateTime start = new DateTime(2024, 3, 5);
-            mpq.LongTimeDataCollection.Add("0032", new LongTimeData("0032", 600, start, LongTimeData.LtdValueType.SINGLE, 3));
-            mpq.LongTimeDataCollection.Add("0033", new LongTimeData("0033", 7200, start, LongTimeData.LtdValueType.SINGLE, 3));
-
-            Assert.Equal("0032", mpq.LongTimeDataHelper.Pst.Id);
-            Assert.Equal("0033", mpq.LongTimeDataHelper.Plt.Id);
+            twoPhase.LongTimeDataCollection.Add("0032", new LongTimeData("0032", 600, start, LongTimeData.LtdValueType.SINGLE, 3));
+            twoPhase.LongTimeDataCollection.Add("0033", new LongTimeData("0033", 7200, start, LongTimeData.LtdValueType.SINGLE, 3));
+            Assert.Equal("0032", twoPhase.LongTimeDataHelper.Pst.Id);
+            Assert.Equal("0033", twoPhase.LongTimeDataHelper.Plt.Id);
         }
 
         [Fact]
         public void TrimToCutsWholeSamplesToTheWindow()
         {
-            LongTimeData voltage = MpqParserTests.ParseSample().LongTimeDataCollection["0001"];
+            LongTimeData voltage = ViewerHarness.ParseSample().LongTimeDataCollection["0001"];
             DateTime start = voltage.StartTime.AddHours(5);
 
             LongTimeData trimmed = LongTimeData.TrimTo(voltage, start.AddMinutes(-30), start.AddHours(5));
@@ -58,7 +55,7 @@ namespace Tests.ZalraNo
         [Fact]
         public void EnergyGivesHourValuesForEachFullDay()
         {
-            LongTimeData energy = MpqParserTests.ParseSample().LongTimeDataCollection[LongTimeData.ID_ENERGY];
+            LongTimeData energy = ViewerHarness.ParseSample().LongTimeDataCollection[LongTimeData.ID_ENERGY];
 
             List<OneDayHourValues> days = LongTimeData.EnergyToHourValues(energy);
 

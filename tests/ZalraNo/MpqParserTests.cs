@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Tests.Viewer;
 using Xunit;
 using ZalraNo.Model.Event;
 using ZalraNo.Parsing;
@@ -14,17 +15,11 @@ namespace Tests.ZalraNo
     public class MpqParserTests
     {
         internal static readonly string Dir = Path.GetDirectoryName(typeof(MpqParserTests).Assembly.Location);
-        internal static readonly string SamplePath = Path.Combine(Dir, "data", "ZalraNo", "sample.mpq");
 
         const string Overview = "<mpq2>\n\t<model>PQ100</model>\n\t<SN>0508013300</SN>\n\t<NrOfSags>1</NrOfSags>\n" +
             "\t<NrOfSwells>+1.000E+00</NrOfSwells>\n\t<DSPVersion>1.4.2</DSPVersion>\n" +
             "\t<EVENT_COMMENTS>\n\t\t<C_0002>Sag on feeder \\u00C6</C_0002>\n\t</EVENT_COMMENTS>\n" +
             "\t<LTD_COMMENTS>\n\t\t<FREQUENCY>Stable</FREQUENCY>\n\t</LTD_COMMENTS>\n</mpq2>\n";
-
-        internal static MPQ ParseSample()
-        {
-            return MPQParser.ParseMPQFile(new MemoryStream(File.ReadAllBytes(SamplePath)));
-        }
 
         static byte[] Latin1(string s)
         {
@@ -34,7 +29,7 @@ namespace Tests.ZalraNo
         [Fact]
         public void ParsesEventsDataReportsConfigurationAndLongTimeData()
         {
-            MPQ mpq = ParseSample();
+            MPQ mpq = ViewerHarness.ParseSample();
 
             Assert.False(mpq.HasOverview);
             Assert.Equal("0508013300", mpq.SerialNumber);
@@ -79,7 +74,7 @@ namespace Tests.ZalraNo
         [Fact]
         public void ParsesTheXmlOverviewInFrontOfTheBody()
         {
-            byte[] file = Latin1(Overview).Concat(File.ReadAllBytes(SamplePath)).ToArray();
+            byte[] file = Latin1(Overview).Concat(File.ReadAllBytes(ViewerHarness.SamplePath)).ToArray();
 
             MPQ overview = MPQParser.ParseOverView(new MemoryStream(file));
             Assert.True(overview.HasOverview);
@@ -100,7 +95,7 @@ namespace Tests.ZalraNo
         [Fact]
         public void DamagedFileGivesTheParsersError()
         {
-            string text = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(SamplePath));
+            string text = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(ViewerHarness.SamplePath));
             // The waveform block of the sag declares more bytes than the file holds.
             byte[] damaged = Latin1(text.Replace("0002\n01\n00000780\n", "0002\n01\n7fffffff\n"));
 
@@ -115,8 +110,8 @@ namespace Tests.ZalraNo
             string file = Path.Combine(Path.GetTempPath(), "zalrano_comments_" + Guid.NewGuid().ToString("N") + ".mpq");
             try
             {
-                File.Copy(SamplePath, file);
-                MPQ mpq = ParseSample();
+                File.Copy(ViewerHarness.SamplePath, file);
+                MPQ mpq = ViewerHarness.ParseSample();
                 mpq.EventComments.Add(2, "Sag on feeder \u00C6");
                 mpq.LongTimeDataComments.Add("FREQUENCY", "Stable");
                 MPQParser.SaveOverview(mpq, file);
@@ -135,7 +130,7 @@ namespace Tests.ZalraNo
                 MPQ again = MPQParser.ParseMPQFile(new FileStream(file, FileMode.Open));
                 Assert.Equal(new[] { 3 }, again.EventComments.Keys.ToArray());
                 Assert.Equal("Stable", again.LongTimeDataComments["FREQUENCY"]);
-                Assert.Equal(File.ReadAllBytes(SamplePath), File.ReadAllBytes(file).Skip(File.ReadAllBytes(file).Length - File.ReadAllBytes(SamplePath).Length));
+                Assert.Equal(File.ReadAllBytes(ViewerHarness.SamplePath), File.ReadAllBytes(file).Skip(File.ReadAllBytes(file).Length - File.ReadAllBytes(ViewerHarness.SamplePath).Length));
             }
             finally
             {
@@ -146,7 +141,7 @@ namespace Tests.ZalraNo
         [Fact]
         public void EventWrittenInMpqFormatParsesBack()
         {
-            Event sag = ParseSample().Events[2];
+            Event sag = ViewerHarness.ParseSample().Events[2];
             MemoryStream written = new MemoryStream();
             Event.EventToMpq(sag, sag.Data, written);
 

@@ -20,9 +20,8 @@ namespace Tests.ZedGraph
         /// <summary>The viewer (as a hosted form) on the sample, the given channels ticked and drawn.</summary>
         static MPQViewer OpenOn(params string[] tags)
         {
-            AnalyzeControler.Mpq = null;
             MPQViewer viewer = ViewerHarness.Start(ViewerHarness.SamplePath, false);
-            ViewerHarness.Find<Button>(viewer, b => b.Name == "unselectAllButton").PerformClick();
+            ViewerHarness.Named<Button>(viewer, "unselectAllButton").PerformClick();
             foreach (string tag in tags)
                 ViewerHarness.Find<CheckBox>(viewer, c => tag.Equals(c.Tag)).Checked = true;
             ViewerHarness.Find<TabControl>(viewer, c => true).SelectedTab = (TabPage)ViewerHarness.Find<CheckBox>(viewer, c => tags[0].Equals(c.Tag)).Parent.Parent;
@@ -32,7 +31,7 @@ namespace Tests.ZedGraph
 
         static void ReDraw(MPQViewer viewer)
         {
-            ViewerHarness.Find<Button>(viewer, b => b.Name == "reDrawButton").PerformClick();
+            ViewerHarness.Named<Button>(viewer, "reDrawButton").PerformClick();
             Application.DoEvents();
         }
 

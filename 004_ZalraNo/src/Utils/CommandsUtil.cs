@@ -4,7 +4,6 @@ using System.Text;
 using System.Diagnostics;
 using System.Collections.Generic;
 
-
 namespace ZalraNo.Utils
 {
     // Handles conversion from raw device data into user readable values

@@ -15,7 +15,6 @@ namespace TeldaVo
     public class LanguageForm : Form
     {
         private ComboBox cmbLanguage = new ComboBox();
-        private Label lblNote = new Label();
         private Button btnOk = new Button();
         private Button btnCancel = new Button();
 
@@ -32,19 +31,17 @@ namespace TeldaVo
                     cmbLanguage.SelectedItem = culture;
             }
             cmbLanguage.SetBounds(12, 12, 300, 21);
-            lblNote.Text = "The language is used from the next start.";
-            lblNote.SetBounds(12, 40, 300, 20);
             btnOk.Text = AppTextsCalrevel.OK;
-            btnOk.SetBounds(156, 68, 75, 25);
+            btnOk.SetBounds(156, 44, 75, 25);
             btnOk.Click += new EventHandler(btnOk_Click);
             btnCancel.Text = AppTextsCalrevel.CANCEL;
-            btnCancel.SetBounds(237, 68, 75, 25);
+            btnCancel.SetBounds(237, 44, 75, 25);
             btnCancel.Click += delegate { Close(); };
-            Controls.AddRange(new Control[] { cmbLanguage, lblNote, btnOk, btnCancel });
+            Controls.AddRange(new Control[] { cmbLanguage, btnOk, btnCancel });
             AcceptButton = btnOk;
             CancelButton = btnCancel;
             Text = AppTextsCalrevel.LANGUAGE;
-            ClientSize = new Size(324, 105);
+            ClientSize = new Size(324, 81);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = false;
             StartPosition = FormStartPosition.CenterParent;

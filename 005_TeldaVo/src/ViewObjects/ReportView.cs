@@ -1,4 +1,3 @@
-
 namespace TeldaVo.ViewObjects
 {
     /// <summary>
