@@ -131,6 +131,18 @@ namespace Tests.ViewerEvents
                 // Events of the types shown for this meter: no system events, no reports.
                 Assert.Equal(new[] { 2, 3, 4, 5, 6, 7 }, Rows(view).Select(r => ((EventView)r).GetEvent().EventId).OrderBy(id => id));
 
+                // A sag's details: each value under its caption (TeldaVo.Utils.AppTexts).
+                view.FocusedRowHandle = Rows(view).FindIndex(r => ((EventView)r).GetEvent().EventId == 2);
+                ClickFocusedCell(grid, null);
+                Event sag = ((EventView)view.GetFocusedRow()).GetEvent();
+                string[] rows = Enumerable.Range(2, 8).Select(i => ViewerHarness.Named<Label>(log, "label_" + i).Text + "=" + ViewerHarness.Named<Label>(log, "label_data_" + i).Text).ToArray();
+                Assert.Equal(new[] { "Trig phase=3", "Duration=" + sag.DisplayDuration, "Voltage=184", "% of Unom=80", "Nominal Voltage=230", "=", "=", "Direction=" + AppTextsCalrevel.UPSTREAM }, rows);
+
+                // A failed report's items (the log lists no reports, OpenEventInfo shows any event).
+                log.OpenEventInfo(AnalyzeControler.Mpq.Events[9]);     // type 051
+                Assert.Equal("Voltage Variations=Report Failed", ViewerHarness.Named<Label>(log, "label_2").Text + "=" + ViewerHarness.Named<Label>(log, "label_data_2").Text);
+                Assert.Equal("Pst=Report Passed", ViewerHarness.Named<Label>(log, "label_9").Text + "=" + ViewerHarness.Named<Label>(log, "label_data_9").Text);
+
                 view.FocusedRowHandle = Rows(view).FindIndex(r => ((EventView)r).GetEvent().EventId == 3);
                 ClickFocusedCell(grid, null);
                 Assert.Equal("4/11", ViewerHarness.Named<Label>(viewer, "ea_currEventLabel").Text);
