@@ -371,7 +371,7 @@ namespace TeldaVo {
         private void txtActive_CustomDisplayText(object sender, CustomDisplayTextEventArgs e) {
             try {
                 string u = "Wh";
-                if (sender == this.txtReactive) {
+                if (sender == this.txtReactive || sender == this.txtReactExp) {
                     u = "VArh";
                 }
                 // A value that is not a double, such as null before the first selection, falls

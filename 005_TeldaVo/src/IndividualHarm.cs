@@ -70,7 +70,7 @@ namespace TeldaVo
             DoubleBuffered = true;
 
             Icon = Properties.Resources.Calrevel;
-            // Later checks override earlier ones, so IPPMode wins over CAMode.
+            // Later checks override earlier ones, so BELRANIXMode wins over CAMode.
             if (FormUtils.CAMode)
             {
                 Icon = Properties.Resources.CAIxralin;

@@ -238,6 +238,7 @@ namespace Tests.ViewerHarmonics
                 rows.Rows[1].Selected = rows.Rows[3].Selected = true;
                 Assert.Equal(used(ai, 1, 2) + used(ai, 3, 4), (double)ViewerHarness.Named<TextEdit>(energy, "txtActiveImp").EditValue, 6);
                 Assert.Equal(used(re, 1, 2) + used(re, 3, 4), (double)ViewerHarness.Named<TextEdit>(energy, "txtReactExp").EditValue, 6);
+                Assert.EndsWith("VArh", ViewerHarness.Named<TextEdit>(energy, "txtReactExp").Text);
 
                 period.SelectedIndex = 2;
                 Assert.Equal(new[] { used(ai, 0, 3), used(ai, 3, 4) }.Select(v => Math.Round(v, 6)), Rows(view).Select(m => Math.Round(m.ActiveImported, 6)));

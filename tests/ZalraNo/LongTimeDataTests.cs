@@ -6,6 +6,7 @@ using Xunit;
 using ZalraNo;
 using ZalraNo.Model;
 using ZalraNo.Model.Event;
+using ZalraNo.Parsing;
 using ZalraNo.Utils;
 
 namespace Tests.ZalraNo
@@ -27,6 +28,9 @@ namespace Tests.ZalraNo
             Assert.Null(helper.Plt);
             Assert.Null(helper.InterHarmonics);
             Assert.Equal(6.9, helper.IndHarmonics_U.GetChannelData_IndHarm_U("U2", 5).Values[0], 3);
+            // A harmonic above those stored for a phase is not the next phase's first one.
+            LongTimeData harmonicsI = MPQParser.ParseMPQFile(new MemoryStream(File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(ViewerHarness.SamplePath), "harmonics.mpq")))).LongTimeDataCollection["0011"];
+            Assert.Null(harmonicsI.GetChannelData_IndHarm_I("I1", harmonicsI.DescriptionByte + 1));
 
             // Two-phase meters store Pst and Plt under their own ids.
             MPQ twoPhase = new MPQ();

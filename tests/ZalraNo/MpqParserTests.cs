@@ -36,6 +36,8 @@ namespace Tests.ZalraNo
             Assert.Equal("1.4.2", mpq.Version);
             Assert.Equal(8, mpq.Events.Count);
             Assert.Equal("Feeder 12", mpq.UnitName);
+            // Parameter blocks hold Latin-1 text, as the rest of the file.
+            Assert.Equal("Öresund", Parser.ParseParameters(Parser.GetEncoding().GetBytes("AHÖresund\0\r\n$"))["AH"]);
             Assert.Equal("EN 50160 LV", mpq.Configuration.ReportNormName);
             Assert.Equal(230.0, mpq.Configuration.NominalVoltage.Value, 6);
 
@@ -142,12 +144,14 @@ namespace Tests.ZalraNo
         public void EventWrittenInMpqFormatParsesBack()
         {
             Event sag = ViewerHarness.ParseSample().Events[2];
+            sag.Text = "Sag Å";
             MemoryStream written = new MemoryStream();
             Event.EventToMpq(sag, sag.Data, written);
 
             MPQ mpq = MPQParser.ParseMPQFile(new MemoryStream(written.ToArray()));
             Event back = mpq.Events[0];
             Assert.Equal(Event.SAG, back.EventType);
+            Assert.Equal("Sag Å", back.Text);
             Assert.Equal(sag.Time, back.Time);
             Assert.Equal(sag.F3, back.F3);
             Assert.Equal(sag.S0, back.S0);

@@ -138,19 +138,19 @@ namespace TorviLix.CustomControls
 			{
 				case LongTimeData.LtdType.VOLTAGE:
 				case LongTimeData.LtdType.CURRENT:
-					// TV
+					// VOLTAGE
 					return !cmb.Equals(cmb2) || index == 0;
 				case LongTimeData.LtdType.UNBALANCE:
-					// DOF
+					// UNBALANCE
 					return !cmb.Equals(cmb1) || index == 0;
 				case LongTimeData.LtdType.POWER_P_Q_S:
-					// misc
+					// POWER_P_Q_S
 					return cmb.Equals(cmb3);
 				case LongTimeData.LtdType.IND_HARM_U:
 				case LongTimeData.LtdType.IND_HARM_I:
 				case LongTimeData.LtdType.INTERHARMONICS:
 				case LongTimeData.LtdType.POWER_HARMONICS:
-					// MM1
+					// IND_HARM_U
 					return cmb.Equals(cmb1) || s.Equals("H3") || s.Equals("QH3") || s.Equals("PH3");
 				default:
 					return true;

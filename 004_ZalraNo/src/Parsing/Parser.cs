@@ -436,7 +436,7 @@ namespace ZalraNo.Parsing
 
             ParameterCollection parameters = new ParameterCollection();
 
-            using (StreamReader strRead = new StreamReader(stream))
+            using (StreamReader strRead = new StreamReader(stream, GetEncoding()))
             {
                 string line = strRead.ReadLine();
                 // A line starting with "$" ends the parameter block. End of stream ends it too.

@@ -9,16 +9,11 @@ namespace ZalraNo.Utils
     /// A BindingList that grids can sort by clicking a column: the items are ordered by the
     /// property's value (nulls first), comparable values by their own comparison, others as text.
     /// </summary>
-    [Serializable]
     public class SortableBindingList<T> : BindingList<T>
     {
         private bool isSorted;
         private PropertyDescriptor sortProperty;
         private ListSortDirection sortDirection;
-
-        public SortableBindingList() { }
-
-        public SortableBindingList(IList<T> list) : base(list) { }
 
         protected override bool SupportsSortingCore { get { return true; } }
         protected override bool IsSortedCore { get { return isSorted; } }

@@ -921,7 +921,7 @@ namespace ZalraNo.Model.Event
 
             // Disposing the writer also closes the stream s, so the caller cannot use it after
             // this call.
-            using (StreamWriter sw = new StreamWriter(s))
+            using (StreamWriter sw = new StreamWriter(s, Parser.GetEncoding()))
             {
                 // The header is two lines; the second holds the date, time and milliseconds fields
                 // separated by ';', then the type and all fields in order.

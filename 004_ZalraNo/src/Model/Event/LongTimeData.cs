@@ -575,7 +575,7 @@ namespace ZalraNo.Model.Event
                     throw new Exception("Unrecognised channel " + channel);
             }
             noOfChannelsSelector += (harmNo - 1);
-            if (ChannelData.ContainsKey(noOfChannelsSelector))
+            if (harmNo <= DescriptionByte && ChannelData.ContainsKey(noOfChannelsSelector))
             {
                 return ChannelData[noOfChannelsSelector];
             }
