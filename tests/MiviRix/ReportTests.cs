@@ -52,6 +52,11 @@ namespace Tests.MiviRix
             Assert.Contains("Result: {" + Failed + "}", rtf);
             Assert.Contains("Voltage Variations: {" + Failed + "}", rtf);
             Assert.Contains("Frequency: {" + Passed + "}", rtf);
+
+            bad.ReportData["C8"] = "EIFS 2011 UNDER 1KV";     // a norm with a generic template of its own
+            rtf = ReportManager.GenerateRtfReport(bad, ReportManager.TemplateDir);
+            Assert.Contains("Norm: EIFS 2013 UNDER 1KV", rtf);
+            Assert.Contains("Voltage Variations: {" + Failed + "}", rtf);
         }
 
         [Fact]
