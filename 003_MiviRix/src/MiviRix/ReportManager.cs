@@ -240,10 +240,14 @@ namespace MiviRix
                 }
                 else if (paramType == Parameter.ParameterType.UC)
                 {                   
-                    // Any value other than "0", including an empty string, is shown as failed.
+                    // An empty string is shown as blank, "0" as failed and any other value as passed.
                     // Excluded keys fall through to val.ToString().
                     if (!intValuesNotPassedFailed.Contains(key))  // don't use vars with value 0 = passed and 1 = failed for H8 .. HC
                     {
+                        if (((string)val) == "")
+                        {
+                            return "";
+                        }
                         return GetFormattedPassedFailedString(((string)val) != "0");
                     }                                        
                 }
