@@ -393,7 +393,7 @@ namespace MeterStandIn
                 Latin1.GetBytes(reply.Length.ToString("x8")).CopyTo(all, 0);
                 reply.CopyTo(all, 8);
                 int packages = (all.Length + dataSize - 1) / dataSize;
-                int padding = dataSize == 256 ? 8 - packages % 8 : 0;
+                int padding = dataSize == 256 ? (8 - packages % 8) % 8 : 0;
                 MemoryStream ms = new MemoryStream();
                 for (int p = 0; p < packages + padding; p++)
                 {

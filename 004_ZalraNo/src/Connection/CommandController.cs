@@ -924,13 +924,13 @@ namespace ZalraNo.Connection
             {
                 try
                 {
+                    CommandData cd = null;
                     try
                     {
                         Monitor.Enter(commandQueue);                        
                         if (commandQueue.Count > 0)
                         {
-                            CommandData cd = commandQueue.Dequeue();
-                            ExecuteCommand(cd);
+                            cd = commandQueue.Dequeue();
                         }
                     }
                     catch (Exception)
@@ -943,6 +943,16 @@ namespace ZalraNo.Connection
                             Monitor.Exit(commandQueue);
                         }
                         catch
+                        {
+                        }
+                    }
+                    if (cd != null)
+                    {
+                        try
+                        {
+                            ExecuteCommand(cd);
+                        }
+                        catch (Exception)
                         {
                         }
                     }
@@ -1775,7 +1785,8 @@ namespace ZalraNo.Connection
                         break;
                     case COMMAND_USER_COMMAND_BINARY:
                         noOfExpectedBytes = -1;
-                        data = ExecutePQ100Internal(cd.CommandBytes, noOfExpectedBytes);
+                        data = ExecuteCommandExplicit(cd.CommandBytes, noOfExpectedBytes, 0x33,
+                            SOURCE_DEST__DSP, ACK_OK, ACK_OK);
                         break;
                     default:
                         data = ExecuteCommandExplicit(command, noOfExpectedBytes);
@@ -2189,8 +2200,11 @@ namespace ZalraNo.Connection
 
                     if (multipleOfEight && !ConnectedMeter.IsSSR)
                     {
-                        int packagesLeft = 8 - (package % 8);
-                        Connection.ReadDataBytes(packagesLeft * PACKAGESIZE_READ, READ_TIMEOUT);
+                        int packagesLeft = (8 - (package % 8)) % 8;
+                        if (packagesLeft > 0)
+                        {
+                            Connection.ReadDataBytes(packagesLeft * PACKAGESIZE_READ, READ_TIMEOUT);
+                        }
                     }
                     return totalReadBytes;
                     
