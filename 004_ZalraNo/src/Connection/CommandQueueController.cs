@@ -310,6 +310,7 @@ namespace ZalraNo.Connection
 						beginEcea.Attachment = WaitUntilExecute;
 						this.OnCommandBegin(beginEcea);
 
+						bool aborted = false;
 						if (WaitUntilExecute > 0)
 						{
 							// Waits in 100 ms steps, rounded up: a wait of 250 sleeps three times,
@@ -322,9 +323,12 @@ namespace ZalraNo.Connection
 									ret.Message = PQ_QUEUE_COMMAND_ERROR_CODES_OPERATION_ABORTED;
 									ret.Success = false;
 									OnEventCompleted(ret);
+									aborted = true;
+									break;
 								}
 							}
 						}
+						if (aborted) continue;
 
 						try
 						{
@@ -765,6 +769,7 @@ namespace ZalraNo.Connection
 					for (int j = 0; j < 100; j++)
 					{
 						int remaining = theFileLength - totalReceived;
+						if (remaining <= 0) break;
 						if (remaining < i1)
 						{
 							i3 = remaining;
