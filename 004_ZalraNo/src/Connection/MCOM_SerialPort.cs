@@ -232,6 +232,17 @@ namespace ZalraNo.Connection
                 returnArgs.Message = exp.Message;
                 returnArgs.Exception = exp;
                 returnArgs.Success = false;
+                try
+                {
+                    if (this.serialPort != null)
+                    {
+                        this.serialPort.Close();
+                        this.serialPort = null;
+                    }
+                }
+                catch
+                {
+                }
             }
 
             return returnArgs;
