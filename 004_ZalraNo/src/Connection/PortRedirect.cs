@@ -84,7 +84,7 @@ namespace ZalraNo.Connection
                             throw new Exception("Cannot redirect port " + meterInfoModel.ComPort);
                         }
                     }
-                    catch { }
+                    catch (ArgumentOutOfRangeException) { }
 
                     try { p.Kill(); }
                     catch (Exception) { }
