@@ -132,7 +132,7 @@ namespace ZalraNo.Connection
                 else
                 {
                     // format command string with date time
-                    string timeFormatted = from.ToString("yyyy-MM-dd;HH:mm:ss;fff") + to.ToString("yyyy-MM-dd;HH:mm:ss;fff");
+                    string timeFormatted = from.ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture) + to.ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture);
                     if (shortFlicker)
                         conn.WriteData(connectedMeter.SerialNumber + "R_8" + timeFormatted);
                     else if (interHarm)
