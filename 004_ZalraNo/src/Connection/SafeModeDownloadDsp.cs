@@ -121,9 +121,11 @@ namespace ZalraNo.Connection
             // Clears stale input so old bytes are not read as the first header.
             Flush();
 
-            // Only the abort flag is reset, so a NO CARRIER or stopped state left from an earlier
-            // run ends this download at once.
+            // All stop flags are reset, so a NO CARRIER or stopped state left from an earlier
+            // run does not end this download.
             aborted = false;
+            noCarrierDetected = false;
+            dataTransferStopped = false;
             firstPackage = true;
 
             long fileBytes = 0;
@@ -164,7 +166,7 @@ namespace ZalraNo.Connection
 
                 // Both times are sent back to back in the same fixed layout, with milliseconds
                 // included.
-                string datetime = from.ToString("yyyy-MM-dd;HH:mm:ss;fff") + to.ToString("yyyy-MM-dd;HH:mm:ss;fff");
+                string datetime = from.ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture) + to.ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture);
 
                 request += datetime;
 
