@@ -83,7 +83,7 @@ namespace ZalraNo.Model.Event
         {
             if (ch1.Equals(ZalraNo.AppTextsCalrevel.ACTIVE, StringComparison.CurrentCultureIgnoreCase))
                 ch1 = "A";
-            else if (ch1.Equals(ZalraNo.AppTextsCalrevel.ACTIVE, StringComparison.CurrentCultureIgnoreCase))
+            else if (ch1.Equals(ZalraNo.AppTextsCalrevel.REACTIVE, StringComparison.CurrentCultureIgnoreCase))
                 ch1 = "R";
             return ch1;
         }
@@ -222,7 +222,7 @@ namespace ZalraNo.Model.Event
             if (ts.TotalSeconds >= 0)
             {
                 int index = (int)Math.Round(ts.TotalSeconds / sampleRate);
-                if (values.Count > index)
+                if (index >= 0 && values.Count > index)
                 {
                     return values[index];
                 }
