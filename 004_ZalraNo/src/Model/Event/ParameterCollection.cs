@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using System.Runtime.Serialization;
 using ZalraNo.Utils;
 using ZalraNo;
 
@@ -39,6 +40,18 @@ namespace ZalraNo.Model.Event
 
         public ParameterCollection()
         {
+        }
+
+        protected ParameterCollection(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+            _notRecognizedParameters = (List<string>)info.GetValue("NotRecognizedParameters", typeof(List<string>));
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("NotRecognizedParameters", _notRecognizedParameters);
         }
 
         /// <summary>
@@ -155,7 +168,7 @@ namespace ZalraNo.Model.Event
             double? retVal = null;
             if (this.ContainsKey(key))
             {
-                retVal = (double)this[key];
+                retVal = (double?)this[key];
             }
 
             return retVal;
@@ -240,7 +253,7 @@ namespace ZalraNo.Model.Event
             DateTime? retVal = null;
             if (this.ContainsKey(key))
             {
-                retVal = (DateTime)this[key];
+                retVal = (DateTime?)this[key];
             }
 
             return retVal;
