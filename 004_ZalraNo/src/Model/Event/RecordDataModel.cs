@@ -128,8 +128,8 @@ namespace ZalraNo.Model.Event {
 			foreach (string key in channels.Keys) {
 				keys.Add(key);
 			}
-			// Keys are sorted as text, so with more than ten channels "10" comes before "2".
-			keys.Sort();
+			// Numeric keys are sorted by value, so "2" comes before "10".
+			keys.Sort(CompareChannelKeys);
 
 			ChannelDataModel[] cdmArr = new ChannelDataModel[channels.Count];
 			for (int i = 0; i < channels.Count; i++) {
@@ -137,6 +137,17 @@ namespace ZalraNo.Model.Event {
 			}
 
 			return cdmArr;
+		}
+
+		private static int CompareChannelKeys(string a, string b) {
+			int ia, ib;
+			bool aNum = int.TryParse(a, out ia);
+			bool bNum = int.TryParse(b, out ib);
+			if (aNum && bNum)
+				return ia.CompareTo(ib);
+			if (aNum != bNum)
+				return aNum ? -1 : 1;
+			return string.Compare(a, b);
 		}
 
         public EventDataType DataTypeAsType
