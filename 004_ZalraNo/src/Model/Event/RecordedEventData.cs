@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 
 namespace ZalraNo.Model.Event
@@ -12,6 +13,11 @@ namespace ZalraNo.Model.Event
     public class RecordedEventData : Dictionary<String, RecordDataModel>
     {
         public RecordedEventData()
+        {
+        }
+
+        protected RecordedEventData(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
     }
