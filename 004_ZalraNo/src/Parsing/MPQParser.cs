@@ -518,8 +518,9 @@ namespace ZalraNo.Parsing
                 string dataTypeStr = streamReader.ReadLine().ToLower();
 
                 // The same data type appearing twice for one event keeps only the first copy.
-                if (mpq.RecordedEventDataCollection.ContainsKey(evId)
+                if ((mpq.RecordedEventDataCollection.ContainsKey(evId)
                     && mpq.RecordedEventDataCollection[evId].ContainsKey(dataTypeStr))
+                    || (mpq.Reports.ContainsKey(evId) && dataTypeStr.Equals(mpq.Reports[evId].DataType)))
                 {
                     skipEvent = true;
                     mpq.EventIdsDuplicateEventData.Add(evId);
