@@ -275,9 +275,9 @@ namespace ZalraNo.Parsing
 
                 // The mantissa is scaled into [1, 10) while the exponent is counted. For example,
                 // 1234 gives "+1.234E+03" and 0.05 gives "+5.000E-02".
-                if (d >= 10)
+                if (Math.Round(d, 3, MidpointRounding.AwayFromZero) >= 10)
                 {
-                    while (d >= 10)
+                    while (Math.Round(d, 3, MidpointRounding.AwayFromZero) >= 10)
                     {
                         d /= 10;
                         exponent += 1;
@@ -291,6 +291,12 @@ namespace ZalraNo.Parsing
                     {
                         d *= 10;
                         exponent += 1;
+                    }
+
+                    if (Math.Round(d, 3, MidpointRounding.AwayFromZero) >= 10)
+                    {
+                        d /= 10;
+                        exponent -= 1;
                     }
 
                     addOn = "E-" + exponent.ToString("00");
