@@ -210,7 +210,16 @@ namespace TeldaVo
             {
                 harmsToDisplayGrid.Clear();
                 pTable.SuspendLayout();
+                List<Control> oldControls = new List<Control>();
+                foreach (Control c in pTable.Controls)
+                {
+                    oldControls.Add(c);
+                }
                 pTable.Controls.Clear();
+                foreach (Control c in oldControls)
+                {
+                    DisposeTableControl(c);
+                }
                 // Row labels start one row down, leaving y = 0 free for the column headers placed
                 // by AddColumn.
                 int yPos = heightRow;
@@ -272,7 +281,10 @@ namespace TeldaVo
 
             // When values are shown as a percentage of the fundamental, the order-1 row is cleared
             // and disabled.
-            EnableFundamental(!AnalysisHarmonicsModel.GetInstance().PercOfFundamental);
+            if (harmsToDisplayGrid.Count > 0)
+            {
+                EnableFundamental(!AnalysisHarmonicsModel.GetInstance().PercOfFundamental);
+            }
             pTable.ResumeLayout();
             pTable.Refresh();
 
@@ -343,6 +355,23 @@ namespace TeldaVo
                     }
                 }
                 catch { }
+            }
+        }
+
+        private static void DisposeTableControl(Control c)
+        {
+            List<Font> fonts = new List<Font>();
+            foreach (Control child in c.Controls)
+            {
+                if (child is Label)
+                {
+                    fonts.Add(child.Font);
+                }
+            }
+            c.Dispose();
+            foreach (Font f in fonts)
+            {
+                f.Dispose();
             }
         }
 
