@@ -373,6 +373,10 @@ namespace TeldaVo
         /// <param name="e"></param>
         private void pqdifToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (this.bgwPQDif.IsBusy)
+            {
+                return;
+            }
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.Multiselect = true;
             ofd.Filter = AppTextsCalrevel.MPQ_FILES + "|*.mpq;*.mpq2";
