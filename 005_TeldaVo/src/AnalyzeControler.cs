@@ -746,7 +746,7 @@ namespace TeldaVo
                 fs.Write(Encoding.ASCII.GetBytes(";"), 0, 1);
                 // The format "yyyy-MM-dd;HH:mm:ss;fff" is exactly 23 characters. The time field
                 // embeds semicolons, so it counts as three columns.
-                fs.Write(Encoding.ASCII.GetBytes(ev.Time.ToString("yyyy-MM-dd;HH:mm:ss;fff")), 0, 23);
+                fs.Write(Encoding.ASCII.GetBytes(ev.Time.ToString("yyyy-MM-dd;HH:mm:ss;fff", System.Globalization.CultureInfo.InvariantCulture)), 0, 23);
                 fs.Write(Encoding.ASCII.GetBytes(";"), 0, 1);
                 fs.Write(Encoding.ASCII.GetBytes(ev.EventType), 0, 3);
                 fs.Write(Encoding.ASCII.GetBytes(";"), 0, 1);

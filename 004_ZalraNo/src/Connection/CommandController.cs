@@ -151,7 +151,7 @@ namespace ZalraNo.Connection
                     
                     case COMMAND_SYNCHRONIZE:
                         noOfExpectedBytes = 0;
-                        ExecutePQ100Internal("LG" + DateTime.Now.ToString("yyyy-MM-dd;HH:mm:ss;fff"), noOfExpectedBytes);
+                        ExecutePQ100Internal("LG" + DateTime.Now.ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture), noOfExpectedBytes);
                         break;
                     case COMMAND_WRITE_CONFIG:
                         noOfExpectedBytes = 0;
@@ -1242,7 +1242,7 @@ namespace ZalraNo.Connection
                     }
                     if (!noRangeSpecified)
                     {
-                        command = command + cd.From.ToString("yyyy-MM-dd;HH:mm:ss;fff") + cd.To.ToString("yyyy-MM-dd;HH:mm:ss;fff");
+                        command = command + cd.From.ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture) + cd.To.ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -1646,7 +1646,7 @@ namespace ZalraNo.Connection
                         break;
                     case COMMAND_SYNCHRONIZE:
                         noOfExpectedBytes = 0x0;
-                        ExecuteCommandExplicit("LG" + DateTime.Now.ToString("yyyy-MM-dd;HH:mm:ss;fff"), noOfExpectedBytes,
+                        ExecuteCommandExplicit("LG" + DateTime.Now.ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture), noOfExpectedBytes,
                             0x33, SOURCE_DEST__MOTHERBOARD_AVR, ACK_OK, ACK_OK);
                         break;
                     case COMMAND_WRITE_CONFIG:

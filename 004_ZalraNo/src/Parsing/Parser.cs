@@ -640,7 +640,7 @@ namespace ZalraNo.Parsing
                                 break;
                             case Parameter.ParameterType.TF:
                                 // This format matches the fixed positions read by string2DateTime.
-                                returnString += ((DateTime)parameters[key]).ToString("yyyy-MM-dd;HH:mm:ss;fff");
+                                returnString += ((DateTime)parameters[key]).ToString("yyyy-MM-dd;HH:mm:ss;fff", CultureInfo.InvariantCulture);
                                 break;
                         }
                     }

@@ -927,7 +927,7 @@ namespace ZalraNo.Model.Event
                 // separated by ';', then the type and all fields in order.
                 sw.WriteLine("0001");
                 sw.Write("0000;");
-                sw.Write(ev.Time.ToString("yyyy-MM-dd;HH:mm:ss;fff;"));
+                sw.Write(ev.Time.ToString("yyyy-MM-dd;HH:mm:ss;fff;", System.Globalization.CultureInfo.InvariantCulture));
                 sw.Write(ev.EventType + ";");
                 sw.Write(Parser.DoubleToSpcAF(ev.F0) + ";");
                 sw.Write(Parser.DoubleToSpcAF(ev.F1) + ";");
