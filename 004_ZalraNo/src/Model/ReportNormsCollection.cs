@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 using ZalraNo.Model.Event;
 using ZalraNo.Parsing;
 
@@ -12,6 +13,15 @@ namespace ZalraNo.Model
     [Serializable]
     public class ReportNormsCollection : Dictionary<string, ParameterCollection >
     {
+        public ReportNormsCollection()
+        {
+        }
+
+        protected ReportNormsCollection(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         /// <summary>
         /// Load report norm XML files from given directory
         /// </summary>
