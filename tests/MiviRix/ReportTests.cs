@@ -67,9 +67,10 @@ namespace Tests.MiviRix
             data.Add("HV", 1.5);
             data.Add("HW", 2.5);
             data.Add("H1", "1");
+            data.Add("H2", "");
             data.Add("L1", "0");
             data.Add("G2", new DateTime(1999, 12, 31));
-            string rtf = ReportManager.FillParamTags(MakeReport(data), "<!C8!>|<!HV!>|<!HW!>|<!H1!>|<!L1!>|<!G2!>|<!ZZ!>|<!r2!>|<!ra!>");
+            string rtf = ReportManager.FillParamTags(MakeReport(data), "<!C8!>|<!HV!>|<!HW!>|<!H1!>|<!L1!>|<!G2!>|<!ZZ!>|<!r2!>|<!ra!>|<!H2!>");
 
             string[] parts = rtf.Split('|');
             Assert.Equal("FoL 2014 <35kV", parts[0]);
@@ -81,6 +82,7 @@ namespace Tests.MiviRix
             Assert.Equal("N/A", parts[6]);
             Assert.Equal("?", parts[7]);              // verdict without its value
             Assert.Equal("2", parts[8]);              // norm limit for 2nd harmonic
+            Assert.Equal("", parts[9]);               // a blank indicator gives no verdict
         }
 
         [Fact]

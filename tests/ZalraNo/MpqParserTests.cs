@@ -95,7 +95,7 @@ namespace Tests.ZalraNo
         }
 
         [Fact]
-        public void DamagedFileGivesTheParsersError()
+        public void DamagedFileGivesTheParsersError_ARepeatedReportBlockIsSkipped()
         {
             string text = Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(ViewerHarness.SamplePath));
             // The waveform block of the sag declares more bytes than the file holds.
@@ -104,6 +104,13 @@ namespace Tests.ZalraNo
             CalrevelParsingException e = Assert.Throws<CalrevelParsingException>(() => MPQParser.ParseMPQFile(new MemoryStream(damaged)));
             Assert.Equal("Unable to parse data", e.Message);
             Assert.Contains("evid: 0002", e.InnerException.Message);
+
+            // A report's block given twice: the first copy is kept and the file still parses.
+            int from = text.IndexOf("0002\n0006\n14\n"), to = text.IndexOf("0001\n0007\n14\n");
+            MPQ twice = MPQParser.ParseMPQFile(new MemoryStream(Latin1(text.Insert(to, text.Substring(from, to - from)))));
+            Assert.Equal(new[] { 6 }, twice.EventIdsDuplicateEventData);
+            Assert.False(twice.Reports[6].IsReportFailed);
+            Assert.True(twice.Reports[7].IsReportFailed);
         }
 
         [Fact]
@@ -145,6 +152,9 @@ namespace Tests.ZalraNo
         {
             Event sag = ViewerHarness.ParseSample().Events[2];
             sag.Text = "Sag Å";
+            // The mantissa rounds up to 10.000, so the exponent has to move.
+            sag.F4 = 9.9997;
+            sag.F5 = 0.99996;
             MemoryStream written = new MemoryStream();
             Event.EventToMpq(sag, sag.Data, written);
 
@@ -154,6 +164,8 @@ namespace Tests.ZalraNo
             Assert.Equal("Sag Å", back.Text);
             Assert.Equal(sag.Time, back.Time);
             Assert.Equal(sag.F3, back.F3);
+            Assert.Equal(10.0, back.F4, 6);
+            Assert.Equal(1.0, back.F5, 6);
             Assert.Equal(sag.S0, back.S0);
             Assert.True(back.HasData);
             foreach (RecordDataModel.EventDataType type in new[] { RecordDataModel.EventDataType.WAVE, RecordDataModel.EventDataType.RMS })
