@@ -1,129 +1,156 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using System.Xml;
+using System.Globalization;
+using ZalraNo;
+using ZalraNo.Utils;
 
 namespace TeldaVo.Utils
 {
-    /// <summary>
-    /// Orders controls by their Tag using the invariant culture. Both arguments must be Controls,
-    /// and their Tags must be comparable with each other.
-    /// </summary>
-    public class ControlTagComparer : IComparer
+    class FormUtils
     {
-        public ControlTagComparer()
-        {
-        }
+	public FormUtils()
+	{
+		// Runs on every instance creation, but nfi is static, so all callers of GetFormat share
+		// the two-digit setting.
+		nfi.NumberDecimalDigits = 2;
+	}
 
-        public int Compare(Object control1, Object control2)
-        {
-            int ret = 0;
-            Comparer c = Comparer.DefaultInvariant;
-            ret = c.Compare(((Control) control1).Tag, ((Control) control2).Tag);
+	private static System.Globalization.NumberFormatInfo nfi =	new System.Globalization.NumberFormatInfo();
 
-            return ret;
-        }
-    }
+	public static NumberFormatInfo GetFormat()
+	{
+		return nfi;
 
-    public class ApplicationProperties
-    {
-        private static Hashtable dynamicProperties;
+	}
 
-        public static String GetProperty(String key)
-        {
-            String ret = "";
+	private static bool belraNixMode     = false;
+	/// <summary>
+	/// The caption is chosen by checking BELRANIXMode first, then CAMode, with a fixed fallback text.
+	/// </summary>
+	private static bool cAMode      = true; // Must be one of them
 
-            // Reads the classic application config. A missing key gives null, not "".
-            ret = System.Configuration.ConfigurationSettings.AppSettings.Get(key);
-            return ret;
-        }
+	public static bool BELRANIXMode
+	{
+		get{ return belraNixMode;}
+		set{ belraNixMode = value;}
+	}
+	public static bool CAMode
+	{
+		get{ return cAMode;}
+		set{ cAMode = value;}
+	}
 
-        public static String GetDynamicProperty(String key)
-        {
-            if (dynamicProperties == null)
-            {
-                loadDynamicProperties();
-            }
-            // The file is loaded on first use. A missing key returns null.
-            return (String) dynamicProperties[key];
-        }
 
-        /// <summary>
-        /// This has no effect until the properties have been loaded, so a value set before the
-        /// first Get or load is dropped.
-        /// </summary>
-        public static void SetDynamicProperty(String key, String val)
-        {
-            if (dynamicProperties != null)
-            {
-                dynamicProperties.Remove(key);
-                dynamicProperties.Add(key, val);
-            }
-        }
+	public static String GraphString
+	{
+	    get{
 
-        /// <summary>
-        /// Every element other than the root becomes a key. A duplicate element name makes
-        /// Hashtable.Add throw.
-        /// </summary>
-        public static void loadDynamicProperties()
-        {
-            XmlTextReader xmlReader = null;
-            String dyna = Application.StartupPath + "\\dynamicProperties.xml";
-            dynamicProperties = new Hashtable();
-            try
-            {
-                xmlReader = new XmlTextReader(dyna);
-                // Setting the resolver to null stops DTDs and external entities from being
-                // fetched.
-                xmlReader.XmlResolver = null;
-                while (xmlReader.Read())
-                {
-                    if (xmlReader.NodeType == XmlNodeType.Element &&
-                        !(xmlReader.Name.Equals("dynamicProperties")))
-                    {
-                        dynamicProperties.Add
-                            (xmlReader.Name, xmlReader.ReadString());
-                    }
-                }
-            }
-            catch (Exception e)
-            {
-                throw new Exception("Unable to load dynamic properties", e);
-            }
-            finally
-            {
-                // If the constructor throws, xmlReader is still null here and Close raises a
-                // NullReferenceException.
-                xmlReader.Close();
-            }
-        }
+		// BELRANIXMode wins when both flags are true.
+		if (BELRANIXMode)
+		{
+			return "                       BELRANIX     ";
+		}
+		if (CAMode)
+		{
+			return "RaldeVan - Calrevel technology";
+		}
+		return  "                Calrevel Sweden AB";
+	    }
+	}
 
-        /// <summary>
-        /// Rewrites the whole file from memory. It throws if the properties were never loaded, and
-        /// element names must be valid XML names.
-        /// </summary>
-        public static void saveDynamicProperties()
-        {
-            String dyna = Application.StartupPath + "\\dynamicProperties.xml";
-            XmlTextWriter xmlWriter = new XmlTextWriter(dyna, null);
-            xmlWriter.Formatting = Formatting.Indented;
-            xmlWriter.WriteStartDocument();
 
-            xmlWriter.WriteStartElement("dynamicProperties");
+	/// <summary>
+	/// Set color in rudimentary fashion
+	/// </summary>
+	/// <param name="colorDialog"></param>
+	/// <param name="control"></param>
+	public static void setColor( ColorDialog colorDialog, Control control )
+	{
+		// Preloads the dialog with the current colour so cancelling leaves the control unchanged.
+		colorDialog.Color = control.BackColor;
+		if ( colorDialog.ShowDialog() == DialogResult.OK )
+		{
+			control.BackColor = colorDialog.Color;                   					
+		}
+	}
 
-            IDictionaryEnumerator enumer = dynamicProperties.GetEnumerator();
-            while (enumer.MoveNext())
-            {
-                if (!((string) enumer.Key).Equals("dynamicProperties"))
-                {
-                    xmlWriter.WriteElementString((String) enumer.Key,
-                                                 (String) enumer.Value);
-                }
-            }
-            xmlWriter.WriteEndElement();
-            xmlWriter.WriteEndDocument();
-            xmlWriter.Flush();
-            xmlWriter.Close();
-        }
+
+	/// <summary>
+	///	Loops through all Text boxes and clears their text
+	/// </summary>
+	/// <param name="control"></param>
+	public static void SetBlankTextSubControls (Control control)
+	{
+		Control tmpControl          = null;
+		Type    tmpType             = control.GetType(); 
+
+		// Matches on the exact type name, so subclasses of TextBox with another name are not
+		// cleared.
+		if (tmpType.Name.Equals("TextBox"))
+		{
+			InvokeHelper.SetText(control, string.Empty);
+		}
+
+		// Recurses through the whole child tree, so text boxes nested in panels or group boxes are
+		// cleared too.
+		foreach (Control c in control.Controls)
+		{
+			tmpControl = c;
+			SetBlankTextSubControls(tmpControl);	
+		}
+	}	
+
+	/// <summary>
+	/// Finds all selected controls in supplied keycontrolpair
+	/// </summary>
+	/// <param name="keyControlPair"></param>
+	/// <returns></returns>
+	public static ArrayList FindSelected(Hashtable keyControlPair)
+	{               
+		ArrayList selectedFields   = new ArrayList();
+		IDictionaryEnumerator hashtableIt              = null;
+		Type       tmpType            = null;
+		try
+		{
+			hashtableIt  = keyControlPair.GetEnumerator();	
+
+			while (hashtableIt.MoveNext())
+			{
+				// Values that are null or not controls are skipped or cause the wrapped exception
+				// below.
+				Control valueControl  = (Control)keyControlPair[hashtableIt.Key];
+
+				// Only interested in checkboxes => only checkboxes characterizing
+				// an available field are added to keyControlPair.
+				if (valueControl != null)
+				{
+					tmpType = valueControl.GetType(); 
+					// Only controls whose type name is exactly CheckBox are considered; the result
+					// holds the checkbox controls, not their keys.
+					switch (tmpType.Name)
+					{
+					case "CheckBox":
+					    CheckBox tmpCheckbox = (CheckBox)valueControl;
+					    if (tmpCheckbox.Checked==true)
+					    {
+						selectedFields.Add(tmpCheckbox);
+					    }
+					    break;
+					default:
+					    break;
+					}
+				}
+			}
+		}
+		catch(Exception e)
+		{
+			String message = "Unable to FindSelected controls";
+			// Any failure, including a failed cast, is rethrown with the original as inner
+			// exception.
+			throw new Exception(message, e);
+		}
+		return selectedFields;
+	}
     }
 }
