@@ -508,9 +508,9 @@ namespace ZalraNo.Connection
         {
             try
             {
-                byte[] strSe = new byte[Math.Min(command.Length, 20)];
-                Array.Copy(command, strSe, strSe.Length);
-                string firstTwenty = ASCIIEncoding.ASCII.GetString(strSe).Replace('\0', ' ');
+                byte[] firstBytes = new byte[Math.Min(command.Length, 20)];
+                Array.Copy(command, firstBytes, firstBytes.Length);
+                string firstTwenty = ASCIIEncoding.ASCII.GetString(firstBytes).Replace('\0', ' ');
                 if (command.Length > 20)
                 {
                     firstTwenty += "...";
@@ -1189,7 +1189,7 @@ namespace ZalraNo.Connection
             string filePath = cd.FilePath;
             try
             {
-                int bytes = 0;                
+                int bytesRead = 0;                
                 bool noRangeSpecified = (cd.From < new DateTime(2005, 1, 1));
                 string command = noRangeSpecified ? "F1" : "I_"; // "I_" is date range
                 if (cd.OverrideCommand)
@@ -1349,13 +1349,13 @@ namespace ZalraNo.Connection
                         Logger.LogBytesPackage("WRITE PQ100 DOWNLOAD", ASCIIEncoding.ASCII.GetBytes(ConnectedMeter.SerialNumber + command));
                         Connection.WriteData(ConnectedMeter.SerialNumber + command);
                         Thread.Sleep(100);
-                        byte[] data = Connection.ReadDataBytes(1, 5000, out bytes);
+                        byte[] data = Connection.ReadDataBytes(1, 5000, out bytesRead);
                         Logger.LogBytesPackage("READ PQ100 DOWNLOAD OK", data);
                         if ((data.Length < 1) || (data[0] != 0x31))
                         {
                             throw new Exception("Failed to get OK after sending transfer command");
                         }
-                        data = Connection.ReadDataBytes(8, 5000, out bytes);
+                        data = Connection.ReadDataBytes(8, 5000, out bytesRead);
                         Logger.LogBytesPackage("READ PQ100 DOWNLOAD HEADER", data);
                         if (data[0] == (byte)'C')
                         {
@@ -1366,13 +1366,13 @@ namespace ZalraNo.Connection
 
                         int ticks = Environment.TickCount;
 
-                        Connection.ReadDataBytes(2, 5000, out bytes);
+                        Connection.ReadDataBytes(2, 5000, out bytesRead);
                         Logger.LogBytesPackage("READ PQ100 DOWNLOAD", data);
 
-                        int defaultTail = 250;
-                        int readPoints = 0;
+                        int defaultChunkSize = 250;
+                        int totalBytesRead = 0;
                         int failedReads = 0;
-                        int tail = 0;
+                        int chunkSize = 0;
 
                         NumberFormatInfo nfi = new NumberFormatInfo();
                         nfi.PercentDecimalDigits = 0;
@@ -1384,7 +1384,7 @@ namespace ZalraNo.Connection
                             if (ConnectedMeter.ConnType == "MODEM")
                             {
                                 MCOM_SerialPort mcom_sp = (MCOM_SerialPort)Connection;
-                                mcom_sp.DownloadedPercent+=new ZalraNo.Connection.PercentEventHandler(p_DownloadedPercent);
+                                mcom_sp.DownloadedPercent+=new ZalraNo.Connection.PercentEventHandler(mcom_sp_DownloadedPercent);
                                 byte[] allData = mcom_sp.Download(length, 6000, 5000);
                                 bw.Write(allData);
                                 if (allData.Length<length)
@@ -1394,25 +1394,25 @@ namespace ZalraNo.Connection
                             }
                             else
                             {
-                                while (readPoints < length)
+                                while (totalBytesRead < length)
                                 {
-                                    int bytesLeft = length - readPoints;
-                                    if (bytesLeft < defaultTail)
+                                    int bytesLeft = length - totalBytesRead;
+                                    if (bytesLeft < defaultChunkSize)
                                     {
-                                        tail = bytesLeft;
+                                        chunkSize = bytesLeft;
                                     }
                                     else
                                     {
-                                        tail = defaultTail;
+                                        chunkSize = defaultChunkSize;
                                     }
-                                    data = Connection.ReadDataBytes(tail, 8000, out bytes);
+                                    data = Connection.ReadDataBytes(chunkSize, 8000, out bytesRead);
                                     Logger.LogBytesPackage("READ PQ100 DOWNLOAD OK", data);
                                     Thread.Sleep(1);
-                                    if (bytes == 0)
+                                    if (bytesRead == 0)
                                     {
                                         if (failedReads == 3)
                                         {
-                                            throw new Exception(string.Format("Download interrupted, no data received at {0} of {1} expected bytes received", readPoints, length));
+                                            throw new Exception(string.Format("Download interrupted, no data received at {0} of {1} expected bytes received", totalBytesRead, length));
                                         }
                                         failedReads++;
                                     }
@@ -1420,7 +1420,7 @@ namespace ZalraNo.Connection
                                     {
                                         failedReads = 0;
                                     }
-                                    readPoints = readPoints + bytes;
+                                    totalBytesRead = totalBytesRead + bytesRead;
 
 
                                     int now = Environment.TickCount;
@@ -1428,18 +1428,18 @@ namespace ZalraNo.Connection
                                     if ((now - ticks) > 500)
                                     {
                                         ticks = now;
-                                        double percent = (double)readPoints / (double)length;
+                                        double percent = (double)totalBytesRead / (double)length;
                                         PercentEventArgs pea = new PercentEventArgs();
                                         pea.PercentDouble = percent * 100;
                                         OnDownloadedPercent(pea);
                                     }
-                                    bw.Write(data, 0, bytes);
+                                    bw.Write(data, 0, bytesRead);
                                     bw.Flush();
                                     Thread.Sleep(10);
                                 }
-                                if (readPoints != length)
+                                if (totalBytesRead != length)
                                 {
-                                    throw new Exception(string.Format("Part of file not downloaded - expected {0} bytes, got {1} bytes", length, readPoints));
+                                    throw new Exception(string.Format("Part of file not downloaded - expected {0} bytes, got {1} bytes", length, totalBytesRead));
 
                                 }
                             }
@@ -1467,7 +1467,7 @@ namespace ZalraNo.Connection
             OnDownloadedPercent(pe);
         }
 
-        void p_DownloadedPercent(object sender, PercentEventArgs pa)
+        void mcom_sp_DownloadedPercent(object sender, PercentEventArgs pa)
         {
             OnDownloadedPercent(pa);
         }
@@ -2128,22 +2128,22 @@ namespace ZalraNo.Connection
                     Array.Copy(buffer, 8, totalReadBytes, 0, readBytes);
 
 
-                    int readInitted = (int)((Math.Ceiling((double)(length + header.Length) / (double)DATASIZE_READ)) - 1);
+                    int noOfPackagesToRead = (int)((Math.Ceiling((double)(length + header.Length) / (double)DATASIZE_READ)) - 1);
 
-                    int grossNoOfByte = readInitted * PACKAGESIZE_READ;
-                    byte[] emp = new byte[grossNoOfByte];
+                    int grossNoOfByte = noOfPackagesToRead * PACKAGESIZE_READ;
+                    byte[] packagesBuffer = new byte[grossNoOfByte];
 
                     int packagesRead = 0;
                     int maxNoOfPackagesAtTheTime = 10;
                     int noOfEmptyReads = 0;
 
 
-                    while (packagesRead < readInitted && noOfEmptyReads<2)
+                    while (packagesRead < noOfPackagesToRead && noOfEmptyReads<2)
                     {
-                        int noOfPackagesToReadNow = Math.Min(readInitted - packagesRead, maxNoOfPackagesAtTheTime);
+                        int noOfPackagesToReadNow = Math.Min(noOfPackagesToRead - packagesRead, maxNoOfPackagesAtTheTime);
 
                         byte[] turn = Connection.ReadDataBytes(noOfPackagesToReadNow * PACKAGESIZE_READ, READ_TIMEOUT);
-                        Array.Copy(turn, 0, emp, packagesRead * PACKAGESIZE_READ, turn.Length);
+                        Array.Copy(turn, 0, packagesBuffer, packagesRead * PACKAGESIZE_READ, turn.Length);
 
                         packagesRead = packagesRead + (turn.Length / PACKAGESIZE_READ);
                         if (turn.Length==0)
@@ -2157,16 +2157,16 @@ namespace ZalraNo.Connection
                         if (downloading)
                         {
                             PercentEventArgs pea = new PercentEventArgs();
-                            pea.PercentDouble = ((double)packagesRead / (double)readInitted) * 70;
+                            pea.PercentDouble = ((double)packagesRead / (double)noOfPackagesToRead) * 70;
                             Logger.DebugLogPackage("on downloaded read sc 1 packages read " + packagesRead.ToString() 
-                                + " noofpackagestoread " + readInitted.ToString() + " readthisturn " + noOfPackagesToReadNow.ToString() +
+                                + " noofpackagestoread " + noOfPackagesToRead.ToString() + " readthisturn " + noOfPackagesToReadNow.ToString() +
                                 " PACKAGESIZE_READ " + PACKAGESIZE_READ.ToString() + " turn " + turn.Length.ToString() + " grossnobytes "
                                 + grossNoOfByte.ToString());
                             Logger.LogBytesPackage("---> READ TURN", turn);
                             OnDownloadedPercent(pea);
                         }
                     }
-                    readStream = new MemoryStream(emp);
+                    readStream = new MemoryStream(packagesBuffer);
                     readStream.Seek(0, SeekOrigin.Begin);
                     
                     while (readBytes < length)
@@ -2409,7 +2409,7 @@ namespace ZalraNo.Connection
         private bool ReadPackage_SC(byte[] buffer, long position, int noOfDataBytes, bool expectingAckCode)
         {
             byte[] header = new Byte[] { };
-            byte[] readU = new byte[] { };
+            byte[] packageBody = new byte[] { };
             try
             {
                 header = ReadHeader();
@@ -2437,31 +2437,31 @@ namespace ZalraNo.Connection
                 {
                     throw new Exception("Unexpected header - serial is " + serial);
                 }
-                byte indentifier = Parser.ParseByte(header, ref index);
+                byte identifier = Parser.ParseByte(header, ref index);
                 byte infoLeft = Parser.ParseByte(header, ref index);
                 byte source = Parser.ParseByte(header, ref index);
                 byte dest = Parser.ParseByte(header, ref index);
                 byte sourceFormat = Parser.ParseByte(header, ref index);
                 byte destFormat = Parser.ParseByte(header, ref index);
 
-                bool isAckCode = (CommandsUtil.GetType(indentifier) == P_IDENTIFIER_RESPONSE);
+                bool isAckCode = (CommandsUtil.GetType(identifier) == P_IDENTIFIER_RESPONSE);
                 int noOfDataBytesToRead = isAckCode ? 8 : DATASIZE_READ + 2;
 
                 index = 0;
-                readU = ReadWithAppropriateOperation(noOfDataBytesToRead, READ_TIMEOUT);
+                packageBody = ReadWithAppropriateOperation(noOfDataBytesToRead, READ_TIMEOUT);
                 Logger.LogPackage(" READ: PACKAGE");
-                Logger.LogBytesPackage("<< READ PACKAGE", readU);
-                if (readU.Length != noOfDataBytesToRead)
+                Logger.LogBytesPackage("<< READ PACKAGE", packageBody);
+                if (packageBody.Length != noOfDataBytesToRead)
                 {
-                    throw new Exception("Only " + readU.Length + " + 16 header bytes read, package size should be " + (16 + noOfDataBytesToRead));
+                    throw new Exception("Only " + packageBody.Length + " + 16 header bytes read, package size should be " + (16 + noOfDataBytesToRead));
                 }
                 
                 if (isAckCode == expectingAckCode)
                 {
-                    Array.Copy(readU, index, buffer, position, noOfDataBytes);
+                    Array.Copy(packageBody, index, buffer, position, noOfDataBytes);
                 }
                 index = index + noOfDataBytesToRead - 2;
-                short badCheckSum = BitConverter.ToInt16(readU, index);
+                short receivedCheckSum = BitConverter.ToInt16(packageBody, index);
                 short ourCheckSum = 0x00;
                 for (int i = 0; i < 16; i++)
                 {
@@ -2470,7 +2470,7 @@ namespace ZalraNo.Connection
                 }
                 for (int i = 0; i < noOfDataBytesToRead - 2; i++)
                 {
-                    ourCheckSum = (short)((int)ourCheckSum + readU[i]);
+                    ourCheckSum = (short)((int)ourCheckSum + packageBody[i]);
                 }
 
                 if (isAckCode != expectingAckCode)
@@ -2478,7 +2478,7 @@ namespace ZalraNo.Connection
                     throw new Exception(string.Format("Expecting {0}, received {1}", expectingAckCode ? "ack code" : "data", isAckCode ? "ack code" : "data"));
                 }
 
-                if (ConnectedMeter.ConnType == "MODEM" && (ASCIIEncoding.ASCII.GetString(readU).Contains("NO CARRIER")))
+                if (ConnectedMeter.ConnType == "MODEM" && (ASCIIEncoding.ASCII.GetString(packageBody).Contains("NO CARRIER")))
                 {
                     Exception carrierException = new Exception("NO CARRIER");
                     carrierException.Data.Add(EXC_DATA_NO_CARRIER, true);
