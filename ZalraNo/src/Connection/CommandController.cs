@@ -1965,10 +1965,10 @@ namespace ZalraNo.Connection
             try
             {
                 byte identifierInfo = 0x00;
-                byte[] dataLength = ASCIIEncoding.ASCII.GetBytes(((long)(data.LongLength)).ToString("x8"));
+                byte[] dataLength = ASCIIEncoding.ASCII.GetBytes(data.LongLength.ToString("x8"));
                 byte[] writeData = new byte[data.LongLength + 8];
                 Array.Copy(dataLength, writeData, 8);
-                Array.Copy(data, 0, writeData, 8, (long)(data.LongLength));
+                Array.Copy(data, 0, writeData, 8, data.LongLength);
                 long index = 0;
 
                 OnUploadedPercent(new PercentEventArgs(0, ConnectedMeter.SerialNumber));
@@ -1982,7 +1982,7 @@ namespace ZalraNo.Connection
 
                     byte infoLeftToRead = index == 0 ? P_INFO_FIRST : P_INFO_NOT_LAST;
 
-                    long unwrittenLength = (long)(writeData.LongLength - index);
+                    long unwrittenLength = writeData.LongLength - index;
                     if (unwrittenLength <= DATASIZE_WRITE)
                     {
                         infoLeftToRead = P_INFO_LAST;
