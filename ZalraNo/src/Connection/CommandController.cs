@@ -500,8 +500,7 @@ namespace ZalraNo.Connection
         private BlockHeader ReadEvBlockHeader()
         {
             byte[] headerdata = Connection.ReadDataBytes(0x1A, READ_TIMEOUT);
-            BlockHeader bh = Parser.ParseBlockHeader(headerdata);
-            return bh;
+            return Parser.ParseBlockHeader(headerdata);
         }
 
         private static string GetFirstTwentyPrintout(byte[] command)
@@ -2423,8 +2422,7 @@ namespace ZalraNo.Connection
                 }
                 if (header.Length != 16)
                 {
-                    Exception exc = new Exception("Failed to read header");
-                    throw exc;
+                    throw new Exception("Failed to read header");
                 }
                 int index = 0;
                 string serial = Parser.ParseStringWithNullTrunc(header, ref index, 10);
