@@ -661,8 +661,8 @@ namespace ZalraNo.Connection
 		private CommandCompletedEventArgs DownloadData(Hashtable queueEntryHT)
 		{
 			int totalReceived = 0;
-			double presDouble = 0.0;
-			PercentEventArgs precEvent = new PercentEventArgs();
+			double fractionReceived = 0.0;
+			PercentEventArgs percentEvent = new PercentEventArgs();
 
 			int recvSize = 0;
 			CommandCompletedEventArgs dataReadArgs = new CommandCompletedEventArgs();
@@ -764,23 +764,23 @@ namespace ZalraNo.Connection
 					// Chunk size is one hundredth of the file plus 25, so at most 100 reads cover
 					// the file. For 1000 bytes the chunk is 35: 28 full reads make 980 bytes, then
 					// the remaining 20 are read in one final read.
-					int i1 = (theFileLength / 100) + 25;
-					int i3 = 0;
+					int chunkSize = (theFileLength / 100) + 25;
+					int bytesThisRead = 0;
 					for (int j = 0; j < 100; j++)
 					{
 						int remaining = theFileLength - totalReceived;
 						if (remaining <= 0) break;
-						if (remaining < i1)
+						if (remaining < chunkSize)
 						{
-							i3 = remaining;
+							bytesThisRead = remaining;
 							// Setting j to 100 ends the loop after this final, shorter read.
 							j = 100;
 						}
 						else
 						{
-							i3 = i1;
+							bytesThisRead = chunkSize;
 						}
-						strData = this.COMInterface.ReadDataBytes(i3, 3000, out recvSize);
+						strData = this.COMInterface.ReadDataBytes(bytesThisRead, 3000, out recvSize);
 						totalReceived += recvSize;
 						// A zero-length read means the 3-second timeout expired with no data; the
 						// download stops and is reported as DATA_MISSING.
@@ -792,12 +792,12 @@ namespace ZalraNo.Connection
 							break;
 						}
 
-						presDouble = (double)totalReceived / (double)theFileLength;
+						fractionReceived = (double)totalReceived / (double)theFileLength;
 						// Clamped because a read can return more bytes than the header declared,
 						// which would push the ratio above 1.
-						if (presDouble > 1.0) presDouble = 1.0;
-						precEvent.PercentDouble = presDouble;
-						this.OnPercentDownloaded(precEvent);
+						if (fractionReceived > 1.0) fractionReceived = 1.0;
+						percentEvent.PercentDouble = fractionReceived;
+						this.OnPercentDownloaded(percentEvent);
 
 						try
 						{
@@ -855,7 +855,7 @@ namespace ZalraNo.Connection
 			{
 				ret.Success = true;
 				Hashtable argumentHT = (Hashtable)queueEntryHT[PQ_QUEUE_ENTRY_ARGUMENT];
-				String path = (String)argumentHT[PQ_QUEUE_ENTRY_SUBARGUMENT_0];
+				String requestText = (String)argumentHT[PQ_QUEUE_ENTRY_SUBARGUMENT_0];
 				MeterInfoModel argumentMI = (MeterInfoModel)argumentHT[PQ_QUEUE_ENTRY_SUBARGUMENT_1];
 				String command = (String)queueEntryHT[PQ_QUEUE_ENTRY_COMMAND];
 				switch (command)
@@ -863,10 +863,10 @@ namespace ZalraNo.Connection
 					case PQ_QUEUE_COMMAND_LESS_THAN:
 						// ARGUMENT_0 is appended as request text here, unlike in DownloadData
 						// where it is a file path.
-						this.COMInterface.WriteData(argumentMI.SerialNumber + "<5" + path);
+						this.COMInterface.WriteData(argumentMI.SerialNumber + "<5" + requestText);
 						break;
 					case PQ_QUEUE_COMMAND_EQUALS:
-						this.COMInterface.WriteData(argumentMI.SerialNumber + "=4" + path);
+						this.COMInterface.WriteData(argumentMI.SerialNumber + "=4" + requestText);
 						break;
 					default:
 						ret.Success = false;
@@ -902,9 +902,9 @@ namespace ZalraNo.Connection
 					// The body length is 8 hex characters at offset 16 of the header, e.g.
 					// "00000100" means 256 bytes.
 					String realLength = Encoding.ASCII.GetString(strData, 16, 8);
-					Int32 theFileLength = Int32.Parse(realLength, System.Globalization.NumberStyles.HexNumber);
-					strData = this.COMInterface.ReadDataBytes(theFileLength, 3000, out recvSize);
-					if (recvSize != theFileLength)
+					Int32 bodyLength = Int32.Parse(realLength, System.Globalization.NumberStyles.HexNumber);
+					strData = this.COMInterface.ReadDataBytes(bodyLength, 3000, out recvSize);
+					if (recvSize != bodyLength)
 					{
 						ret.Success = false;
 						ret.Attachment = PQ_QUEUE_COMMAND_ERROR_CODES_DATA_MISSING;
