@@ -154,7 +154,7 @@ namespace ZalraNo.Connection
 						}
 
 						this.WriteData("ATDT" + meterInfoModel.PhoneNumber + "\r");
-                        string sMdemAnswer = "";
+                        string modemAnswer = "";
 						int noOfAttempts = 0;
                         // Up to 20 reads of up to 3 s each, plus a 0.5 s pause after each
                         // non-connect read, gives roughly 70 s at most before giving up. Each read
@@ -167,21 +167,21 @@ namespace ZalraNo.Connection
 							}
 
 							noOfAttempts++;
-                            sMdemAnswer = this.ReadDataString(3000, 100);
+                            modemAnswer = this.ReadDataString(3000, 100);
                             // Upper-casing makes the match on modem replies case-insensitive.
-                            sMdemAnswer = sMdemAnswer.ToUpper();
-                            bConnect = (sMdemAnswer.IndexOf("CONNECT") != -1);
-                            if (sMdemAnswer.Contains("NO CARRIER") == true)
+                            modemAnswer = modemAnswer.ToUpper();
+                            bConnect = (modemAnswer.IndexOf("CONNECT") != -1);
+                            if (modemAnswer.Contains("NO CARRIER") == true)
                             {
 								returnArgs.Message = AppTextsCalrevel.MODEM_MESSAGE + ": NO CARRIER";
                                 break;
                             }
-                            if (sMdemAnswer.Contains("BUSY") == true)
+                            if (modemAnswer.Contains("BUSY") == true)
                             {
 								returnArgs.Message = AppTextsCalrevel.MODEM_MESSAGE + ": BUSY";
                                 break;
                             }
-                            if (sMdemAnswer.Contains("NO ANSWER") == true)
+                            if (modemAnswer.Contains("NO ANSWER") == true)
                             {
 								returnArgs.Message = AppTextsCalrevel.MODEM_MESSAGE + ": NO ANSWER";
                                 break;
@@ -499,12 +499,12 @@ namespace ZalraNo.Connection
             try
             {
                 this.WriteData("+++");
-                string asdf = this.ReadDataString(3000, 100);
+                string reply = this.ReadDataString(3000, 100);
                 System.Threading.Thread.Sleep(3000);
                 this.WriteData("ATH\r\n");
 
-                asdf = this.ReadDataString(3000, 100);
-                bHangUp = (asdf.IndexOf("OK") != -1);
+                reply = this.ReadDataString(3000, 100);
+                bHangUp = (reply.IndexOf("OK") != -1);
             }
             catch (Exception)
             {
