@@ -57,7 +57,7 @@ namespace ZalraNo.Connection {
         /// Needed to talk to windows UI
         /// </summary>
         ///<param name="pa"></param>
-        protected virtual void OnEventCompleted(PercentEventArgs pa) {
+        protected virtual void OnPercentDownloaded(PercentEventArgs pa) {
             if (percentDownloaded != null)
                 percentDownloaded(this, pa);
         }
