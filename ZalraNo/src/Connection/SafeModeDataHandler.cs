@@ -192,12 +192,12 @@ namespace ZalraNo.Connection
                         Logger.LogPackage("Stripping end bytes");
                         Array.Resize<byte>(ref block, (totalBytes - received) % 128);
                     }                    
-                    int time2 = Environment.TickCount;
-                    if ((time2 - timerReadCounter) > 500)
+                    int now = Environment.TickCount;
+                    if ((now - timerReadCounter) > 500)
                     {
-                        timerReadCounter = time2;
-                        double pro = (double)received / (double)totalBytes;
-                        OnDownloadedPercent(new PercentEventArgs() { PercentDouble = pro * 100.0 });
+                        timerReadCounter = now;
+                        double fraction = (double)received / (double)totalBytes;
+                        OnDownloadedPercent(new PercentEventArgs() { PercentDouble = fraction * 100.0 });
                     }
                     writer.Write(block);
                     received += block.Length;
@@ -256,9 +256,9 @@ namespace ZalraNo.Connection
                 }
                 if (headerEndIndex != -1)
                 {
-                    byte[] noMem = new byte[headerEndIndex + 1];
-                    Array.Copy(data, noMem, headerEndIndex + 1);
-                    return noMem;
+                    byte[] dataUpToMarker = new byte[headerEndIndex + 1];
+                    Array.Copy(data, dataUpToMarker, headerEndIndex + 1);
+                    return dataUpToMarker;
                 }
             }
             else
@@ -278,13 +278,13 @@ namespace ZalraNo.Connection
                     string s = ASCIIEncoding.ASCII.GetString(data);
                     // The previous block is joined on in front so that a marker split across two
                     // blocks is still found.
-                    string s2 = latestBlockString + s;
+                    string joinedBlocks = latestBlockString + s;
                     string emptyBlockStringSearch = "0000\r\n0000\r\n00\r\n00000000\r\n+0.000E+00\r\n+0.000E+00\r\n+0.000E+00\r\n+0.000E+00\r\n";
-                    if (s2.Contains(emptyBlockStringSearch))
+                    if (joinedBlocks.Contains(emptyBlockStringSearch))
                     {
-                        // The offset is changed from s2 back to this block by subtracting the
+                        // The offset is changed from joinedBlocks back to this block by subtracting the
                         // previous block's length; the marker is 73 characters long.
-                        int startIndex = s2.IndexOf(emptyBlockStringSearch) + 73 - latestBlockString.Length;
+                        int startIndex = joinedBlocks.IndexOf(emptyBlockStringSearch) + 73 - latestBlockString.Length;
                         byte[] dataAfter = new byte[startIndex + 1];
                         Array.Copy(data, dataAfter, startIndex + 1);
                         garbageStripFix++;
@@ -321,11 +321,11 @@ namespace ZalraNo.Connection
                         Thread.Sleep(1); // better no wait
                         if (conn.GetType() == typeof(MCOM_SerialPort))
                         {
-                            MCOM_SerialPort tmp = (MCOM_SerialPort)conn;
+                            MCOM_SerialPort comPort = (MCOM_SerialPort)conn;
                             // Stale bytes from the broken packet are thrown away so that the
                             // resent packet starts in a clean buffer.
-                            tmp.SerialPort.DiscardInBuffer();
-                            tmp.SerialPort.BaseStream.Flush();
+                            comPort.SerialPort.DiscardInBuffer();
+                            comPort.SerialPort.BaseStream.Flush();
                         }
                         WriteResend();
                         attempts++;
