@@ -323,7 +323,7 @@ namespace ZalraNo.Connection
                 // Header bytes 0 and 1 hold the packet index, big-endian; bytes 4 and 5 hold the
                 // 16-bit checksum.
                 int packageIndex = (header[0] << 8) + header[1];
-                int receivedCheckSumBytes = (header[4] << 8) + header[5];
+                int receivedCheckSum = (header[4] << 8) + header[5];
                 // The index is 16 bits. After 65535 the next expected index is 0, which is let
                 // through even though it is not 65535 + 1.
                 if (indexCounter != 65535 || packageIndex != 0) {
@@ -335,7 +335,7 @@ namespace ZalraNo.Connection
                         throw exc;
                     }
                 }
-                if (!CheckSumOK(data, receivedCheckSumBytes)) {
+                if (!CheckSumOK(data, receivedCheckSum)) {
                     throw new Exception("Check sum not OK");
                 }
                 this.indexCounter = packageIndex;
@@ -419,9 +419,9 @@ namespace ZalraNo.Connection
 
                 Logger.LogPackage("-> SEND NEXT AT INDEX: " + indexCounter);
                 // Commands the meter to send the next packet.
-                string senddNext = this.ConnectedMeter.SerialNumber + "C200";
-                conn.WriteData(senddNext);
-                Logger.LogBytesPackage("WRITE SEND NEXT", Encoding.ASCII.GetBytes(senddNext));
+                string sendNext = this.ConnectedMeter.SerialNumber + "C200";
+                conn.WriteData(sendNext);
+                Logger.LogBytesPackage("WRITE SEND NEXT", Encoding.ASCII.GetBytes(sendNext));
             } catch {
                 throw;
             }
