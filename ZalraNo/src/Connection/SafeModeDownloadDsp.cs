@@ -161,8 +161,7 @@ namespace ZalraNo.Connection
                     request += "2";
                 }
 
-                string packetLength = ARG_PACKET_LENGTH_NA;
-                request += packetLength;
+                request += ARG_PACKET_LENGTH_NA;
 
                 // Both times are sent back to back in the same fixed layout, with milliseconds
                 // included.
@@ -220,8 +219,7 @@ namespace ZalraNo.Connection
                     // Reached when a stop flag ends the loop early. The catch below turns this
                     // into a message naming the cause.
                     if (totalRead < fileBytes) {
-                        string message = "Transfer interrupted";
-                        throw new CalrevelConnectionException(message);
+                        throw new CalrevelConnectionException("Transfer interrupted");
                     }
 
                     // A failure to send the completion command does not fail a download whose data
@@ -406,8 +404,7 @@ namespace ZalraNo.Connection
         /// </summary>
         private Byte[] ReadPacket(int noOfBytes) {
             try {
-                int processTimeout = READ_TIMEOUT;
-                return this.Connection.ReadDataBytes(noOfBytes, processTimeout);
+                return this.Connection.ReadDataBytes(noOfBytes, READ_TIMEOUT);
             } catch { }
             return new byte[0];
         }
