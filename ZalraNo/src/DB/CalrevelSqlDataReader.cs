@@ -447,10 +447,10 @@ namespace ZalraNo.DB
             {
                 // Calling with a null buffer returns the total length, and the data is then
                 // fetched in a second call.
-                long dataIndex = this.baseReader.GetBytes(col, 0, null, 0, 0);
-                if (dataIndex > 0)
+                long dataLength = this.baseReader.GetBytes(col, 0, null, 0, 0);
+                if (dataLength > 0)
                 {
-                    byte[] data = new byte[dataIndex];
+                    byte[] data = new byte[dataLength];
                     this.baseReader.GetBytes(col, 0, data, 0, data.Length);
                     return data;
                 }
