@@ -81,7 +81,7 @@ namespace ZalraNo.External
             try
             {
                 CommandData commandData = new CommandData();
-                commandData.Command = "Download";
+                commandData.Command = CommandController.COMMAND_DOWNLOAD;
                 commandData.FilePath = filePath;
                 commandData.From = from;
                 commandData.To = to;
@@ -106,7 +106,7 @@ namespace ZalraNo.External
             try
             {
                 CommandData commandData = new CommandData();
-                commandData.Command = "Download";
+                commandData.Command = CommandController.COMMAND_DOWNLOAD;
                 commandData.FilePath = filePath;
                 commandData.From = from;
                 commandData.To = to;
@@ -128,7 +128,7 @@ namespace ZalraNo.External
         public void DownloadEvents(string filePath)
         {
             CommandData commandData = new CommandData();
-            commandData.Command = "Download";
+            commandData.Command = CommandController.COMMAND_DOWNLOAD;
             commandData.FilePath = filePath;
             // Events are requested over a fixed span from 1 Jan 2000 to local now, so the caller
             // passes no range.
@@ -142,7 +142,7 @@ namespace ZalraNo.External
         {
             try
             {
-                byte[] databytes = commandController.RunCommandNoThread("RealTime");
+                byte[] databytes = commandController.RunCommandNoThread(CommandController.COMMAND_REALTIME);
                 Model.RealTimeData data = Parsing.Parser.ParseRealTimeData(databytes, false);
                 return data;
             }
@@ -185,7 +185,7 @@ namespace ZalraNo.External
         {
             try
             {
-                commandController.RunCommandNoThread("Synchronize");
+                commandController.RunCommandNoThread(CommandController.COMMAND_SYNCHRONIZE);
             }
             catch
             {
@@ -197,7 +197,7 @@ namespace ZalraNo.External
         {
             try
             {
-                commandController.RunCommandNoThread("EraseEventData");
+                commandController.RunCommandNoThread(CommandController.COMMAND_ERASE_EVENT_DATA);
             }
             catch
             {
@@ -209,7 +209,7 @@ namespace ZalraNo.External
         {
             try
             {
-                commandController.RunCommandNoThread("EraseAllData");
+                commandController.RunCommandNoThread(CommandController.COMMAND_ERASE_ALL_DATA);
             }
             catch
             {
