@@ -143,8 +143,7 @@ namespace ZalraNo.External
             try
             {
                 byte[] databytes = commandController.RunCommandNoThread(CommandController.COMMAND_REALTIME);
-                Model.RealTimeData data = Parsing.Parser.ParseRealTimeData(databytes, false);
-                return data;
+                return Parsing.Parser.ParseRealTimeData(databytes, false);
             }
             catch
             {
