@@ -122,9 +122,8 @@ namespace ZalraNo.Model.Event
         private static List<double> GetClassValues(List<double> angles)
         {
             List<double> ret = new List<double>();
-            foreach (double angleDouble in angles)
+            foreach (double angle in angles)
             {
-                double angle = (double)angleDouble;
                 // Rounds to the nearest multiple of 60 degrees and maps the result into 0 to 5.
                 // For example, -130 degrees gives round(-2.17) = -2, and (-2 + 6) % 6 = 4. NaN
                 // angles stay NaN and are counted as N_A later.
@@ -145,7 +144,7 @@ namespace ZalraNo.Model.Event
             // The evaluation window runs from half a period before the trigger to one period after
             // it, 1.5 periods in all. For example, with ppp = 128 and the trigger at sample 640,
             // it covers samples 576 to 767.
-            int startIndex = (int)(triggerIndex - (ppp / 2));
+            int startIndex = triggerIndex - (ppp / 2);
             int noOfValues = (int)(1.5 * ppp);
             if (classValues.Count < startIndex + noOfValues)
                 throw new Exception("Too few values to evaluate class");
@@ -196,9 +195,8 @@ namespace ZalraNo.Model.Event
         {
             List<double> ret = new List<double>();
             int index = 0;
-            foreach (double valueDouble in values)
+            foreach (double value in values)
             {
-                double value = (double)valueDouble;
                 // Mixes the signal with a reference rotating once per period. The sqrt(2) scales
                 // peak amplitude to RMS for the phasor.
                 ret.Add(Math.Sqrt(2) * value * Math.Cos((2 * Math.PI * index) / ppp));
@@ -211,9 +209,8 @@ namespace ZalraNo.Model.Event
         {
             List<double> ret = new List<double>();
             int index = 0;
-            foreach (double valueDouble in values)
+            foreach (double value in values)
             {
-                double value = (double)valueDouble;
                 ret.Add(Math.Sqrt(2) * value * Math.Sin((2 * Math.PI * index) / ppp));
                 index++;
             }
@@ -229,13 +226,13 @@ namespace ZalraNo.Model.Event
             for (int i = 0; i < ppp; i++)
             {
                 ret.Add(double.NaN);
-                sum += ((double)values[i]) / ppp;
+                sum += values[i] / ppp;
             }
             for (int i = ppp; i < values.Count; i++)
             {
                 ret.Add(sum);
-                sum -= ((double)values[i - ppp]) / ppp;
-                sum += ((double)values[i]) / ppp;
+                sum -= values[i - ppp] / ppp;
+                sum += values[i] / ppp;
             }
             return ret;
         }
