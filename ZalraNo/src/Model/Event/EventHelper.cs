@@ -136,11 +136,11 @@ namespace ZalraNo.Model.Event
         {
             DipClassInfo dci = new DipClassInfo();
             int ppp = GetPointsPerPeriod(rdmWave);
-            // Seconds between samples, despite the name. PreTrigTime is in milliseconds, so the
+            // Seconds between samples. PreTrigTime is in milliseconds, so the
             // trigger index is the trigger time multiplied by the sample rate.
-            float periodDistance = 1 / (float)rdmWave.SampleRate;
+            float sampleInterval = 1 / (float)rdmWave.SampleRate;
             float preTrigTime = (float)rdmWave.PreTrigTime / 1000;
-            int triggerIndex = (int)(Math.Round(preTrigTime / periodDistance));
+            int triggerIndex = (int)(Math.Round(preTrigTime / sampleInterval));
             // The evaluation window runs from half a period before the trigger to one period after
             // it, 1.5 periods in all. For example, with ppp = 128 and the trigger at sample 640,
             // it covers samples 576 to 767.
