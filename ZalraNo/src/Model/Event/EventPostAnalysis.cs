@@ -67,7 +67,7 @@ namespace ZalraNo.Model.Event
             get
             {
                 // Only possible with specific trigger types and when wave is available
-                if(ev.EventType.Equals("020") || ev.EventType.Equals("021") || ev.EventType.Equals("030"))
+                if(ev.EventType.Equals(Event.SAG) || ev.EventType.Equals(Event.SPECIAL_SAG) || ev.EventType.Equals(Event.SWELL))
                 {
                     // Both HasData and a non-null Data are required, since one can be set without
                     // the other.

@@ -112,8 +112,8 @@ namespace ZalraNo.Model.Event
     {
       get
       {
-        if (ev.EventType.Equals("050")) return AppTextsCalrevel.REPORT_PASSED;
-        if (ev.EventType.Equals("051")) return AppTextsCalrevel.REPORT_FAILED;
+        if (ev.EventType.Equals(Event.NORM_REPORT_OK)) return AppTextsCalrevel.REPORT_PASSED;
+        if (ev.EventType.Equals(Event.NORM_REPORT_FAILED)) return AppTextsCalrevel.REPORT_FAILED;
         return "unknown";
       }
     }
@@ -199,7 +199,7 @@ namespace ZalraNo.Model.Event
         }
 
         // Unlike Type, any event type other than "050" reads as failed here, never "unknown".
-        string sPassFail = ev.EventType.Equals("050") ? AppTextsCalrevel.REPORT_PASSED : AppTextsCalrevel.REPORT_FAILED;
+        string sPassFail = ev.EventType.Equals(Event.NORM_REPORT_OK) ? AppTextsCalrevel.REPORT_PASSED : AppTextsCalrevel.REPORT_FAILED;
 
         return sPassFail + sComplete;
 
