@@ -27,7 +27,7 @@ namespace ZalraNo.Model.Event {
         public LongTimeData Current {
             get {
                 foreach (LongTimeData ltd in mpq.LongTimeDataCollection.Values) {
-                    if (ltd.Id == "0010")
+                    if (ltd.Id == LongTimeData.ID_SUPPLY_CURRENT_L4)
                         return ltd;
                 }
                 return null;
@@ -47,7 +47,7 @@ namespace ZalraNo.Model.Event {
         public LongTimeData THD_I {
             get {
                 foreach (LongTimeData ltd in mpq.LongTimeDataCollection.Values) {
-                    if (ltd.Id == "0013")
+                    if (ltd.Id == LongTimeData.ID_TOTAL_HARMONIC_DIST_I)
                         return ltd;
                 }
                 return null;
@@ -77,7 +77,7 @@ namespace ZalraNo.Model.Event {
         public LongTimeData Frequency {
             get {
                 foreach (LongTimeData ltd in mpq.LongTimeDataCollection.Values) {
-                    if (ltd.Id == "0003")
+                    if (ltd.Id == LongTimeData.ID_POWER_FREQ)
                         return ltd;
                 }
                 return null;
