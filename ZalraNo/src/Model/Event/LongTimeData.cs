@@ -856,8 +856,8 @@ namespace ZalraNo.Model.Event
                 }
                 List<double> harmValues = harmonics.Values;
                 List<double> fundValues = fundamental.Values;
-                double harmVal = (double)harmValues[dataPosition];
-                double fundVal = (double)fundValues[dataPosition];
+                double harmVal = harmValues[dataPosition];
+                double fundVal = fundValues[dataPosition];
                 return (harmVal / fundVal) * 100;
             }
             catch
