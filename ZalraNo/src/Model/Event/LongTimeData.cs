@@ -2050,8 +2050,7 @@ namespace ZalraNo.Model.Event
         /// </summary>
         public static DateTime RoundDownHour(DateTime time)
         {
-            DateTime roundDown = new DateTime(time.Year, time.Month, time.Day, time.Hour, 0, 0);
-            return roundDown;
+            return new DateTime(time.Year, time.Month, time.Day, time.Hour, 0, 0);
         }
 
         /// <summary>
