@@ -523,27 +523,27 @@ namespace ZalraNo.Model.Event
             {
                 throw new Exception("Data type not individual voltage harmonics");
             }
-            int noOfChannelsSelector = 0;
+            int channelIndex = 0;
             switch (channel)
             {
                 case "U1":
                     break;
                 case "U2":
-                    noOfChannelsSelector += DescriptionByte;
+                    channelIndex += DescriptionByte;
                     break;
                 case "U3":
-                    noOfChannelsSelector += (DescriptionByte * 2);
+                    channelIndex += (DescriptionByte * 2);
                     break;
                 case "U4":
-                    noOfChannelsSelector += (DescriptionByte * 3);
+                    channelIndex += (DescriptionByte * 3);
                     break;
                 default:
                     throw new Exception("Unrecognised channel " + channel);
             }
-            noOfChannelsSelector += (harmNo - 1);
-            if (harmNo <= DescriptionByte && ChannelData.ContainsKey(noOfChannelsSelector))
+            channelIndex += (harmNo - 1);
+            if (harmNo <= DescriptionByte && ChannelData.ContainsKey(channelIndex))
             {
-                return ChannelData[noOfChannelsSelector];
+                return ChannelData[channelIndex];
             }
             return null;
         }
@@ -557,27 +557,27 @@ namespace ZalraNo.Model.Event
             {
                 throw new Exception("Data type not individual current harmonics");
             }
-            int noOfChannelsSelector = 0;
+            int channelIndex = 0;
             switch (channel)
             {
                 case "I1":
                     break;
                 case "I2":
-                    noOfChannelsSelector += DescriptionByte;
+                    channelIndex += DescriptionByte;
                     break;
                 case "I3":
-                    noOfChannelsSelector += (DescriptionByte * 2);
+                    channelIndex += (DescriptionByte * 2);
                     break;
                 case "I4":
-                    noOfChannelsSelector += (DescriptionByte * 3);
+                    channelIndex += (DescriptionByte * 3);
                     break;
                 default:
                     throw new Exception("Unrecognised channel " + channel);
             }
-            noOfChannelsSelector += (harmNo - 1);
-            if (harmNo <= DescriptionByte && ChannelData.ContainsKey(noOfChannelsSelector))
+            channelIndex += (harmNo - 1);
+            if (harmNo <= DescriptionByte && ChannelData.ContainsKey(channelIndex))
             {
-                return ChannelData[noOfChannelsSelector];
+                return ChannelData[channelIndex];
             }
             return null;
         }
@@ -1212,7 +1212,7 @@ namespace ZalraNo.Model.Event
                 chName2 = "";
             }
             int index = 0;
-            int harmNo = -1;
+            int phaseIndex = -1;
             switch (ltdId)
             {
                 case ID_CURRENT_L1:
@@ -1271,8 +1271,8 @@ namespace ZalraNo.Model.Event
                         index = 11;
                     else
                     {
-                        harmNo = int.Parse(chName1.Substring(1)) - 1;
-                        index += 3 * harmNo;
+                        phaseIndex = int.Parse(chName1.Substring(1)) - 1;
+                        index += 3 * phaseIndex;
                         if (chName2.Equals(AppTextsCalrevel.MIN_SHORT_MINIMUM) || chName2.Equals("Q"))
                             index += 1;
                         else if (chName2.Equals(AppTextsCalrevel.MAX_SHORT_MAXIMUM) || chName2.Equals("S"))
@@ -1299,8 +1299,8 @@ namespace ZalraNo.Model.Event
                 case ID_INTERHARMONICS:
                 case ID_INTERHARM_L2:
                     // Example: "U2" H7 with 50 harmonics gives 50 * 1 + 6 = 56.
-                    harmNo = int.Parse(chName1.Substring(1)) - 1;
-                    index += noOfHarmonics * harmNo;
+                    phaseIndex = int.Parse(chName1.Substring(1)) - 1;
+                    index += noOfHarmonics * phaseIndex;
                     int harmNo2 = int.Parse(chName2.Substring(1)) - 1;
                     index += harmNo2;
                     break;
@@ -1338,8 +1338,8 @@ namespace ZalraNo.Model.Event
                 case ID_POWER_ENERGY:
                     // Two rows per phase, PF then cos(phi). Example: "U3" with cos gives 4 + 1 =
                     // 5.
-                    harmNo = int.Parse(chName1.Substring(1)) - 1;
-                    index += 2 * harmNo;
+                    phaseIndex = int.Parse(chName1.Substring(1)) - 1;
+                    index += 2 * phaseIndex;
                     if (chName2.StartsWith("cos"))
                         index += 1;
                     break;
@@ -1374,14 +1374,14 @@ namespace ZalraNo.Model.Event
                     index = 0;
                     break;
                 case ID_INDIVIDUAL_POWER_HARMONICS:
-                    harmNo = int.Parse(chName1.Substring(1)) - 1;
-                    index += noOfHarmonics * harmNo;
-                    // The phase number is parsed from the third character onward, so a name like
+                    phaseIndex = int.Parse(chName1.Substring(1)) - 1;
+                    index += noOfHarmonics * phaseIndex;
+                    // The harmonic number is parsed from the third character onward, so a name like
                     // "PH3" yields 3.
-                    int phNo = int.Parse(chName2.Substring(2)) - 1;
+                    int harmIndex = int.Parse(chName2.Substring(2)) - 1;
                     if (chName2.StartsWith("P"))
                     {
-                        index += phNo;
+                        index += harmIndex;
                     }
                     else
                     {
@@ -1389,10 +1389,10 @@ namespace ZalraNo.Model.Event
                     }
                     break;
                 case ID_POWER_HARM_COMPLEX:
-                    harmNo = int.Parse(chName1.Substring(1)) - 1;
+                    phaseIndex = int.Parse(chName1.Substring(1)) - 1;
                     // P and Q are interleaved per harmonic, so each phase block is twice the
                     // harmonic count. Example with 25 harmonics: "U2" "QH3" gives 50 + 4 + 1 = 55.
-                    index += noOfHarmonics * harmNo * 2;
+                    index += noOfHarmonics * phaseIndex * 2;
                     int comp2 = int.Parse(chName2.Substring(2)) - 1;
                     if (chName2.StartsWith("P"))
                     {
@@ -2019,7 +2019,7 @@ namespace ZalraNo.Model.Event
         /// <summary>
         /// Finds the first whole hour of data and moves startIndex past samples that fall before
         /// it. With one value per hour, no index shift is made. The loop counts sample periods, not
-        /// seconds, despite the variable name.
+        /// seconds.
         /// </summary>
         static DateTime SynchFirstFullHourFirstIndex(LongTimeData power, List<double> chValues, int noOfValuesPerHour, ref int startIndex)
         {            
@@ -2029,17 +2029,17 @@ namespace ZalraNo.Model.Event
                 return firstFullHourStart;
             }
             DateTime roundDownStart = power.startTime;
-            int noOfSecondsToAdd = 0;
+            int noOfSamplesToSkip = 0;
             while (roundDownStart <= firstFullHourStart)
             {
-                noOfSecondsToAdd++;
+                noOfSamplesToSkip++;
                 roundDownStart = roundDownStart.AddSeconds(power.sampleRate);
             }
             // Too few samples before the first full hour means that hour is incomplete. The
             // following hour is used instead, and the skipped samples are added to startIndex.
-            if (noOfSecondsToAdd < noOfValuesPerHour)
+            if (noOfSamplesToSkip < noOfValuesPerHour)
             {
-                startIndex += noOfSecondsToAdd;
+                startIndex += noOfSamplesToSkip;
                 return firstFullHourStart.AddHours(1);
             }            
             return firstFullHourStart;
