@@ -197,9 +197,8 @@ namespace ZalraNo.Model.Event
         public ArrayList getValues()
         {
             ArrayList ret = new ArrayList();
-            foreach (double dobVal in values)
+            foreach (double val in values)
             {
-                double val = (double)dobVal;
                 ret.Add(val);
             }
             return ret;
@@ -478,8 +477,7 @@ namespace ZalraNo.Model.Event
         {
             // Shallow copy: the clone shares the value list and flag list until one side reassigns
             // them.
-            ChannelDataModel ret = (ChannelDataModel)this.MemberwiseClone();
-            return ret;
+            return this.MemberwiseClone();
         }
     }
 }
