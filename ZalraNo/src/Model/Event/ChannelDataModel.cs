@@ -322,9 +322,9 @@ namespace ZalraNo.Model.Event
                 throw new InvalidOperationException("Empty collection");
             else if (value_size % 2 == 0) // even number of elements
             {
-                double upper = values[value_size / 2 - 1];
-                double lower = values[value_size / 2];
-                return (upper + lower) / 2;
+                double lower = values[value_size / 2 - 1];
+                double upper = values[value_size / 2];
+                return (lower + upper) / 2;
             }
             else // odd number of elements
             {
