@@ -96,9 +96,9 @@ namespace ZalraNo.Model.Event
         /// </summary>
         public static List<string> GetEventTypes()
         {
-            List<string> retInt = new List<string>();
-            foreach (string t in EVENT_TYPES) retInt.Add(t);
-            return retInt;
+            List<string> types = new List<string>();
+            foreach (string t in EVENT_TYPES) types.Add(t);
+            return types;
         }
         #endregion
 
@@ -915,7 +915,7 @@ namespace ZalraNo.Model.Event
         /// </summary>
         public static void EventToMpq(Event ev, RecordedEventData red, Stream s)
         {
-            int x;
+            int blocksLeft;
             int y;
             int z;
 
@@ -953,11 +953,11 @@ namespace ZalraNo.Model.Event
                 {
                     // Each block header starts with a countdown, n, n-1 … 1, written as four hex
                     // digits, for example 3 gives "0003".
-                    x = red.Values.Count;
+                    blocksLeft = red.Values.Count;
                     foreach (RecordDataModel r in red.Values)
                     {
-                        sw.WriteLine(x.ToString("x4"));
-                        x--;
+                        sw.WriteLine(blocksLeft.ToString("x4"));
+                        blocksLeft--;
                         sw.WriteLine("0000");
                         sw.WriteLine(r.DataType);
                         sw.WriteLine(r.DataLength.ToString("x8"));
