@@ -107,12 +107,11 @@ namespace ZalraNo.Model
         public override String ToString()
         {
             String retS = "";
-            foreach (var val in this.EnergyVals_4Channels)
+            foreach (double val in this.EnergyVals_4Channels)
             {
-                double valD = (double)val;
                 // Each value is multiplied by 1000 before it is formatted with the "Wh" unit. A
                 // value of 1.5 is passed as 1500. A NaN channel is shown as "?".
-                retS += Double.IsNaN(valD) ? "? " : ZalraNo.Parsing.Parser.DoubleToUnit((valD * 1000.0), "Wh") + " ";
+                retS += Double.IsNaN(val) ? "? " : ZalraNo.Parsing.Parser.DoubleToUnit((val * 1000.0), "Wh") + " ";
             }
             // A MISSING hour prints only "X" and drops any values. UNIMPLEMENTED, or any undefined
             // value cast to StatusCode, prints "unknown status".
