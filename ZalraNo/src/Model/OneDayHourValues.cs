@@ -46,15 +46,15 @@ namespace ZalraNo.Model
         {
             get
             {
-                int tmpCnrMissing = 0;
+                int noOfMissing = 0;
                 foreach (HourValue hv in hourValues)
                 {
                     if (hv.Status == HourValue.StatusCode.MISSING)
                     {
-                        tmpCnrMissing++;
+                        noOfMissing++;
                     }
                 }
-                return tmpCnrMissing;
+                return noOfMissing;
             }
         }
 
