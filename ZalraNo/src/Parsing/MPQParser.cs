@@ -152,7 +152,7 @@ namespace ZalraNo.Parsing
                             // Event type 201 carries the serial number in the first 10 characters
                             // of its text and the version after a separator at index 10. A text
                             // that is too short leaves the value as it was.
-                            if (evparts[4].Equals("201"))
+                            if (evparts[4].Equals(Event.SYSTEM_INFO_START_AFTER_ERASE))
                             {
                                 // Read the PQ-serialnumber from the text in the event 201
                                 try
@@ -549,7 +549,7 @@ namespace ZalraNo.Parsing
                     // We don't have this event or we already have this data. Skip the data.
                     streamReader.Read(new char[blockLength], 0, blockLength);
                 }
-                else if (ev.EventType.Equals("203"))
+                else if (ev.EventType.Equals(Event.PARAMETER_SETUP))
                 {
                     // Read the SHC3 config
                     byte[] byteData = new byte[blockLength];
@@ -568,7 +568,7 @@ namespace ZalraNo.Parsing
 
                     mpq.SetConfiguration(config);
                 }
-                else if (ev.EventType.Equals("204"))
+                else if (ev.EventType.Equals(Event.CONFIGURATION_HISTORY))
                 {
                     // Read the SHC4 config
                     byte[] byteData = new byte[blockLength];
@@ -586,7 +586,7 @@ namespace ZalraNo.Parsing
                 {
                     // Report type 051 is handled as a temperature report.
                     bool iAmTemperature = false;
-                    if (ev.EventType == "051")
+                    if (ev.EventType == Event.NORM_REPORT_FAILED)
                     {
                         iAmTemperature = true;
                     }
