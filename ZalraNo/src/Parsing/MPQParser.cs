@@ -224,23 +224,23 @@ namespace ZalraNo.Parsing
                     nrOfBlocksLeft = 0;
 
                     // HACK: it seems that the the long time data stream sometimes is one event too long
-                    string preExtra = string.Empty;
-                    string extra = string.Empty;
-                    string preSn = string.Empty;
-                    string sn = string.Empty;
-                    string preVersion = string.Empty;
+                    string blockCountLine = string.Empty;
+                    string idLine = string.Empty;
+                    string channelCountLine = string.Empty;
+                    string dataLengthLine = string.Empty;
+                    string typeLine = string.Empty;
                     string currentLine = string.Empty;
                     // Scans ahead to the first "Voltage" or "Energy" line while keeping the last
-                    // five lines before it. The line five back (preExtra) holds the block count.
+                    // five lines before it. The line five back (blockCountLine) holds the block count.
                     // The four lines after it, together with the match itself, form the first
-                    // block's header: id, channels, interval, type and info.
+                    // block's header: id, channels, data length, type and info.
                     while (!currentLine.StartsWith("Voltage") && !currentLine.StartsWith("Energy") && !streamReader.EndOfStream)
                     {
-                        preExtra = extra;
-                        extra = preSn;
-                        preSn = sn;
-                        sn = preVersion;
-                        preVersion = currentLine;
+                        blockCountLine = idLine;
+                        idLine = channelCountLine;
+                        channelCountLine = dataLengthLine;
+                        dataLengthLine = typeLine;
+                        typeLine = currentLine;
 
                         currentLine = streamReader.ReadLine();
                     }
@@ -249,16 +249,16 @@ namespace ZalraNo.Parsing
                     {
                         // Like the config line above, the count is the last four hex characters of
                         // the line.
-                        nrOfBlocksLeft = int.Parse(preExtra.Substring(preExtra.Length - 4), NumberStyles.HexNumber);
+                        nrOfBlocksLeft = int.Parse(blockCountLine.Substring(blockCountLine.Length - 4), NumberStyles.HexNumber);
                     }
 
                     // The order must match how ParseLongTimeData indexes the list: 0 is the id, 1
-                    // the channel count, 2 the interval, 3 the type and 4 the info.
+                    // the channel count, 2 the data length, 3 the type and 4 the info.
                     List<string> hackStringList = new List<string>();
-                    hackStringList.Add(extra);
-                    hackStringList.Add(preSn);
-                    hackStringList.Add(sn);
-                    hackStringList.Add(preVersion);
+                    hackStringList.Add(idLine);
+                    hackStringList.Add(channelCountLine);
+                    hackStringList.Add(dataLengthLine);
+                    hackStringList.Add(typeLine);
                     hackStringList.Add(currentLine);
 
                     // HACK END
@@ -298,16 +298,16 @@ namespace ZalraNo.Parsing
             {
                 string idStr = string.Empty;
                 int noOfChannels = -1;
-                long interval = -1;
+                long dataLength = -1;
                 string typeStr = string.Empty;
                 string info = string.Empty;
                 if (hackStringList.Count == 0)
                 {
                     idStr = streamReader.ReadLine().ToUpper();
-                    // Channel count and interval are hex lines, and the interval is the byte
-                    // length of the data that follows.
+                    // Channel count and data length are hex lines, and the data length is the
+                    // number of bytes of data that follow.
                     noOfChannels = int.Parse(streamReader.ReadLine(), NumberStyles.HexNumber);
-                    interval = int.Parse(streamReader.ReadLine(), NumberStyles.HexNumber);
+                    dataLength = int.Parse(streamReader.ReadLine(), NumberStyles.HexNumber);
                     typeStr = streamReader.ReadLine();
 
                     // Read 32 chars of info.
@@ -327,14 +327,14 @@ namespace ZalraNo.Parsing
                 {
                     idStr = hackStringList[0].ToUpper();
                     noOfChannels = int.Parse(hackStringList[1], NumberStyles.HexNumber);
-                    interval = int.Parse(hackStringList[2], NumberStyles.HexNumber);
+                    dataLength = int.Parse(hackStringList[2], NumberStyles.HexNumber);
                     typeStr = hackStringList[3];
                     info = hackStringList[4];
                 }
 
                 // Rejects a declared length larger than the whole file before any buffer is
                 // allocated for it.
-                CheckDeclaredLength(streamReader, interval);
+                CheckDeclaredLength(streamReader, dataLength);
 
                 // 16 chars of serial no.
                 byte[] snBytes = new byte[16];
@@ -350,7 +350,7 @@ namespace ZalraNo.Parsing
                 int sampleRate = (int)Parser.SpcAFToDouble(streamReader.ReadLine());
                 DateTime time = Parser.string2DateTime(streamReader.ReadLine());
 
-                LongTimeData ltd = new LongTimeData(idStr, noOfChannels, typeStr, info, serialNoStr, sampleRate, time, interval);
+                LongTimeData ltd = new LongTimeData(idStr, noOfChannels, typeStr, info, serialNoStr, sampleRate, time, dataLength);
                 currentLtd = ltd;
                 // Unknown block ids are skipped over by their declared length, so the stream stays
                 // aligned for the next block.
@@ -358,12 +358,12 @@ namespace ZalraNo.Parsing
                 {
                     // Type "01" means 8-byte doubles. Any other type means 4-byte floats that
                     // carry a flag bit.
-                    ParseLtdChannelData(streamReader, interval, ltd, typeStr.Equals("01"), sampleRate, time);
+                    ParseLtdChannelData(streamReader, dataLength, ltd, typeStr.Equals("01"), sampleRate, time);
                 }
                 else
                 {
-                    char[] trash = new char[interval];
-                    streamReader.Read(trash, 0, (int)interval);
+                    char[] trash = new char[dataLength];
+                    streamReader.Read(trash, 0, (int)dataLength);
                 }
 
                 // Throws on a repeated id. The catch then flags the block and stops all further
