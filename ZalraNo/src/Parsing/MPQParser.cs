@@ -584,11 +584,11 @@ namespace ZalraNo.Parsing
                 }
                 else if (ev.IsReport)
                 {
-                    // Report type 051 is handled as a temperature report.
-                    bool iAmTemperature = false;
+                    // Report type 051 is a failed report.
+                    bool reportFailed = false;
                     if (ev.EventType == Event.NORM_REPORT_FAILED)
                     {
-                        iAmTemperature = true;
+                        reportFailed = true;
                     }
 
                     byte[] byteData = new byte[blockLength];
@@ -597,7 +597,7 @@ namespace ZalraNo.Parsing
                         byteData[i] = (byte)streamReader.Read();
                     }
 
-                    Report report = new Report(Parser.ParseParameters(byteData), iAmTemperature);
+                    Report report = new Report(Parser.ParseParameters(byteData), reportFailed);
                     report.DataType = dataTypeStr;
                     report.DataLength = blockLength;
                     report.PreTrigTime = preTrigTime;
@@ -717,12 +717,12 @@ namespace ZalraNo.Parsing
                 return retVal;
             }
 
-            bool readJunk = false;
+            bool overviewEnded = false;
 
             retVal.HasOverview = true;
 
             // Read everything untill we find the end of the mpq2 overview section.
-            while (!readJunk && reader.Read())
+            while (!overviewEnded && reader.Read())
             {
                 switch (reader.Name.ToString())
                 {
@@ -789,7 +789,7 @@ namespace ZalraNo.Parsing
 
                         break;
                     case "mpq2":
-                        readJunk = true;
+                        overviewEnded = true;
                         break;
                     case "": // Empty
                         break;
@@ -812,10 +812,10 @@ namespace ZalraNo.Parsing
         {
             // Comment elements are named with a two-character prefix followed by a hex event id.
             // An invalid id or a duplicate id is silently skipped.
-            string eventNamesStr = reader.Name.Substring(2);
+            string evIdStr = reader.Name.Substring(2);
             try
             {
-                int evId = int.Parse(eventNamesStr, NumberStyles.HexNumber);
+                int evId = int.Parse(evIdStr, NumberStyles.HexNumber);
                 string comment = reader.ReadElementContentAsString();
                 comment = Parser.AsciiWithEscapeToString(comment);
 
@@ -911,17 +911,17 @@ namespace ZalraNo.Parsing
                                 xmlWriter.WriteRaw(Environment.NewLine);
 
                                 // Copy everything from original untill we find the end of the mpq2 overview section.
-                                bool readJunk = false;
+                                bool overviewEnded = false;
                                 if (readOldOverview)
                                 {
-                                    while (!readJunk && reader.Read())
+                                    while (!overviewEnded && reader.Read())
                                     {
                                         // On the closing tag, new comment sections are written
                                         // after all the copied elements, so they always end up
                                         // last.
                                         if (reader.Name.Equals("mpq2"))
                                         {
-                                            readJunk = true;
+                                            overviewEnded = true;
 
                                             // This part will only be read once - we write our new names-sections here.
                                             WriteEventComments(mpq, xmlWriter);
