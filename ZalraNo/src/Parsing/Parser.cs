@@ -341,7 +341,7 @@ namespace ZalraNo.Parsing
                 string sign = spcVal.Substring(0, 1);
                 string intPart = spcVal.Substring(1, 1);
                 string decPart = spcVal.Substring(3, 3);
-                string operand = spcVal.Substring(7, 1);
+                string exponentSign = spcVal.Substring(7, 1);
                 string exponent = spcVal.Substring(8);
 
                 // The point is skipped and the four digits are joined, so the later division by
@@ -350,11 +350,11 @@ namespace ZalraNo.Parsing
                 retDouble = Double.Parse(intPart + decPart);
                 retDouble /= 1000;
                 int exp = Int32.Parse(exponent);
-                if (operand.Equals("+"))
+                if (exponentSign.Equals("+"))
                 {
                     retDouble *= Math.Pow(10, exp);
                 }
-                else if (operand.Equals("-"))
+                else if (exponentSign.Equals("-"))
                 {
                     retDouble /= Math.Pow(10, exp);
                 }
