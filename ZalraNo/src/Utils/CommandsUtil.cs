@@ -203,8 +203,7 @@ namespace ZalraNo.Utils
         /// </summary>
         public static byte[] GetSystemInfoBytes(string[] sysInfoStrings, bool admin)
         {
-            int tempLength = 177;
-            byte[] result = new byte[tempLength]; //Has length of 177 if a master sincro must be supported.
+            byte[] result = new byte[177]; //Has length of 177 if a master sincro must be supported.
             try
             {
                 if (sysInfoStrings.Length != 16) throw new Exception("Number of input strings must be 16");
@@ -283,8 +282,7 @@ namespace ZalraNo.Utils
             {
                 if (bS != null)
                 {
-                    byte temp = byte.Parse(bS, System.Globalization.NumberStyles.HexNumber);
-                    result[index] = temp;
+                    result[index] = byte.Parse(bS, System.Globalization.NumberStyles.HexNumber);
                 }
             }
             catch
