@@ -406,15 +406,15 @@ namespace ZalraNo.Utils
         /// </summary>
         public static int GetNoOfPacketsBetweenAcks(byte pInfoIdentifier)
         {
-            byte temp;
-            switch (temp = ((byte)(pInfoIdentifier & 240)))
+            byte packetCode;
+            switch (packetCode = ((byte)(pInfoIdentifier & 240)))
             {
                 case 48:
                     return 1;
                 case 96:
                     return 8;
                 default:
-                    throw new Exception("Packet length code " + temp.ToString("X2") + " not recognized");
+                    throw new Exception("Packet length code " + packetCode.ToString("X2") + " not recognized");
             }
         }
 
