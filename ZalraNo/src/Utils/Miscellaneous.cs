@@ -109,13 +109,13 @@ namespace ZalraNo.Utils
                 try
                 {
                     List<byte[]> fileData = new List<byte[]>();
-                    int totalLenght = 0;
+                    int totalLength = 0;
 
                     foreach (String filename in openDialog.FileNames)
                     {
-                        byte[] comprsed = Miscellaneous.ReadDataFromFile(filename);
-                        totalLenght += comprsed.Length;
-                        fileData.Add(comprsed);
+                        byte[] fileBytes = Miscellaneous.ReadDataFromFile(filename);
+                        totalLength += fileBytes.Length;
+                        fileData.Add(fileBytes);
                     }
 
                     return fileData;
@@ -140,15 +140,15 @@ namespace ZalraNo.Utils
                 try
                 {
                     List<byte[]> fileData = new List<byte[]>();
-                    int totalLenght = 0;
+                    int totalLength = 0;
 
                     foreach (String filename in openDialog.FileNames)
                     {
-                        byte[] comprsed = Miscellaneous.ReadDataFromFile(filename);
-                        totalLenght += comprsed.Length;
-                        fileData.Add(comprsed);
+                        byte[] fileBytes = Miscellaneous.ReadDataFromFile(filename);
+                        totalLength += fileBytes.Length;
+                        fileData.Add(fileBytes);
                     }
-                    byte[] unionFileData = new byte[totalLenght];
+                    byte[] unionFileData = new byte[totalLength];
                     int currentLength = 0;
                     foreach (byte[] bb in fileData)
                     {
