@@ -22,7 +22,7 @@ namespace ZalraNo.Utils
             {
                 // Whichever of '.' or ',' is typed, the current culture's decimal separator is
                 // appended, so the text always parses with the local culture.
-                string ns = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
+                string decimalSeparator = NumberFormatInfo.CurrentInfo.NumberDecimalSeparator;
                 if (e.KeyChar == '.' || e.KeyChar == ',')
                 {
                     // A second separator is swallowed; the check looks for both characters because
@@ -30,7 +30,7 @@ namespace ZalraNo.Utils
                     if (this.Text.IndexOfAny(new char[] { '.' ,',' }) == -1)
                     {
                         // Only one comma will be allowed
-                        this.Text += ns;
+                        this.Text += decimalSeparator;
                         // Any value past the text length puts the caret at the end, since the
                         // separator was appended rather than inserted at the caret.
                         this.SelectionStart = 100; // Force cursor to stay at the end of the line
@@ -57,15 +57,15 @@ namespace ZalraNo.Utils
         /// </summary>
         private bool AllZeroes(string str)
         {
-            bool temp = true;
+            bool allZeroes = true;
             for (int i = 0; i < str.Length; i++)
             {
                 if (str[i] != '0')
                 {
-                    temp = false;
+                    allZeroes = false;
                 }
             }
-            return temp;
+            return allZeroes;
         }
     }
 }
