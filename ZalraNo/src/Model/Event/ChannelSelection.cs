@@ -13,8 +13,8 @@ namespace ZalraNo.Model.Event
         /// </summary>
         private bool useSubtypes = true;
 
-        private List<string> channelNames = new List<string>();
-        private List<string> typeNames = new List<string>();
+        private List<string> mainChannels = new List<string>();
+        private List<string> subTypes = new List<string>();
         private List<string> extraChannels = new List<string>();
 
         /// <summary>
@@ -33,13 +33,13 @@ namespace ZalraNo.Model.Event
         }
 
         public List<string> MainChannels {
-            get { return channelNames; }
-            set { channelNames = value; }
+            get { return mainChannels; }
+            set { mainChannels = value; }
         }
 
         public List<string> SubTypes {
-            get { return typeNames; }
-            set { typeNames = value; }
+            get { return subTypes; }
+            set { subTypes = value; }
         }
 
         public List<string> ExtraChannels {
