@@ -409,8 +409,7 @@ namespace ZalraNo.Model.Event
         private static ChannelDataModel GetChannelData(List<TimeStampDouble> inData, ref int index)
         {
             ChannelDataModel ret = new ChannelDataModel();
-            DateTime startTime = inData[index].Time;
-            ret.startTime = startTime;
+            ret.startTime = inData[index].Time;
             bool matching = true;
             // Each value is added before the run ends. A sample whose following gap differs from
             // the run's spacing is the last value of this run, and the next run starts after it.
