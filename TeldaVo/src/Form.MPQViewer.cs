@@ -706,18 +706,18 @@ namespace TeldaVo
                     if (s.StartsWith("INDH_"))
                     {
                         // A tag with fewer than three parts throws IndexOutOfRangeException, and a
-                        // channel that is not an integer throws FormatException. Both are caught,
+                        // harmonic number that is not an integer throws FormatException. Both are caught,
                         // so that tag is skipped without stopping the others.
                         try
                         {
-                            // Only the second and third parts are used, so a set name containing
+                            // Only the second and third parts are used, so a channel name containing
                             // "_" is cut at the first underscore. Any parts after the third are
                             // ignored.
                             string[] tagDetails = s.Split(new string[] { "_" }, StringSplitOptions.None);
 
-                            string indHarmSetName = tagDetails[1];
-                            int channel = int.Parse(tagDetails[2]);
-                            AnalysisHarmonicsModel.GetInstance().AddUIVal(indHarmSetName, channel, Color.Black);
+                            string channel = tagDetails[1];
+                            int harmNo = int.Parse(tagDetails[2]);
+                            AnalysisHarmonicsModel.GetInstance().AddUIVal(channel, harmNo, Color.Black);
                         }
                         catch
                         {
