@@ -112,8 +112,8 @@ namespace TeldaVo
             ToolStripItem uncheckAllItem = rowMenu.Items.Add(AppTextsCalrevel.UNCHECK_ALL);
             uncheckAllItem.Click += new EventHandler(rowUnCheckAll_Click);
 
-            ToolStripItem uncheckAllItem2 = columnMenu.Items.Add(AppTextsCalrevel.UNCHECK_ALL);
-            uncheckAllItem2.Click += new EventHandler(colUncheckAll_Click);
+            ToolStripItem columnUncheckAllItem = columnMenu.Items.Add(AppTextsCalrevel.UNCHECK_ALL);
+            columnUncheckAllItem.Click += new EventHandler(colUncheckAll_Click);
         }
 
         void colUncheckAll_Click(object sender, EventArgs e)
@@ -154,7 +154,7 @@ namespace TeldaVo
 
             Panel thisCell = thisCol[row];
             // Controls[1] is the checkbox because CreateCell adds the colour button first;
-            // c_CheckedChanged and SetHarmonicsValuesToShow rely on the same order.
+            // cellCheckBox_CheckedChanged and SetHarmonicsValuesToShow rely on the same order.
             CheckBox chk = (CheckBox)thisCell.Controls[1];
             // Disabled boxes are skipped, so bulk and menu actions never tick a column or
             // fundamental cell that is switched off. A control inside a disabled panel also
@@ -230,7 +230,7 @@ namespace TeldaVo
                     Label l = new Label();
                     l.Text = no.ToString();
                     l.ContextMenuStrip = rowMenu;
-                    l.MouseHover += new EventHandler(l_MouseHover);
+                    l.MouseHover += new EventHandler(rowLabel_MouseHover);
                     l.Font = new Font(l.Font, FontStyle.Bold);
                     l.Width = 30;
                     pRow.Controls.Add(l);
@@ -316,12 +316,12 @@ namespace TeldaVo
                     if (type == HarmonicType.POW_HARM)
                     {
                         LongTimeData ltd = mpq.LongTimeDataHelper.PowerHarmonics;
-                        bool showU = true;
+                        bool showQ = true;
                         if (ltd != null)
                         {
                             if (ltd.Id == "0015")
                             {
-                                showU = false;
+                                showQ = false;
                             }
                         }
 
@@ -333,7 +333,7 @@ namespace TeldaVo
                             SetEnabled(i, 4, false);
                             SetEnabled(i, 8, false);
 
-                            if (!showU)
+                            if (!showQ)
                             {
                                 SetEnabled(i, 5, false);
                                 SetEnabled(i, 6, false);
@@ -383,7 +383,7 @@ namespace TeldaVo
             columnMenu.Tag = l.Tag;
         }
 
-        void l_MouseHover(object sender, EventArgs e)
+        void rowLabel_MouseHover(object sender, EventArgs e)
         {
             Label l = (Label)sender;
             // The row label's text is the harmonic number itself, so parsing it gives the row
@@ -412,14 +412,14 @@ namespace TeldaVo
             b.BackColor = Color.Transparent;
             retVal.Controls.Add(b);
             b.Location = new Point(5, 3);
-            b.Click += new EventHandler(b_Click);
+            b.Click += new EventHandler(colorButton_Click);
             b.Visible = false;
 
             CheckBox chk = new CheckBox();
             chk.Text = "";
             retVal.Controls.Add(chk);
             chk.Location = new Point(24, 0);
-            chk.CheckedChanged += new EventHandler(c_CheckedChanged);
+            chk.CheckedChanged += new EventHandler(cellCheckBox_CheckedChanged);
 
             retVal.Size = new Size(widthColOthers + 1, heightRow + 1);
             retVal.BorderStyle = BorderStyle.FixedSingle;
@@ -427,7 +427,7 @@ namespace TeldaVo
             return retVal;
         }
 
-        void c_CheckedChanged(object sender, EventArgs e)
+        void cellCheckBox_CheckedChanged(object sender, EventArgs e)
         {
             CheckBox thisCheckBox = sender as CheckBox;
             if (thisCheckBox != null)
@@ -444,7 +444,7 @@ namespace TeldaVo
             }
         }
 
-        void b_Click(object sender, EventArgs e)
+        void colorButton_Click(object sender, EventArgs e)
         {
             Button clickedButton = (Button)sender;
             colorDialog.Color = clickedButton.BackColor;
