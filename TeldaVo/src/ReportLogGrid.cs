@@ -597,11 +597,11 @@ namespace TeldaVo
         // the newest Time are all flagged. Example: times 10:00, 12:00 and 12:00 flag both 12:00
         // rows. Each row scans the whole list, so the cost grows with the square of the report
         // count.
-        ReportHeaderAndData report1 = (ReportHeaderAndData)e.Row;
+        ReportHeaderAndData thisReport = (ReportHeaderAndData)e.Row;
         bool latestReport = true;
-        foreach (ReportHeaderAndData report2 in reportListBindingSource.List)
+        foreach (ReportHeaderAndData otherReport in reportListBindingSource.List)
         {
-          if (report2.Time > report1.Time)
+          if (otherReport.Time > thisReport.Time)
           {
             latestReport = false;
             break;
@@ -691,8 +691,8 @@ namespace TeldaVo
         // and three incomplete ones leave two rows, while three incomplete ones alone leave three
         // rows.
         bool some7dayReports = false;
-        List<ReportHeaderAndData> reports7d = new List<ReportHeaderAndData>();
-        // Despite its name, reports7d collects the incomplete reports. They are removed only after
+        List<ReportHeaderAndData> incompleteReports = new List<ReportHeaderAndData>();
+        // The incomplete reports are collected first and removed only after
         // this loop ends, because changing the binding source while enumerating it would break the
         // enumeration.
         foreach (ReportHeaderAndData rep in reportListBindingSource)
@@ -703,13 +703,13 @@ namespace TeldaVo
           }
           else
           {
-            reports7d.Add(rep);
+            incompleteReports.Add(rep);
           }
         }
 
         if (some7dayReports)
         {
-          foreach (ReportHeaderAndData rep in reports7d)
+          foreach (ReportHeaderAndData rep in incompleteReports)
           {
             reportListBindingSource.Remove(rep);
           }
