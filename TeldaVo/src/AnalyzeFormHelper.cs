@@ -142,7 +142,7 @@ namespace TeldaVo
             HarmonicsWithSlider.GetInstance_U().Clear();
 
             bool isLtd = false;
-            string findFlickerNorm = "FALSE";
+            string normLimitState = "FALSE";
 
             MasterPane master = new MasterPane("MasterPane Title", new RectangleF(0, 25, 10, 10));
 
@@ -188,9 +188,9 @@ namespace TeldaVo
                 // Only the "TRUE" state is cleared at the start of a chart. A half-finished
                 // flicker state ("PST" or "PLT") is not cleared here and is carried into the next
                 // chart.
-                if (findFlickerNorm == "TRUE")
+                if (normLimitState == "TRUE")
                 {
-                    findFlickerNorm = "FALSE";
+                    normLimitState = "FALSE";
                 }
                 while (graphEnumerator.MoveNext())
                 {
@@ -213,9 +213,9 @@ namespace TeldaVo
 
 
                         // Limit lines are drawn only for the first graph of a chart that can
-                        // produce them. findFlickerNorm becomes "TRUE" once a chart has its
+                        // produce them. normLimitState becomes "TRUE" once a chart has its
                         // limits, which blocks the later graphs of the same chart.
-                        if (isLtd && analyzeForm.checkBox_ShowNormLimits.Checked && analyzeForm.SelectedNorm.Count>0 && findFlickerNorm != "TRUE")
+                        if (isLtd && analyzeForm.checkBox_ShowNormLimits.Checked && analyzeForm.SelectedNorm.Count>0 && normLimitState != "TRUE")
                         {
                             // NaN marks "no limit of this kind". Only the limits that were
                             // actually assigned get a curve further down.
@@ -241,7 +241,7 @@ namespace TeldaVo
                                     double normVoltageNominal = 0;
                                     // If the nominal voltage text does not parse, no voltage
                                     // limits are drawn. The text box is marked red and focused so
-                                    // the user can correct it, and findFlickerNorm stays
+                                    // the user can correct it, and normLimitState stays
                                     // unchanged.
                                     if (Double.TryParse(analyzeForm.textBox_NominalVoltage.Text, out normVoltageNominal))
                                     {
@@ -283,7 +283,7 @@ namespace TeldaVo
                                                 gv4NormMaxPOT = analyzeForm.SelectedNorm.NormVoltagePercentOfTime.Value;
                                             }
                                         }
-                                        findFlickerNorm = "TRUE";
+                                        normLimitState = "TRUE";
                                     }
                                     else
                                     {
@@ -303,7 +303,7 @@ namespace TeldaVo
                                         {
                                             gv4NormMaxPOT = analyzeForm.SelectedNorm.NormUnbalancePercentOfTime.Value;
                                         }
-                                        findFlickerNorm = "TRUE";
+                                        normLimitState = "TRUE";
                                     }
                                     break;
                                 case ChartModel.ChartType.FLICKER:
@@ -311,7 +311,7 @@ namespace TeldaVo
                                     // its own limit. The state moves from "FALSE" to "PST" or
                                     // "PLT", and becomes "TRUE" only after both limits are added,
                                     // so each limit is drawn once.
-                                    if (gm.GraphName.Contains("PST") && analyzeForm.SelectedNorm.NormPstMaxPOT != null && !findFlickerNorm.Equals("PST"))
+                                    if (gm.GraphName.Contains("PST") && analyzeForm.SelectedNorm.NormPstMaxPOT != null && !normLimitState.Equals("PST"))
                                     {
                                         gv4NormMax3sLimitAbove = analyzeForm.SelectedNorm.NormPstMaxPOT.Value;
 
@@ -322,16 +322,16 @@ namespace TeldaVo
                                         {
                                             gv4NormMaxPOT = analyzeForm.SelectedNorm.NormPstPercentOfTime.Value;
                                         }
-                                        if (findFlickerNorm == "PLT")
+                                        if (normLimitState == "PLT")
                                         {
-                                            findFlickerNorm = "TRUE";
+                                            normLimitState = "TRUE";
                                         }
                                         else
                                         {
-                                            findFlickerNorm = "PST";
+                                            normLimitState = "PST";
                                         }
                                     }
-                                    else if (gm.GraphName.Contains("PLT") && analyzeForm.SelectedNorm.NormPltMaxPOT != null && !findFlickerNorm.Equals("PLT"))
+                                    else if (gm.GraphName.Contains("PLT") && analyzeForm.SelectedNorm.NormPltMaxPOT != null && !normLimitState.Equals("PLT"))
                                     {
                                         gv4NormMax3sLimitAbove = analyzeForm.SelectedNorm.NormPltMaxPOT.Value;
 
@@ -342,13 +342,13 @@ namespace TeldaVo
                                         {
                                             gv4NormMaxPOT = analyzeForm.SelectedNorm.NormPltPercentOfTime.Value;
                                         }
-                                        if (findFlickerNorm == "PST")
+                                        if (normLimitState == "PST")
                                         {
-                                            findFlickerNorm = "TRUE";
+                                            normLimitState = "TRUE";
                                         }
                                         else
                                         {
-                                            findFlickerNorm = "PLT";
+                                            normLimitState = "PLT";
                                         }
 
                                     }
@@ -365,7 +365,7 @@ namespace TeldaVo
                                         {
                                             gv4NormMaxPOT = analyzeForm.SelectedNorm.NormHarmUTHDPercentOfTime.Value;
                                         }
-                                        findFlickerNorm = "TRUE";
+                                        normLimitState = "TRUE";
                                     }
                                     break;
                                 case ChartModel.ChartType.FREQUENCY:
@@ -400,7 +400,7 @@ namespace TeldaVo
                                     }
                                     // This is set even when the frequency norm has no limits, so
                                     // the remaining graphs of the chart never try again.
-                                    findFlickerNorm = "TRUE";
+                                    normLimitState = "TRUE";
                                     break;
                             }
 
@@ -1229,15 +1229,15 @@ namespace TeldaVo
                                     // configuration key fails, the chart falls back to "channel N"
                                     // with an empty unit.
                                     giType = (LongTimeData.LtdType)Enum.Parse(typeof(LongTimeData.LtdType), "GENERAL_INPUT_" + (giGroupsCount + 1));
-                                    string gigTitle = GetGITitle(giType);
-                                    if (gigTitle != "fel nyckel")
+                                    string configKey = GetGITitle(giType);
+                                    if (configKey != "fel nyckel")
                                     {
-                                        generalInputs[giGroupsCount].ChartName = AnalyzeControler.Mpq.Configuration[gigTitle].ToString();
+                                        generalInputs[giGroupsCount].ChartName = AnalyzeControler.Mpq.Configuration[configKey].ToString();
                                     }
-                                    gigTitle = GetGIUnit(giType);
-                                    if (gigTitle != "fel nyckel")
+                                    configKey = GetGIUnit(giType);
+                                    if (configKey != "fel nyckel")
                                     {
-                                        generalInputs[giGroupsCount].Y1AxisLabel = AnalyzeControler.Mpq.Configuration[gigTitle].ToString();
+                                        generalInputs[giGroupsCount].Y1AxisLabel = AnalyzeControler.Mpq.Configuration[configKey].ToString();
                                     }
                                 }
                                 catch
@@ -1378,9 +1378,9 @@ namespace TeldaVo
 
             // General input charts are added in slot order 0–3 and placed between frequency and
             // energy.
-            for (int dragOrder = 0; dragOrder < 4; dragOrder++)
+            for (int slot = 0; slot < 4; slot++)
             {
-                if (generalInputs[dragOrder] != null) drawModel.AddDrawObject(generalInputs[dragOrder]);
+                if (generalInputs[slot] != null) drawModel.AddDrawObject(generalInputs[slot]);
             }
 
             if (energy != null) drawModel.AddDrawObject(energy);
@@ -1580,8 +1580,8 @@ namespace TeldaVo
                     //Normalize
                     if (dispInPercent)
                     {
-                        int channel1 = AnalyzeControler.GetHmChannel(hmLtd, channel, 1);
-                        ArrayList tmpValues = hmLtd.ChannelData[channel1].getValues();
+                        int fundamentalKey = AnalyzeControler.GetHmChannel(hmLtd, channel, 1);
+                        ArrayList tmpValues = hmLtd.ChannelData[fundamentalKey].getValues();
                         uHm1Persamples = (double[])tmpValues.ToArray(typeof(double));
                     }
 
@@ -1959,27 +1959,27 @@ namespace TeldaVo
             GraphModel graphModel = new GraphModel();
 
             LongTimeData ltd = null;
-            string ltdType = "";
+            string ltdId = "";
             if (tagValues[2] == "PST")
             {
-                ltdType = AnalyzeControler.GetLongTimeId("0009");
+                ltdId = AnalyzeControler.GetLongTimeId("0009");
             }
             else if (tagValues[2] == "PSTX")
             {
-                ltdType = "0018";
+                ltdId = "0018";
             }
             else if (tagValues[2] == "IFL")
             {
-                ltdType = "0019";
+                ltdId = "0019";
             }
             else
             {
-                ltdType = AnalyzeControler.GetLongTimeId("000A");
+                ltdId = AnalyzeControler.GetLongTimeId("000A");
             }
 
-            if (AnalyzeControler.Mpq.LongTimeDataCollection.ContainsKey(ltdType))
+            if (AnalyzeControler.Mpq.LongTimeDataCollection.ContainsKey(ltdId))
             {
-                ltd = AnalyzeControler.Mpq.LongTimeDataCollection[ltdType];
+                ltd = AnalyzeControler.Mpq.LongTimeDataCollection[ltdId];
             }
 
             // Fetch graphs raw values
