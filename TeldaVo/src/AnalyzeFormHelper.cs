@@ -730,10 +730,8 @@ namespace TeldaVo
             // in the non-date branch but is swallowed in the date branch.
             try
             {
-                PointF pfStart = (PointF)al[0];
-                minVal = pfStart.Y;
-                PointF pfMax = (PointF)al[0];
-                maxVal = pfMax.Y;
+                minVal = ((PointF)al[0]).Y;
+                maxVal = ((PointF)al[0]).Y;
             }
             catch
             {
@@ -1581,8 +1579,7 @@ namespace TeldaVo
                     if (dispInPercent)
                     {
                         int fundamentalKey = AnalyzeControler.GetHmChannel(hmLtd, channel, 1);
-                        ArrayList tmpValues = hmLtd.ChannelData[fundamentalKey].getValues();
-                        uHm1Persamples = (double[])tmpValues.ToArray(typeof(double));
+                        uHm1Persamples = (double[])hmLtd.ChannelData[fundamentalKey].getValues().ToArray(typeof(double));
                     }
 
                     graphModel.StartTime = hmLtd.StartTime;
@@ -1619,8 +1616,7 @@ namespace TeldaVo
                         graphModel.FlaggedIndexes = hmLtd.ChannelData[channelKey].FlagIndexes;
                     }
 
-                    String namen = channel;
-                    graphModel.GraphName = namen + " " + hmNo;
+                    graphModel.GraphName = channel + " " + hmNo;
                     // Power harmonic channels are renamed so the phase comes first. For example,
                     // "P1" with harmonic 5 becomes "U1 P5".
                     if (channel.StartsWith("P") || channel.StartsWith("Q")) {
@@ -1668,8 +1664,7 @@ namespace TeldaVo
                     graphModel.StartTime = hmLtd.StartTime;
                     SetDataPointsAndFlagPoints(graphModel, hmLtd, channelKey);
                     graphModel.Color = ((Control)KeyControlHash[tagValues[0] + "_" + tagValues[1] + "_COLOR"]).BackColor;
-                    String namen = tagValues[1];
-                    graphModel.GraphName = namen + " " + tagValues[2];
+                    graphModel.GraphName = tagValues[1] + " " + tagValues[2];
                     graphModel.DashStyle = getDashStyle(tagValues[2]);
                 }
             }
@@ -1718,8 +1713,7 @@ namespace TeldaVo
                     {
                         exportImport = AppTextsCalrevel.EXPORTED.ToLower();
                     }
-                    String namen = activeReactive + " " + exportImport;
-                    graphModel.GraphName = namen;
+                    graphModel.GraphName = activeReactive + " " + exportImport;
                     graphModel.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                 }
             }
@@ -1740,15 +1734,13 @@ namespace TeldaVo
             // Fetch graphs raw values
             if (currentLtd != null)
             {
-                String vcChannelKey = getVcChannelKey(tagValues[1] + tagValues[2]);
-                int vcKey = int.Parse(vcChannelKey);
+                int vcKey = int.Parse(getVcChannelKey(tagValues[1] + tagValues[2]));
                 if (currentLtd.ChannelData.ContainsKey(vcKey))
                 {
                     graphModel.StartTime = currentLtd.StartTime;
                     SetDataPointsAndFlagPoints(graphModel, currentLtd, vcKey);
                     graphModel.Color = ((Control)KeyControlHash[tagValues[0] + "_" + tagValues[1] + "_COLOR"]).BackColor;
-                    String namen = tagValues[1];
-                    graphModel.GraphName = namen + " " + tagValues[2];
+                    graphModel.GraphName = tagValues[1] + " " + tagValues[2];
                     graphModel.DashStyle = getDashStyle(tagValues[2]);
                 }
             }
@@ -1779,15 +1771,13 @@ namespace TeldaVo
             // Fetch graphs raw values
             if (vc != null)
             {
-                String vcChannelKey = getVcChannelKey(tagValues[1] + tagValues[2]);
-                int vcKey = int.Parse(vcChannelKey);
+                int vcKey = int.Parse(getVcChannelKey(tagValues[1] + tagValues[2]));
                 if (vc.ChannelData.ContainsKey(vcKey))
                 {
                     graphModel.StartTime = vc.StartTime;
                     SetDataPointsAndFlagPoints(graphModel, vc, vcKey);
                     graphModel.Color = ((Control)KeyControlHash[tagValues[0] + "_" + tagValues[1] + "_COLOR"]).BackColor;
-                    String namen = tagValues[1];
-                    graphModel.GraphName = namen + " " + tagValues[2];
+                    graphModel.GraphName = tagValues[1] + " " + tagValues[2];
                     graphModel.DashStyle = getDashStyle(tagValues[2]);
                 }
             }
@@ -1940,8 +1930,7 @@ namespace TeldaVo
             // Fetch graphs raw values
             if (ltd != null)
             {
-                String ubChannelKey = getUbChannelKey(tagValues[1]);
-                int key = int.Parse(ubChannelKey);
+                int key = int.Parse(getUbChannelKey(tagValues[1]));
                 if (ltd.ChannelData.ContainsKey(key))
                 {
                     graphModel.StartTime = ltd.StartTime;
@@ -2124,8 +2113,7 @@ namespace TeldaVo
                                         graphModel.AddPoint(p);
                                     }
                                     graphModel.Color = ((Control)KeyControlHash[tagValues[0] + "_" + tagValues[1] + "_COLOR"]).BackColor;
-                                    String namen = tagValues[1];
-                                    graphModel.GraphName = namen;
+                                    graphModel.GraphName = tagValues[1];
                                     // The graph is added and then replaced with a fresh one, so
                                     // each channel and domain gets its own point list.
                                     chartModel.AddGraph(graphModel);
@@ -2200,8 +2188,7 @@ namespace TeldaVo
                                     }
 
                                     graphModel.Color = ((Control)KeyControlHash[tagValues[0] + "_" + tagValues[1] + "_COLOR"]).BackColor;
-                                    String namen = tagValues[1];
-                                    graphModel.GraphName = namen;
+                                    graphModel.GraphName = tagValues[1];
                                     chartModel.AddGraph(graphModel);
                                     graphModel = new GraphModel();
                                 }
@@ -2498,13 +2485,11 @@ namespace TeldaVo
                     }
                 }
 
-                AnalysisHarmonicsModel analysisHarmonicsModel = AnalysisHarmonicsModel.GetInstance();
-                analysisHarmonicsModel.ResetAll();
+                AnalysisHarmonicsModel.GetInstance().ResetAll();
             }
             catch (Exception e)
             {
-                String message = "Unable to unselectAll";
-                throw new Exception(message, e);
+                throw new Exception("Unable to unselectAll", e);
             }
         }
 
@@ -2552,16 +2537,14 @@ namespace TeldaVo
             }
             catch (Exception e)
             {
-                String message = "Unable to unselectAll";
-                throw new Exception(message, e);
+                throw new Exception("Unable to unselectAll", e);
             }
         }
 
         private String getEaChannelKey(String channelStr)
         {
             String channel = "";
-            String original = channelStr;
-            switch (original)
+            switch (channelStr)
             {
                 case "U1":
                     channel = "0";
@@ -2598,8 +2581,7 @@ namespace TeldaVo
         private String getChannelKey(String channelStr)
         {
             String channel = "";
-            String original = channelStr;
-            switch (original)
+            switch (channelStr)
             {
                 case "U1":
                     channel = "0";
@@ -2636,8 +2618,7 @@ namespace TeldaVo
         private String getVcChannelKey(String channelStr)
         {
             String channel = "";
-            String original = channelStr;
-            switch (original)
+            switch (channelStr)
             {
                 case "U1AVG":
                     channel = "0";
@@ -2722,8 +2703,7 @@ namespace TeldaVo
         private String getPoChannelKey(String channelStr)
         {
             String channel = "";
-            String original = channelStr;
-            switch (original)
+            switch (channelStr)
             {
                 case "P1":
                     channel = "0";
