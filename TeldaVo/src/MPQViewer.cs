@@ -404,35 +404,35 @@ namespace TeldaVo
                 this.Update();
 
                 int time = 0;
-                WaitForm wndw = new WaitForm();
-                wndw.label1.Text = "Exporting to MPQ...0 seconds elapsed";
-                wndw.Text = "MPQ export";
-                wndw.Show();
-                wndw.label1.Update();
+                WaitForm waitForm = new WaitForm();
+                waitForm.textLabel.Text = "Exporting to MPQ...0 seconds elapsed";
+                waitForm.Text = "MPQ export";
+                waitForm.Show();
+                waitForm.textLabel.Update();
                 // Polls once a second for up to 5 seconds, then waits at most one more second. A
                 // trimmed standard output of "0" counts as success.
                 while (time < 5 && !proc.HasExited)
                 {
                   System.Threading.Thread.Sleep(1000);
                   time++;
-                  wndw.label1.Text = "Exporting to MPQ..." + time + " seconds elapsed";
-                  wndw.label1.Update();
+                  waitForm.textLabel.Text = "Exporting to MPQ..." + time + " seconds elapsed";
+                  waitForm.textLabel.Update();
                 }
                 proc.WaitForExit(1000);
                 System.IO.StreamReader sr = proc.StandardOutput;
                 String procStdout = sr.ReadToEnd();
                 if (procStdout.Trim().Equals("0"))
                 {
-                  wndw.label1.Text = "MPQ export completed!";
-                  wndw.label1.Update();
+                  waitForm.textLabel.Text = "MPQ export completed!";
+                  waitForm.textLabel.Update();
                 }
                 else
                 {
-                  wndw.label1.Text = "MPQ export failed!";
-                  wndw.label1.Update();
+                  waitForm.textLabel.Text = "MPQ export failed!";
+                  waitForm.textLabel.Update();
                 }
                 System.Threading.Thread.Sleep(3000);
-                wndw.Close();
+                waitForm.Close();
                 // The MPQ path is derived from the input name, not read from the converter. For
                 // example, "C:\data\site.pqd" becomes "C:\data\site_generated.mpq".
                 String[] newpart = ofd.FileName.Split('.');

@@ -9,17 +9,17 @@ namespace TeldaVo
     /// </summary>
     public class WaitForm : Form
     {
-        public Label label1 = new Label();
+        public Label textLabel = new Label();
         private ProgressBar progressBar = new ProgressBar();
 
         public WaitForm()
         {
-            label1.Dock = DockStyle.Top;
-            label1.Height = 40;
-            label1.TextAlign = ContentAlignment.MiddleCenter;
+            textLabel.Dock = DockStyle.Top;
+            textLabel.Height = 40;
+            textLabel.TextAlign = ContentAlignment.MiddleCenter;
             progressBar.Dock = DockStyle.Top;
             Controls.Add(progressBar);
-            Controls.Add(label1);
+            Controls.Add(textLabel);
             ClientSize = new Size(320, 70);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
@@ -37,10 +37,10 @@ namespace TeldaVo
         /// </summary>
         public void SetState(double fraction, string text)
         {
-            label1.Text = text;
+            textLabel.Text = text;
             if (fraction == -1)
             {
-                label1.ForeColor = Color.Red;
+                textLabel.ForeColor = Color.Red;
                 progressBar.Visible = false;
             }
             else
