@@ -655,12 +655,12 @@ namespace TeldaVo
       System.Drawing.Graphics graphics = zedGraphControl.CreateGraphics();
       System.Drawing.Size s = zedGraphControl.Size;
       memoryImage = new System.Drawing.Bitmap(s.Width, s.Height, graphics);
-      System.Drawing.Graphics gpath = System.Drawing.Graphics.FromImage(memoryImage);
-      IntPtr dc1 = graphics.GetHdc();
-      IntPtr dc2 = gpath.GetHdc();
-      BitBlt(dc2, 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height, dc1, 0, 0, 13369376);
-      graphics.ReleaseHdc(dc1);
-      gpath.ReleaseHdc(dc2);
+      System.Drawing.Graphics imageGraphics = System.Drawing.Graphics.FromImage(memoryImage);
+      IntPtr screenDc = graphics.GetHdc();
+      IntPtr imageDc = imageGraphics.GetHdc();
+      BitBlt(imageDc, 0, 0, this.ClientRectangle.Width, this.ClientRectangle.Height, screenDc, 0, 0, 13369376);
+      graphics.ReleaseHdc(screenDc);
+      imageGraphics.ReleaseHdc(imageDc);
     }
 
     #region TAB
