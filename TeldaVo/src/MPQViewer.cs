@@ -674,8 +674,7 @@ namespace TeldaVo
     // Set the visited tabs to knomw the event tab is visited 
     private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
     {
-      TabPage tp = this.tabControl1.SelectedTab;
-      SetTabVisited(tp);
+      SetTabVisited(this.tabControl1.SelectedTab);
       ReDraw();
     }
 
@@ -965,8 +964,7 @@ namespace TeldaVo
 
     private void harmInPercCheckBox_CheckedChanged(object sender, EventArgs e)
     {
-      AnalysisHarmonicsModel m = AnalysisHarmonicsModel.GetInstance();
-      m.PercOfFundamental = harmInPercCheckBox.Checked;
+      AnalysisHarmonicsModel.GetInstance().PercOfFundamental = harmInPercCheckBox.Checked;
       // The fundamental is offered in the harmonic forms only when values are not shown as a
       // percentage of it.
       uiHarmForm.EnableFundamental(!harmInPercCheckBox.Checked);
