@@ -163,7 +163,7 @@ namespace TeldaVo {
 
                                 // If time period end is within energy delivered time span add that amount of energy
                                 if (to <= this.stopTimeLtd) {
-                                    AddToResultRefactored(result, from, to, hv.ActiveImported, hv.ActiveExported, hv.ReactiveImported, hv.ReactiveExported);
+                                    AddToResult(result, from, to, hv.ActiveImported, hv.ActiveExported, hv.ReactiveImported, hv.ReactiveExported);
                                 }
                             }
                         }
@@ -175,7 +175,7 @@ namespace TeldaVo {
                             double[] daySums = oneDayHourValues.GetDaySums();
                             // If time period end is within energy delivered time span add that amount of energy
                             if (to <= this.stopTimeLtd) {
-                                AddToResultRefactored(result, from, to, daySums[0], daySums[1], daySums[2], daySums[3]);
+                                AddToResult(result, from, to, daySums[0], daySums[1], daySums[2], daySums[3]);
                             }
                         }
                         break;
@@ -191,7 +191,7 @@ namespace TeldaVo {
                                 // another year joins the open group.
                                 if (to.Month != oneDayHourValues.Day.Month) {
                                     // save
-                                    AddToResultRefactored(result, from, to, monthVal[0], monthVal[1], monthVal[2], monthVal[3]);
+                                    AddToResult(result, from, to, monthVal[0], monthVal[1], monthVal[2], monthVal[3]);
                                     monthVal = new double[4];
                                     from = oneDayHourValues.Day;
                                 }
@@ -205,7 +205,7 @@ namespace TeldaVo {
                             }
                             // The last open group is flushed after the loop. energy[0] above is
                             // safe because the Count > 0 guard rules out an empty list.
-                            AddToResultRefactored(result, from, to, monthVal[0], monthVal[1], monthVal[2], monthVal[3]);
+                            AddToResult(result, from, to, monthVal[0], monthVal[1], monthVal[2], monthVal[3]);
                             break;
                         }
                     case ViewObjects.TimePeriod.TimePeriodType.ONE_YEAR:{
@@ -216,7 +216,7 @@ namespace TeldaVo {
                                 // Same rules as the month grouping, keyed on the year number.
                                 if (to.Year != oneDayHourValues.Day.Year) {
                                     // save
-                                    AddToResultRefactored(result, from, to, yearVal[0], yearVal[1], yearVal[2], yearVal[3]);
+                                    AddToResult(result, from, to, yearVal[0], yearVal[1], yearVal[2], yearVal[3]);
                                     yearVal = new double[4];
                                     from = oneDayHourValues.Day;
                                 }
@@ -226,7 +226,7 @@ namespace TeldaVo {
                                 }
                                 to = oneDayHourValues.Day;
                             }
-                            AddToResultRefactored(result, from, to, yearVal[0], yearVal[1], yearVal[2], yearVal[3]);
+                            AddToResult(result, from, to, yearVal[0], yearVal[1], yearVal[2], yearVal[3]);
                             break;
                         }
                     default:
@@ -247,7 +247,7 @@ namespace TeldaVo {
         /// <param name="actExp"></param>
         /// <param name="reactImp"></param>
         /// <param name="reactExp"></param>
-        private static void AddToResultRefactored(List<EnergyPerTimeSpanView> result, System.DateTime from, System.DateTime to, double actImp, double actExp, double reactImp, double reactExp) {
+        private static void AddToResult(List<EnergyPerTimeSpanView> result, System.DateTime from, System.DateTime to, double actImp, double actExp, double reactImp, double reactExp) {
             result.Add(new EnergyPerTimeSpanView(from, to, actImp, actExp, reactImp, reactExp));
         }
 
@@ -370,14 +370,14 @@ namespace TeldaVo {
 
         private void txtActive_CustomDisplayText(object sender, CustomDisplayTextEventArgs e) {
             try {
-                string u = "Wh";
+                string unit = "Wh";
                 if (sender == this.txtReactive || sender == this.txtReactExp) {
-                    u = "VArh";
+                    unit = "VArh";
                 }
                 // A value that is not a double, such as null before the first selection, falls
                 // into the catch and shows "?".
                 double val = (double)e.Value;
-                e.DisplayText = this.FormatEnergyValue(val, u);
+                e.DisplayText = this.FormatEnergyValue(val, unit);
             }
             catch {
                 e.DisplayText = "?";
@@ -390,11 +390,11 @@ namespace TeldaVo {
                     // The unboxing cast requires the cell value to be a double. Anything else
                     // shows "?".
                     double val = (double)e.CellValue;
-                    string u = "Wh";
+                    string unit = "Wh";
                     if (e.Column == colReactiveImported1 || e.Column == colReactiveExported1) {
-                        u = "VArh";
+                        unit = "VArh";
                     }
-                    string t = this.FormatEnergyValue(val, u);
+                    string t = this.FormatEnergyValue(val, unit);
                     e.DisplayText = t;
                 }
             }
