@@ -394,8 +394,7 @@ namespace TeldaVo {
                     if (e.Column == colReactiveImported1 || e.Column == colReactiveExported1) {
                         unit = "VArh";
                     }
-                    string t = this.FormatEnergyValue(val, unit);
-                    e.DisplayText = t;
+                    e.DisplayText = this.FormatEnergyValue(val, unit);
                 }
             }
             catch{
@@ -411,8 +410,7 @@ namespace TeldaVo {
         /// </summary>
         private string FormatEnergyValue(double val, string unit) {
             // val is given in kWh
-            string txt = this.formatter.Format(unit, val*1000, nfi4decimals);
-            return txt;
+            return this.formatter.Format(unit, val*1000, nfi4decimals);
         }
 
         /// <summary>
