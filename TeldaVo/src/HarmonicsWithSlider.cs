@@ -89,32 +89,32 @@ namespace TeldaVo
 
                     pane.Title.Text = AppTextsCalrevel.INDIVIDUAL_HARMONICS;
 
-                    List<int> added = new List<int>();
-                    List<string> chanAdded = new List<string>();
-                    Dictionary<string, PointPairList> pos = new Dictionary<string,PointPairList>();
+                    List<int> harmNumbers = new List<int>();
+                    List<string> channels = new List<string>();
+                    Dictionary<string, PointPairList> points = new Dictionary<string,PointPairList>();
                     Dictionary<string, List<Color>> colors = new Dictionary<string,List<Color>>();
                     Dictionary<int, List<DisplayedHarmonic>> harmsByNum = new Dictionary<int,List<DisplayedHarmonic>>();
                     // Groups the harmonics by number and gathers the distinct channels. Each
                     // channel becomes one bar series.
                     foreach (DisplayedHarmonic hfc in harmsToShow)
                     {
-                        if(!added.Contains(hfc.HarmNo))
-                            added.Add(hfc.HarmNo);
+                        if(!harmNumbers.Contains(hfc.HarmNo))
+                            harmNumbers.Add(hfc.HarmNo);
                         if (!harmsByNum.ContainsKey(hfc.HarmNo))
                             harmsByNum.Add(hfc.HarmNo, new List<DisplayedHarmonic>());
                         harmsByNum[hfc.HarmNo].Add(hfc);
 
-                        if (!chanAdded.Contains(hfc.Channel))
+                        if (!channels.Contains(hfc.Channel))
                         {
-                            chanAdded.Add(hfc.Channel);
+                            channels.Add(hfc.Channel);
 
-                            pos.Add(hfc.Channel, new PointPairList());
+                            points.Add(hfc.Channel, new PointPairList());
                             colors.Add(hfc.Channel, new List<Color>());
                         }
                     }
-                    added.Sort();
-                    chanAdded.Sort();
-                    foreach (int i in added)
+                    harmNumbers.Sort();
+                    channels.Sort();
+                    foreach (int i in harmNumbers)
                     {
                         // Example: harmonic 5 shown on U1 and U2 gives "5 (U1, U2)". Every group
                         // holds at least one entry, so there is always a trailing ", " to cut.
@@ -128,7 +128,7 @@ namespace TeldaVo
                         labels.Add(label);
                     }
                     double pointIndex = 0;
-                    foreach (int i in added)
+                    foreach (int i in harmNumbers)
                     {
                         foreach (DisplayedHarmonic hfc in harmsByNum[i])
                         {
@@ -137,13 +137,13 @@ namespace TeldaVo
                             double value = (double)hfc.Data[slider.Value];
                             if (AnalysisHarmonicsModel.GetInstance().PercOfFundamental)
                                 value = ZalraNo.Model.Event.LongTimeData.PercentageOfFundamental(ltd, hfc.Channel, hfc.HarmNo, slider.Value);
-                            pos[hfc.Channel].Add(new PointPair(pointIndex, value, hfc.ToString()+": "+value.ToString("N", Parser.NfiView)));
+                            points[hfc.Channel].Add(new PointPair(pointIndex, value, hfc.ToString()+": "+value.ToString("N", Parser.NfiView)));
                             colors[hfc.Channel].Add(hfc.Color);
                         }
                         // A channel lacking this harmonic gets a zero-height black placeholder.
                         // This keeps one point per x position in every series, so the bars stay
                         // under their labels.
-                        foreach (string s in chanAdded)
+                        foreach (string s in channels)
                         {
                             bool found = false;
                             foreach (DisplayedHarmonic hfc in harmsByNum[i])
@@ -156,26 +156,26 @@ namespace TeldaVo
                             }
                             if (!found)
                             {
-                                pos[s].Add(new PointPair(pointIndex, 0.0));
+                                points[s].Add(new PointPair(pointIndex, 0.0));
                                 colors[s].Add(Color.Black);
                             }
                         }
                         pointIndex++;
                     }
 
-                    foreach (string s in chanAdded)
+                    foreach (string s in channels)
                     {
-                        // Each point carries its own colour. GradientByX over 0..added.Count-1
+                        // Each point carries its own colour. GradientByX over 0..harmNumbers.Count-1
                         // maps x position n to colours[n]; with 3 harmonic numbers, positions 0, 1
                         // and 2 take colours 0, 1 and 2.
-                        BarItem bar = pane.AddBar(s, pos[s], colors[s][colors[s].Count-1]);
+                        BarItem bar = pane.AddBar(s, points[s], colors[s][colors[s].Count-1]);
                         if (colors[s].Count > 1)
                         {
                             bar.Bar.Fill = new Fill(colors[s].ToArray());
                             bar.Bar.Fill.Type = FillType.GradientByX;
                             bar.Bar.Fill.SecondaryValueGradientColor = Color.Empty;
                             bar.Bar.Fill.RangeMin = 0;
-                            bar.Bar.Fill.RangeMax = added.Count - 1;
+                            bar.Bar.Fill.RangeMax = harmNumbers.Count - 1;
                         }
                         else
                             bar.Bar.Fill.Type = FillType.Solid;
@@ -217,9 +217,9 @@ namespace TeldaVo
                 double val = ((PointF)gm.Points[p]).Y;
                 XDate curveDate = new XDate(gm.StartTime);
                 curveDate.AddSeconds(((PointF)gm.Points[p]).X);
-                TextObj TI = new TextObj(val.ToString("N", Parser.NfiView), (float)curveDate, (float)val, CoordType.AxisXY2Scale, AlignH.Right, AlignV.Top);
-                TI.FontSpec.FontColor = gm.Color;
-                pane.GraphObjList.Add(TI);
+                TextObj valueText = new TextObj(val.ToString("N", Parser.NfiView), (float)curveDate, (float)val, CoordType.AxisXY2Scale, AlignH.Right, AlignV.Top);
+                valueText.FontSpec.FontColor = gm.Color;
+                pane.GraphObjList.Add(valueText);
             }
             zedCurve.MasterPane.AxisChange(CreateGraphics());
             zedCurve.Invalidate();
