@@ -301,7 +301,7 @@ namespace TeldaVo
                 // SampleRate is used as seconds per sample. Example: harmonics start 300 s after
                 // THD with SampleRate 10, so the first 30 THD points are skipped. A negative
                 // result means the harmonics start earlier, which the NaN padding below covers.
-                int startShownFromThdStart = (int)(ltd.StartTime - THD.StartTime).TotalSeconds / (int)ltd.SampleRate;                
+                int startShownFromThdStart = (int)(ltd.StartTime - THD.StartTime).TotalSeconds / ltd.SampleRate;                
                 if (startShownFromThdStart < 0)
                     startShownFromThdStart = 0;
                 if (endShownFromThdEnd < 0)
@@ -366,8 +366,8 @@ namespace TeldaVo
                 XDate fromDate = new XDate(startTime);
                 XDate toDate = new XDate(stopTime);
 
-                ( (Axis) pane.XAxis).Scale.Min =  (double) fromDate;
-                ( (Axis) pane.XAxis).Scale.Max =  (double) toDate;
+                pane.XAxis.Scale.Min =  (double) fromDate;
+                pane.XAxis.Scale.Max =  (double) toDate;
 
                 zedCurve.MasterPane.Add(pane);
 
