@@ -148,8 +148,8 @@ namespace TeldaVo
                     // They must be mapped back to the binding source index before indexing
                     // eventViewBindingSource.
                     int idx = gridViewEvents.GetDataSourceRowIndex( selectedRows[0] );
-                    EventView ev = ( EventView )eventViewBindingSource[idx];
-                    Event e2 = ev.GetEvent();
+                    EventView eventView = ( EventView )eventViewBindingSource[idx];
+                    Event e2 = eventView.GetEvent();
                     ShowEventInformation( e2 );
                 }
             }
@@ -1051,12 +1051,12 @@ namespace TeldaVo
                     // the row order.
                     for ( int i = 0; i < eventViewBindingSource.Count; i++ )
                     {
-                        EventView evr = ( EventView )eventViewBindingSource[i];
-                        Event eo = evr.GetEvent();
-                        if ( eo.EventId == ev.EventId )
+                        EventView eventView = ( EventView )eventViewBindingSource[i];
+                        Event listedEvent = eventView.GetEvent();
+                        if ( listedEvent.EventId == ev.EventId )
                         {
                             row = i;
-                            foundEvent = eo;
+                            foundEvent = listedEvent;
                             break;
                         }
                     }
