@@ -149,8 +149,7 @@ namespace TeldaVo
                     // eventViewBindingSource.
                     int idx = gridViewEvents.GetDataSourceRowIndex( selectedRows[0] );
                     EventView eventView = ( EventView )eventViewBindingSource[idx];
-                    Event e2 = eventView.GetEvent();
-                    ShowEventInformation( e2 );
+                    ShowEventInformation( eventView.GetEvent() );
                 }
             }
         }
@@ -968,8 +967,7 @@ namespace TeldaVo
                     // rename labels
                     for ( int j = 2; j < 14; j++ )
                     {
-                        string s = labels[j];
-                        labels[j] = AppTexts.GetText( ev.EventType + "_label_" + j, s );
+                        labels[j] = AppTexts.GetText( ev.EventType + "_label_" + j, labels[j] );
 
                         if ( labels[j].Equals( string.Empty ) )
                         {
@@ -1065,8 +1063,7 @@ namespace TeldaVo
 
                 // Focus is moved even when no event matched and row is still -1. The detail panel
                 // and main view are updated only on a match.
-                int rh = gridViewEvents.GetRowHandle( row );
-                gridViewEvents.FocusedRowHandle = rh;
+                gridViewEvents.FocusedRowHandle = gridViewEvents.GetRowHandle( row );
 
 
                 if ( foundEvent != null )

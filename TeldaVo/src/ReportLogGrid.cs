@@ -446,8 +446,7 @@ namespace TeldaVo
 
       contextMenuEventLog.Enabled = false;
 
-      Font tempFont = new Font(gridControl1.Font, FontStyle.Bold);
-      colResult.AppearanceCell.Font = tempFont;
+      colResult.AppearanceCell.Font = new Font(gridControl1.Font, FontStyle.Bold);
 
       colTime.Caption = AppTextsCalrevel.TIME_AS_POINT;
       colNorm.Caption = AppTextsCalrevel.NORM;
