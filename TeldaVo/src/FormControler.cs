@@ -19,7 +19,7 @@ namespace TeldaVo
 
 		private static FormControler formControler = null;
 		
-		private System.Windows.Forms.Form configForm;
+		private System.Windows.Forms.Form mainForm;
 
 		public static string InputFileName;
 
@@ -96,12 +96,12 @@ namespace TeldaVo
 
 		public Form GetMainForm()
 		{
-			return configForm;
+			return mainForm;
 		} 
 
 		public void SetMainForm(Form mainForm)
 		{
-			configForm = mainForm;
+			this.mainForm = mainForm;
 		}
 
 		public void HandleError(string message,Exception e)
@@ -117,7 +117,7 @@ namespace TeldaVo
 		{
 			try
 			{
-				Control cnt=null;            
+				Control child=null;            
 
 				IEnumerator enumerator = control.Controls.GetEnumerator();
 			
@@ -128,8 +128,8 @@ namespace TeldaVo
 				
 				while (enumerator.MoveNext()) 
 				{
-					cnt = (Control) enumerator.Current;
-					EnableSubControls(cnt,enable);
+					child = (Control) enumerator.Current;
+					EnableSubControls(child,enable);
 				}
 			}
 		    catch(Exception e)
@@ -146,7 +146,7 @@ namespace TeldaVo
 		{
 	
 			ResourceManager resources=new ResourceManager(baseType);
-			Control cnt = null;	
+			Control child = null;	
 				
 			if(control.Name.Equals(resources.BaseName))
 			{
@@ -190,12 +190,12 @@ namespace TeldaVo
 
 			while (enumerator.MoveNext()) 
 			{
-				 cnt = (Control) enumerator.Current;
+				 child = (Control) enumerator.Current;
 				// The MDI client area holds child windows, which are skipped here rather than
 				// translated with this form's resources.
-				if(!cnt.GetType().ToString().Equals("System.Windows.Forms.MdiClient"))
+				if(!child.GetType().ToString().Equals("System.Windows.Forms.MdiClient"))
 				{
-					updateLanguageControls(cnt, baseType);
+					updateLanguageControls(child, baseType);
 				}
 			}
 		}
