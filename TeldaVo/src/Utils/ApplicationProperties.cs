@@ -68,11 +68,11 @@ namespace TeldaVo.Utils
         public static void loadDynamicProperties()
         {
             XmlTextReader xmlReader = null;
-            String dyna = Application.StartupPath + "\\dynamicProperties.xml";
+            String fileName = Application.StartupPath + "\\dynamicProperties.xml";
             dynamicProperties = new Hashtable();
             try
             {
-                xmlReader = new XmlTextReader(dyna);
+                xmlReader = new XmlTextReader(fileName);
                 // Setting the resolver to null stops DTDs and external entities from being
                 // fetched.
                 xmlReader.XmlResolver = null;
@@ -104,8 +104,8 @@ namespace TeldaVo.Utils
         /// </summary>
         public static void saveDynamicProperties()
         {
-            String dyna = Application.StartupPath + "\\dynamicProperties.xml";
-            XmlTextWriter xmlWriter = new XmlTextWriter(dyna, null);
+            String fileName = Application.StartupPath + "\\dynamicProperties.xml";
+            XmlTextWriter xmlWriter = new XmlTextWriter(fileName, null);
             xmlWriter.Formatting = Formatting.Indented;
             xmlWriter.WriteStartDocument();
 

@@ -22,7 +22,7 @@ namespace TeldaVo.Utils
         {
            	string s = key + ", " ;
         	CultureInfo theCultureInfo = Thread.CurrentThread.CurrentUICulture;
-        	string old = null ;
+        	string text = null ;
         	try
         	{
 				// The manager is created lazily and kept in a public static field, so it can also
@@ -31,15 +31,15 @@ namespace TeldaVo.Utils
 				{					
 					resMan = new ResourceManager ("TeldaVo.Utils.ErrorTexts",  Assembly.GetExecutingAssembly()) ;
 				}
-				old = resMan.GetString(key, theCultureInfo) ;
+				text = resMan.GetString(key, theCultureInfo) ;
         	}
         	catch ( Exception )
         	{
         	}
         	
-        	if ( old == null)
-        		old = defaultString ;
-        	s = s + old ;        
+        	if ( text == null)
+        		text = defaultString ;
+        	s = s + text ;        
         	return s ;
         }
     }
