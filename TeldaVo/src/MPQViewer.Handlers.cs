@@ -247,9 +247,9 @@ namespace TeldaVo
         {
             try
             {
-                bool HMU1 = false, isUharmReady = false;
+                bool isHmUChecked = false, isUharmReady = false;
                 {
-                    // HMU1 becomes true if any checked check box, one group level inside
+                    // isHmUChecked becomes true if any checked check box, one group level inside
                     // groupBox32, has a tag starting with "HM_U". A check box whose tag is not a
                     // string makes this throw, and the outer catch then ends the click silently.
                     foreach (Control c in groupBox32.Controls)
@@ -258,7 +258,7 @@ namespace TeldaVo
                                 if (c2 is CheckBox)
                                     if (((String)c2.Tag).StartsWith("HM_U"))
                                         if (((CheckBox)c2).Checked)
-                                            HMU1 = true;
+                                            isHmUChecked = true;
                 }
                 uiHarmForm.SetHarmonicsValuesToShow();
                 {
@@ -269,7 +269,7 @@ namespace TeldaVo
                 }
                 // The slider needs both a checked voltage harmonic box and at least one non-empty
                 // "U" harmonics series.
-                if (!HMU1 || !isUharmReady)
+                if (!isHmUChecked || !isUharmReady)
                 {
                     MessageBox.Show(AppTexts_TeldaVo.SELECT_THD_HARM_FIRST);
                     return;
