@@ -47,7 +47,7 @@ namespace TeldaVo
         /// <summary>
         /// CR LF line terminator used between every field group in the exported records.
         /// </summary>
-        private static byte[] nwln = new byte[] { 13, 10 };
+        private static byte[] crLf = new byte[] { 13, 10 };
 
         public static MPQ Mpq
         {
@@ -741,7 +741,7 @@ namespace TeldaVo
             try
             {
                 fs.Write(Encoding.ASCII.GetBytes("0001"), 0, 4);
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("0000"), 0, 4);
                 fs.Write(Encoding.ASCII.GetBytes(";"), 0, 1);
                 // The format "yyyy-MM-dd;HH:mm:ss;fff" is exactly 23 characters. The time field
@@ -769,7 +769,7 @@ namespace TeldaVo
                 // Text is written with ASCII encoding, so non-ASCII characters become '?' while
                 // the length still matches.
                 fs.Write(Encoding.ASCII.GetBytes(ev.Text), 0, ev.Text.Length);
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
             }
             catch (Exception exc)
@@ -801,63 +801,63 @@ namespace TeldaVo
                 fs.Write(Encoding.ASCII.GetBytes("$"), 0, 1);
                 fs.Write(Encoding.ASCII.GetBytes("0001"), 0, 4);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("0000"), 0, 4);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
                 fs.Write(Encoding.ASCII.GetBytes(report.DataType), 0, 2);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
                 // For example, a length of 300 becomes "0000012C".
                 fs.Write(Encoding.ASCII.GetBytes(report.DataLength.ToString("X8")), 0, 8);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
 
                 fs.Write(Encoding.ASCII.GetBytes("+0.000E+00"), 0, 10);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
                 fs.Write(Encoding.ASCII.GetBytes("+0.000E+00"), 0, 10);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
                 fs.Write(Encoding.ASCII.GetBytes("+0.000E+00"), 0, 10);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
                 fs.Write(Encoding.ASCII.GetBytes("+0.000E+00"), 0, 10);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
                 byte[] parameters = Parser.ParseParameters(report, true); 
                 fs.Write(parameters, 0, parameters.Length);
                 fs.Write(Encoding.ASCII.GetBytes("0000"), 0, 4);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("0000"), 0, 4);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("00"), 0, 2);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("00000000"), 0, 8);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("+0.000E+00"), 0, 10);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("+0.000E+00"), 0, 10);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("+0.000E+00"), 0, 10);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Write(Encoding.ASCII.GetBytes("+0.000E+00"), 0, 10);
                 
-                fs.Write(nwln, 0, 2);
+                fs.Write(crLf, 0, 2);
                 fs.Flush();
             }
             catch (Exception exc)
