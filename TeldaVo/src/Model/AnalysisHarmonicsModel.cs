@@ -142,8 +142,7 @@ namespace TeldaVo.Model
         public void AddPowVal(string pQChannel, int harmNo, Color c)
         {
 
-            DisplayedHarmonic d = new DisplayedHarmonic(pQChannel, harmNo, c);
-            powVals[pQChannel].Add(d);
+            powVals[pQChannel].Add(new DisplayedHarmonic(pQChannel, harmNo, c));
 
         }
 

@@ -43,9 +43,8 @@ namespace TeldaVo.Model
 		{
 			// Split string into the different parts
 
-			String origValues = values;
 			// A null argument throws here.
-			String[] arr = origValues.Split(new char[]{'/'});
+			String[] arr = values.Split(new char[]{'/'});
 			// Fields beyond the fifth part are ignored; fields with no matching part keep their
 			// previous values, so a short string only partly overwrites earlier data.
 			for (int i=0; i<arr.Length; i++)
