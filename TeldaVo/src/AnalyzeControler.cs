@@ -784,8 +784,7 @@ namespace TeldaVo
         /// </summary>
         private static void WriteScpDouble(FileStream fs, Double d)
         {
-            string strVal = Parser.DoubleToSpcAF(d);
-            fs.Write(Encoding.ASCII.GetBytes(strVal), 0, 10);
+            fs.Write(Encoding.ASCII.GetBytes(Parser.DoubleToSpcAF(d)), 0, 10);
             fs.Write(Encoding.ASCII.GetBytes(";"), 0, 1);
         }
 

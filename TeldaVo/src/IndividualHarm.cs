@@ -388,8 +388,7 @@ namespace TeldaVo
             Label l = (Label)sender;
             // The row label's text is the harmonic number itself, so parsing it gives the row
             // index for SetChecked.
-            int harm = int.Parse(l.Text); ;
-            rowMenu.Tag = harm;
+            rowMenu.Tag = int.Parse(l.Text);
         }
 
         void AddColumn(List<Panel> column, int xPos)

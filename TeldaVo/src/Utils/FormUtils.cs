@@ -145,10 +145,9 @@ namespace TeldaVo.Utils
 		}
 		catch(Exception e)
 		{
-			String message = "Unable to FindSelected controls";
 			// Any failure, including a failed cast, is rethrown with the original as inner
 			// exception.
-			throw new Exception(message, e);
+			throw new Exception("Unable to FindSelected controls", e);
 		}
 		return selectedFields;
 	}
