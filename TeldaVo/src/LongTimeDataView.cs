@@ -21,21 +21,21 @@ namespace TeldaVo
             this.dgvChannels.Columns[2].HeaderText = ZalraNo.AppTextsCalrevel.MAX_SHORT_MAXIMUM;
 
             List<String> sensorNames = new List<String>();
-            List<List<String>> lN = ltd.GetChannelNames();
+            List<List<String>> channelNames = ltd.GetChannelNames();
             // Names are the product of main sensors and suffixes, each main name paired with every
             // suffix, e.g. 2 sensors and 3 suffixes give 6 names; overrule names follow.
-            if (lN[1].Count > 0)
+            if (channelNames[1].Count > 0)
             {
-                foreach (String mainSensor in lN[0])
-                    foreach (String channelSuffixSensor in lN[1])
+                foreach (String mainSensor in channelNames[0])
+                    foreach (String channelSuffixSensor in channelNames[1])
                         sensorNames.Add(mainSensor + " " + channelSuffixSensor);
             }
             else
             {
-                foreach (String mainSensor in lN[0])
+                foreach (String mainSensor in channelNames[0])
                     sensorNames.Add(mainSensor);
             }
-            foreach (String channelOverrule in lN[2])
+            foreach (String channelOverrule in channelNames[2])
                 sensorNames.Add(channelOverrule);
 
             // fill rows
