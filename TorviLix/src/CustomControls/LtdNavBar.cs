@@ -92,12 +92,12 @@ namespace TorviLix.CustomControls
 
 				// For these four types the second combo hides its select-all entry; the other
 				// combos keep it.
-				bool doWeNeedSelectAll = (ltdType == LongTimeData.LtdType.IND_HARM_U ||
+				bool hideSelectAll = (ltdType == LongTimeData.LtdType.IND_HARM_U ||
 										ltdType == LongTimeData.LtdType.IND_HARM_I ||
 										ltdType == LongTimeData.LtdType.INTERHARMONICS ||
 										ltdType == LongTimeData.LtdType.POWER_HARMONICS) &&
 										cmb.Equals(cmb2);
-				if (doWeNeedSelectAll)
+				if (hideSelectAll)
 				{
 					cmb.Properties.SelectAllItemVisible = false;
 				}
