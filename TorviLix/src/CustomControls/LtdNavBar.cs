@@ -256,9 +256,9 @@ namespace TorviLix.CustomControls
 		}
 
 		/// <summary>
-		/// Called by the corresponding NavBarControl to get this NavBar's selected channelsList.
+		/// Called by the corresponding NavBarControl to get this NavBar's selected channels.
 		/// </summary>
-		/// <returns>A ChannelSelection containing the selected channelsList for this group.</returns>
+		/// <returns>A ChannelSelection containing the selected channels for this group.</returns>
 		public ChannelSelection GetSelectedChannelNames()
 		{
 			ChannelSelection selection = new ChannelSelection();
