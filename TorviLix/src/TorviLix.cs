@@ -201,10 +201,10 @@ namespace TorviLix
             tsm.Tag = tree;
             tsm.Image = TorviLix.Properties.Resources.doc_excel_table;
             tsm.Text = string.Format(AppTextsCalrevel.EXPORT_TO_X, "Xlsx");
-            tsm.Click += new EventHandler(exportToXslxToolStripMenuItem_Click);
+            tsm.Click += new EventHandler(exportToXlsxToolStripMenuItem_Click);
         }
 
-        private static void exportToXslxToolStripMenuItem_Click(object sender, EventArgs e)
+        private static void exportToXlsxToolStripMenuItem_Click(object sender, EventArgs e)
         {
             try
             {
