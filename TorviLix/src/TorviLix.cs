@@ -267,14 +267,14 @@ namespace TorviLix
                 // hit-tests the same rectangle.
                 Rectangle rBox = new Rectangle(r.Left + 3, e.Bounds.Top + 3, 12, 12);
                 ColumnInfo info = (ColumnInfo)e.ObjectArgs;
-                r = ((HeaderObjectInfoArgs)info).CaptionRect;
+                r = info.CaptionRect;
                 // Captions starting within 30 px of the left edge are moved 15 px right so they
                 // clear the box.
                 if (r.Left < 30)
                 {
-                    ((HeaderObjectInfoArgs)info).CaptionRect = new Rectangle(
-                        new Point(((HeaderObjectInfoArgs)info).CaptionRect.Left + 15, ((HeaderObjectInfoArgs)info).CaptionRect.Top)
-                        , ((HeaderObjectInfoArgs)info).CaptionRect.Size);
+                    info.CaptionRect = new Rectangle(
+                        new Point(info.CaptionRect.Left + 15, info.CaptionRect.Top)
+                        , info.CaptionRect.Size);
                 }
                 e.Painter.DrawObject(info);
                 if (e.Column.VisibleIndex == 0)
