@@ -330,8 +330,7 @@ namespace TorviLix
         {
             List<TreeListNode> nodes = new List<TreeListNode>();
             // Only rows the view currently shows are returned, in display order.
-            RowsInfo rInfo = this.tree.ViewInfo.RowsInfo;
-            foreach (RowInfo info in rInfo.Rows)
+            foreach (RowInfo info in this.tree.ViewInfo.RowsInfo.Rows)
             {
                 nodes.Add(info.Node);
             }
