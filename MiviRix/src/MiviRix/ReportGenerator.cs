@@ -33,27 +33,27 @@ namespace MiviRix
 
         private static string PurgeMatch(Match m)
         {
-            string reportData = String.Empty;
+            string tagText = String.Empty;
             for (int i = 1; i < m.Groups.Count; i++)
             {
-                reportData += m.Groups[i].Value;
+                tagText += m.Groups[i].Value;
             }
 
 
             // instead of the use of "regular" parentheses I use catching parentheses for the preceding group. Because of this I must limit these matches to the first and the last.
-            reportData = Regex.Replace(reportData, rtfGarbageCatch, new MatchEvaluator(PurgeSubMatch));
-            if (reportData.StartsWith(";"))
+            tagText = Regex.Replace(tagText, rtfGarbageCatch, new MatchEvaluator(PurgeSubMatch));
+            if (tagText.StartsWith(";"))
             {
-                string toTranslate = reportData.Substring(1, reportData.Length - 1);
+                string toTranslate = tagText.Substring(1, tagText.Length - 1);
 
                 return ReportManager.GetTranslatedString(toTranslate);
             }
 
-            string noBoundaries = reportData.Substring(2, reportData.Length - 4);
+            string key = tagText.Substring(2, tagText.Length - 4);
 
             // A data tag whose key is not in the dictionary throws KeyNotFoundException and aborts
             // the whole fill.
-            string value = dicTV[noBoundaries];
+            string value = dicTV[key];
 
             return value;
         }

@@ -64,7 +64,7 @@ namespace MiviRix
         /// &lt;}\b !"; this pattern lets tags match across that markup without capturing it.
         /// </summary>
         static string rtfGarbage = @"(?:\{\s*|\}\s*|\\[\w-]+\s*)*";
-        // reportData += m.Groups[i].Value; of the purge methods, this must just have catching parentheses
+        // tagText += m.Groups[i].Value; of the purge methods, this must just have catching parentheses
         static string rtfGarbageCatch = @"(\{\s*|\}\s*|\\[\w-]+\s*)*";
         static string validDataTagLetter = @"([^\{\}\\])";
         static string validTranslTagLetter = @"(?:[A-Z_])"; //no parentheses!
@@ -162,26 +162,26 @@ namespace MiviRix
         /// </summary>
         private static string PurgeMatch(Match m)
         {
-            string reportData = String.Empty;
+            string tagText = String.Empty;
             for (int i = 1; i < m.Groups.Count; i++)
             {
-                reportData += m.Groups[i].Value;
+                tagText += m.Groups[i].Value;
             }
 
             // instead of the use of "regular" parentheses I use catching parentheses for the preceding group. Because of this I must limit these matches to the first and the last.
-            reportData = Regex.Replace(reportData, rtfGarbageCatch, new MatchEvaluator(PurgeSubMatch));
+            tagText = Regex.Replace(tagText, rtfGarbageCatch, new MatchEvaluator(PurgeSubMatch));
             // Only translation matches start with ";", because data matches always begin with "<".
-            if (reportData.StartsWith(";"))
+            if (tagText.StartsWith(";"))
             {
-                string toTranslate = reportData.Substring(1, reportData.Length-1);
+                string toTranslate = tagText.Substring(1, tagText.Length-1);
 
                 return GetTranslatedString(toTranslate);
             }
 
             // This drops the "<!" and "!>" to leave the two-character key.
-            string noBoundaries = reportData.Substring(2, reportData.Length-4);
+            string key = tagText.Substring(2, tagText.Length-4);
 
-            string value = GetFormattedValue(currentReport.ReportData,noBoundaries);
+            string value = GetFormattedValue(currentReport.ReportData,key);
 
             return value;
         }
