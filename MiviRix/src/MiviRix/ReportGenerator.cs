@@ -29,7 +29,7 @@ namespace MiviRix
         /// This static dictionary holds the values for the current call, so GenerateGeneric must
         /// not run concurrently.
         /// </summary>
-        private static Dictionary<string, string> dicTV = new Dictionary<string, string>();
+        private static Dictionary<string, string> currentTagValues = new Dictionary<string, string>();
 
         private static string PurgeMatch(Match m)
         {
@@ -53,7 +53,7 @@ namespace MiviRix
 
             // A data tag whose key is not in the dictionary throws KeyNotFoundException and aborts
             // the whole fill.
-            string value = dicTV[key];
+            string value = currentTagValues[key];
 
             return value;
         }
@@ -72,7 +72,7 @@ namespace MiviRix
         public static string GenerateGeneric(Dictionary<string, string> tagsValues, string template)
         {
             // The caller's dictionary is kept by reference and read while replacing.
-            dicTV = tagsValues;
+            currentTagValues = tagsValues;
 
             string retVal = template;
 
