@@ -133,25 +133,25 @@ namespace MiviRix
         /// value of each pair always ends up the larger. A pair where either value is missing is
         /// left untouched.
         /// </summary>
-        private static void HackFixL3MaxMin(ReportHeaderAndData currentReport)
+        private static void HackFixL3MaxMin(ReportHeaderAndData report)
         {
             double? hv, hw, hx, hy;
-            hv = currentReport.ReportData.GetDouble("HV");
-            hw = currentReport.ReportData.GetDouble("HW");
+            hv = report.ReportData.GetDouble("HV");
+            hw = report.ReportData.GetDouble("HW");
 
             if (hv != null && hw != null && hv < hw)
             {
-                currentReport.ReportData["HV"] = (double)hw;
-                currentReport.ReportData["HW"] = (double)hv;
+                report.ReportData["HV"] = (double)hw;
+                report.ReportData["HW"] = (double)hv;
             }
 
-            hx = currentReport.ReportData.GetDouble("HX");
-            hy = currentReport.ReportData.GetDouble("HY");
+            hx = report.ReportData.GetDouble("HX");
+            hy = report.ReportData.GetDouble("HY");
 
             if (hx != null && hy != null && hx < hy)
             {
-                currentReport.ReportData["HX"] = (double)hy;
-                currentReport.ReportData["HY"] = (double)hx;
+                report.ReportData["HX"] = (double)hy;
+                report.ReportData["HY"] = (double)hx;
             }
         }
 
