@@ -299,8 +299,8 @@ namespace MiviRix
         }
 
         /// <summary>
-        /// This returns a fixed norm limit for the keys "ra" to "rx". The index ci = c - 95 maps
-        /// 'a' to 2 and 'x' to 25. Indices without a listed limit default to 0.5. For the two EIFS
+        /// This returns a fixed norm limit for the keys "ra" to "rx". The harmonic order c - 95 maps
+        /// 'a' to 2 and 'x' to 25. Harmonics without a listed limit default to 0.5. For the two EIFS
         /// 2011 norms at 36 kV and above, lower limits apply. Any other second character, or a
         /// failure, yields "?".
         /// </summary>
@@ -320,9 +320,9 @@ namespace MiviRix
                             isEifsOver45 = true;
                         }
 
-                        int ci = c - 95;
+                        int harmonic = c - 95;
                         double limit = 0.5;
-                        if (ci == 2)
+                        if (harmonic == 2)
                         {                            
                             if (isEifsOver45)
                             {
@@ -334,7 +334,7 @@ namespace MiviRix
                             limit = 2;
                             }
                         }
-                        if (ci == 3)
+                        if (harmonic == 3)
                         {
                             if (isEifsOver45)
                             {
@@ -345,11 +345,11 @@ namespace MiviRix
                                 limit = 5;
                             }
                         }
-                        if (ci == 4)
+                        if (harmonic == 4)
                         {
                             limit = 1;
                         }
-                        if (ci == 5)
+                        if (harmonic == 5)
                         {
                             if (isEifsOver45)
                             {
@@ -360,7 +360,7 @@ namespace MiviRix
                                 limit = 6;
                             }
                         }
-                        if (ci == 7)
+                        if (harmonic == 7)
                         {
                             if (isEifsOver45)
                             {
@@ -371,7 +371,7 @@ namespace MiviRix
                                 limit = 5;
                             }
                         }
-                        if (ci == 9)
+                        if (harmonic == 9)
                         {
                             if (isEifsOver45)
                             {
@@ -382,7 +382,7 @@ namespace MiviRix
                                 limit = 1.5;
                             }
                         }
-                        if (ci == 11)
+                        if (harmonic == 11)
                         {
                             if (isEifsOver45)
                             {
@@ -393,7 +393,7 @@ namespace MiviRix
                                 limit = 3.5;
                             }
                         }
-                        if (ci == 13)
+                        if (harmonic == 13)
                         {
                             if (isEifsOver45)
                             {
@@ -404,19 +404,19 @@ namespace MiviRix
                                 limit = 3;
                             }
                         }
-                        if (ci == 15)
+                        if (harmonic == 15)
                         {
                             limit = 0.5;
                         }
-                        if (ci == 17)
+                        if (harmonic == 17)
                         {
                             limit = 2;
                         }
-                        if (ci == 19 || ci == 23 || ci == 25)
+                        if (harmonic == 19 || harmonic == 23 || harmonic == 25)
                         {
                             limit = 1.5;
                         }
-                        if (ci == 21)
+                        if (harmonic == 21)
                         {
                             limit = 0.5;
                         }
