@@ -53,9 +53,7 @@ namespace MiviRix
 
             // A data tag whose key is not in the dictionary throws KeyNotFoundException and aborts
             // the whole fill.
-            string value = currentTagValues[key];
-
-            return value;
+            return currentTagValues[key];
         }
 
         private static string PurgeSubMatch(Match m)
@@ -122,9 +120,7 @@ namespace MiviRix
                 dic.Add("DT", dateStr);
                 
 
-                string filled = GenerateGeneric(dic, template);
-
-                return filled;
+                return GenerateGeneric(dic, template);
             }
             catch
             {

@@ -42,8 +42,7 @@ namespace MiviRix
         {
             get
             {
-                string templateDir = Path.Combine(CalrevelAppInfoHelper.GetCommonAppDir(caMode), "report_templates");
-                return templateDir;
+                return Path.Combine(CalrevelAppInfoHelper.GetCommonAppDir(caMode), "report_templates");
             }
         }
 
@@ -54,8 +53,7 @@ namespace MiviRix
         {
             get
             {
-                string parametersDir = Path.Combine(CalrevelAppInfoHelper.GetCommonAppDir(caMode), "report_parameters");
-                return parametersDir;
+                return Path.Combine(CalrevelAppInfoHelper.GetCommonAppDir(caMode), "report_parameters");
             }
         }
 
@@ -181,9 +179,7 @@ namespace MiviRix
             // This drops the "<!" and "!>" to leave the two-character key.
             string key = tagText.Substring(2, tagText.Length-4);
 
-            string value = GetFormattedValue(currentReport.ReportData,key);
-
-            return value;
+            return GetFormattedValue(currentReport.ReportData,key);
         }
 
         private static string PurgeSubMatch(Match m)
@@ -504,8 +500,7 @@ namespace MiviRix
         {
             try
             {                
-                string unicodeEscaped = ZalraNo.Parsing.Parser.StringToAsciiWithEscape(s, @"\'{0}","x2");
-                return unicodeEscaped;
+                return ZalraNo.Parsing.Parser.StringToAsciiWithEscape(s, @"\'{0}","x2");
             }
             catch
             {
@@ -578,9 +573,7 @@ namespace MiviRix
                     template = sr.ReadToEnd();
                 }
 
-                string reportFilled = ReportManager.FillParamTags(report, template);
-
-                return reportFilled;
+                return ReportManager.FillParamTags(report, template);
             }
             catch
             {
