@@ -123,11 +123,11 @@ namespace TorviLix
 			// does not redraw until the state is restored.
 			mGrid.Grid.BeginUpdate();
 			// configure which columns to show and hide before going into print preview
-			bool tempVisState = false;
+			bool hideColumnWasVisible = false;
 			if (extras.HideColumn != null)
 			{
 				// The current visibility is saved so it can be put back once the preview closes.
-				tempVisState = extras.HideColumn.Visible;
+				hideColumnWasVisible = extras.HideColumn.Visible;
 				extras.HideColumn.Visible = false;
 			}
 			if (extras.ShowPrintColumn != null)
@@ -160,7 +160,7 @@ namespace TorviLix
 			// put grid back how it was before printing
 			if (extras.HideColumn != null)
 			{
-				extras.HideColumn.Visible = tempVisState;
+				extras.HideColumn.Visible = hideColumnWasVisible;
 			}
 			if (extras.ShowPrintColumn != null)
 			{
