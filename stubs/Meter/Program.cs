@@ -7,8 +7,8 @@
 //   MeterStandIn <port|0> <file.mpq> [--serial SN] [--clock yyyy-MM-dd;HH:mm:ss;fff] [--corrupt-packet N]
 //
 // Port 0 takes a free port. The serial number defaults to the one in the file's 201 event, the
-// clock to the end of the stored data. --corrupt-packet N sends safe-mode packet N once with a
-// wrong checksum.
+// clock to the end of the stored data. --corrupt-packet N sends safe-mode packet N, or package N of
+// an SC reply, once with a wrong checksum.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -402,6 +402,12 @@ namespace MeterStandIn
                         Array.Copy(all, p * dataSize, data, 0, Math.Min(dataSize, all.Length - p * dataSize));
                     byte info = (byte)(0x38 | (p >= packages - 1 ? 7 : p == 0 ? 0 : 1));
                     byte[] package = ScPackage(0x32, info, data);
+                    if (p == corruptPacket)
+                    {
+                        corruptPacket = -1;
+                        package[16 + dataSize / 2] ^= 0x55;
+                        Console.WriteLine("SC package {0} sent with a bad checksum", p);
+                    }
                     ms.Write(package, 0, package.Length);
                 }
                 return ms.ToArray();

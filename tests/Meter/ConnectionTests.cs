@@ -63,8 +63,15 @@ namespace Tests.Meter
                 Assert.True(meter.Printed("client left"));
                 Assert.Throws<CalrevelConnectionException>(() => manager.GetRealTimeData());
 
+                // A failed login closes the link again; the password is the meter's own.
                 Exception e = Assert.Throws<Exception>(() => new ConnectionManager(meter.Meter("0508019999")).Connect());
                 Assert.Equal(AppTextsCalrevel.LOGIN_FAILED, e.Message);
+                Assert.True(meter.Printed("client left", 2));
+                MeterInfoModel otherPassword = meter.Meter();
+                otherPassword.Password = "222222";
+                e = Assert.Throws<Exception>(() => new ConnectionManager(otherPassword).Connect());
+                Assert.Equal(AppTextsCalrevel.LOGIN_FAILED, e.Message);
+                Assert.True(meter.Printed("login refused"));
             }
         }
 
@@ -85,6 +92,24 @@ namespace Tests.Meter
                 Assert.Equal(8, Parse(path).Events.Count);
                 Assert.True(meter.Printed("SC command F12"));
                 Assert.DoesNotContain("logged in", meter.Lines);
+            }
+        }
+
+        [Fact]
+        public void ScProtocol_APackageWithABadChecksumFailsTheCommand()
+        {
+            using (StandInMeter meter = new StandInMeter("--corrupt-packet 0"))
+            {
+                MeterInfoModel info = meter.Meter();
+                info.Protocol = MeterInfoModel.ProtocolType.SC;
+                ConnectionManager manager = new ConnectionManager(info);
+                manager.Connect();
+                Exception e = Assert.ThrowsAny<Exception>(() => manager.GetRealTimeData());
+                while (e.InnerException != null)
+                    e = e.InnerException;
+                Assert.StartsWith("Checksum", e.Message);
+                Assert.True(meter.Printed("SC package 0 sent with a bad checksum"));
+                manager.Disconnect();
             }
         }
 

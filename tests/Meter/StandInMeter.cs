@@ -48,15 +48,16 @@ namespace Tests.Meter
         }
 
         /// <summary>
-        /// Whether the stand-in printed this line (waits up to 3 s for it).
+        /// Whether the stand-in printed this line, at least the given number of times (waits up to
+        /// 3 s for it).
         /// </summary>
-        public bool Printed(string line)
+        public bool Printed(string line, int times = 1)
         {
             for (int i = 0; i < 30; i++)
             {
                 lock (output)
                 {
-                    if (output.Contains(line)) return true;
+                    if (output.FindAll(l => l == line).Count >= times) return true;
                 }
                 Thread.Sleep(100);
             }

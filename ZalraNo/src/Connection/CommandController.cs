@@ -2482,6 +2482,10 @@ namespace ZalraNo.Connection
                     carrierException.Data.Add(EXC_DATA_NO_CARRIER, true);
                     throw carrierException;
                 }
+                if (receivedCheckSum != ourCheckSum)
+                {
+                    throw new Exception("Checksum " + receivedCheckSum + " received, " + ourCheckSum + " computed");
+                }
                 return (CommandsUtil.GetType(infoLeft) == P_INFO_LAST);
 
             }

@@ -157,7 +157,7 @@ namespace ZalraNo.Connection {
 
                         
                         Logger.Log(meterInfoModel.SerialNumber + " reply = Password, writing password");
-                        WriteData("111111\r");
+                        WriteData(meterInfoModel.Password + "\r");
 
                         if (this.m_AbortConnect) {
                             this.m_AbortConnect = false;

@@ -40,13 +40,14 @@ namespace ZalraNo.External
                 }
 
                 // SC protocol meters skip the PQ100 login. All other protocols must log in, and a
-                // failed login throws with the port's message and inner exception.
+                // failed login closes the port and throws with its message and inner exception.
                 if (meter.Protocol != Model.MeterInfoModel.ProtocolType.SC)
                 {
                     //Login to MPQ
                     args = port.PQ100Login(meter);
                     if (!args.Success)
                     {
+                        port.Close(meter);
                         throw new Exception(args.Message, args.Exception);
                     }
                 }

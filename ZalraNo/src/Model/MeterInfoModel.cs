@@ -76,6 +76,7 @@ namespace ZalraNo.Model
         private String comPort = "";
         private String connType = CONN_TYPE_SERIAL;
         private String speed = "";
+        private String password = "111111";
 
         private String aVRVersion = ""; //For AVR Firmware Update Utility
         private String dSPVersion = ""; //For AVR Firmware Update Utility
@@ -255,6 +256,16 @@ namespace ZalraNo.Model
             set { ipPort = value; }
         }
 
+        /// <summary>
+        /// The password the PQ100 login sends after "Admin"; the meter's default unless set for
+        /// this meter.
+        /// </summary>
+        public String Password
+        {
+            get { return password; }
+            set { password = value; }
+        }
+
         public String ComPort
         {
             get { return comPort;}
@@ -278,12 +289,12 @@ namespace ZalraNo.Model
         public bool IsSSR
         {
             get { return ssr; }
-            // Setting this switches Protocol to SC even when the value is false, so set Protocol
-            // after IsSSR if another protocol is wanted.
+            // An SSR meter speaks SC, so setting true switches Protocol to SC; false leaves it.
             set
             {
                 ssr = value;
-                Protocol = ProtocolType.SC;
+                if (value)
+                    Protocol = ProtocolType.SC;
             }
         }
 
