@@ -233,6 +233,10 @@ namespace Tests.TorviLix
             sel = frequency.GetSelectedChannelNames();
             Assert.Equal(new[] { AppTextsCalrevel.FREQUENCY }, sel.MainChannels);
             Assert.False(sel.UseSubtypes);
+            // So has a single general input: its group shows no combo either.
+            LtdNavBar input3 = AddGroup(bar, LongTimeData.LtdType.GENERAL_INPUT_3);
+            Assert.False(input3.Combo1.Visible);
+            Assert.Empty(input3.Combo1.Properties.Items);
         }
     }
 }

@@ -31,6 +31,8 @@ namespace Tests.ZalraNo
             // A harmonic above those stored for a phase is not the next phase's first one.
             LongTimeData harmonicsI = MPQParser.ParseMPQFile(new MemoryStream(File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(ViewerHarness.SamplePath), "harmonics.mpq")))).LongTimeDataCollection["0011"];
             Assert.Null(harmonicsI.GetChannelData_IndHarm_I("I1", harmonicsI.DescriptionByte + 1));
+            // I2's third harmonic has I2's first as its fundamental.
+            Assert.Equal(harmonicsI.DescriptionByte, LongTimeData.GetFundamentalChannelIndex(harmonicsI, harmonicsI.DescriptionByte + 2));
 
             // Two-phase meters store Pst and Plt under their own ids.
             MPQ twoPhase = new MPQ();
@@ -54,6 +56,11 @@ namespace Tests.ZalraNo
             Assert.Equal(6, trimmed.ChannelData[4].Values.Count);
             Assert.Equal(voltage.ChannelData[4].Values[5], trimmed.ChannelData[4].Values[0]);
             Assert.Equal(51, voltage.ChannelData[4].Values.Count);
+
+            // A difference is computed into a copy: the record it starts from keeps its values.
+            double first = voltage.ChannelData[0].Values[0];
+            Assert.Equal(0.0, LongTimeData.Minus(voltage, voltage).ChannelData[0].Values[0]);
+            Assert.Equal(first, voltage.ChannelData[0].Values[0]);
         }
 
         [Fact]
@@ -70,6 +77,11 @@ namespace Tests.ZalraNo
             Assert.Equal(20.0, last.ReactiveImported);
             Assert.Equal(0.0, last.ReactiveExported);
             Assert.Equal(new[] { 1200.0, 24.0, 480.0, 0.0 }, days[0].GetDaySums());
+
+            // From 22:00, 26 values end at 23:00 the next day: the midnight reading that closes that day is missing.
+            LongTimeData lastHourMissing = LongTimeData.TrimTo(energy, energy.StartTime, energy.StartTime.AddHours(25));
+            Assert.Equal(26, lastHourMissing.ChannelData[0].Values.Count);
+            Assert.Empty(LongTimeData.EnergyToHourValues(lastHourMissing));
         }
 
         [Fact]

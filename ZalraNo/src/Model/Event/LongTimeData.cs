@@ -584,10 +584,11 @@ namespace ZalraNo.Model.Event
 
         public static LongTimeData Copy(LongTimeData ltd)
         {
-            // The shallow copy shares the channel dictionary with the source. Each entry is
-            // therefore replaced with a clone of the source channel in that shared dictionary. The
-            // loop assumes the keys are contiguous from 0.
+            // The shallow copy gets a dictionary of its own, filled with clones of the source
+            // channels, so the source keeps its channels. The loop assumes the keys are
+            // contiguous from 0.
             LongTimeData copy = (LongTimeData)ltd.MemberwiseClone();
+            copy.ChannelData = new Dictionary<int, ChannelDataModel>();
             for (int i = 0; i < ltd.ChannelData.Count; i++)
             {
                 copy.ChannelData[i] = (ChannelDataModel)ltd.ChannelData[i].Clone();
@@ -815,13 +816,14 @@ namespace ZalraNo.Model.Event
         }
         /// <summary>
         /// Returns the first channel index of the phase block that contains channelIndex. Harmonic
-        /// channels are laid out as consecutive blocks of equal size, one block per phase. Example:
-        /// 150 channels with DescriptionByte 3 gives blocks of 50, so channel 57 maps to 50.
+        /// channels are laid out as consecutive blocks of equal size, one block per phase, each
+        /// DescriptionByte (the harmonics per phase) long. Example: DescriptionByte 50 gives
+        /// blocks of 50, so channel 57 maps to 50.
         /// </summary>
         public static int GetFundamentalChannelIndex(LongTimeData ltd, int channelIndex)
         {
             int result = -1;
-            int noOfHarmonics = ltd.GetNoOfChannels() / ltd.DescriptionByte;
+            int noOfHarmonics = ltd.DescriptionByte;
             int channel = channelIndex % noOfHarmonics;
             result = channelIndex - channel;
             return result;
@@ -1601,6 +1603,18 @@ namespace ZalraNo.Model.Event
                 case ID_VOLTAGE_L3:
                     channels.Add("U3");
                     break;
+                case ID_GENERAL_INPUT_1:
+                    channels.Add("G1");
+                    break;
+                case ID_GENERAL_INPUT_2:
+                    channels.Add("G2");
+                    break;
+                case ID_GENERAL_INPUT_3:
+                    channels.Add("G3");
+                    break;
+                case ID_GENERAL_INPUT_4:
+                    channels.Add("G4");
+                    break;
                 case ID_ENERGY_AI:
                     channels.Add(AppTextsCalrevel.ACTIVE);
                     rows.Add(AppTextsCalrevel.IMPORTED);
@@ -1941,15 +1955,15 @@ namespace ZalraNo.Model.Event
 
         /// <summary>
         /// Walks forward hour by hour to the first midnight, counting the samples skipped. The day
-        /// only counts as full if 24 values are available from that midnight. Example: a start at
-        /// 22:00 gives index 2, and 26 or more values are needed.
+        /// only counts as full if 25 values are available from that midnight, the last one closing
+        /// hour 23. Example: a start at 22:00 gives index 2, and 27 or more values are needed.
         /// </summary>
         static DateTime GetFirstFullDayWithOneLastHourBefore(LongTimeData energy, out int index)
         {
             DateTime result = energy.startTime;
             for (index = 0; result.Hour != 0; result = result.AddHours(1), index++)
             { }
-            if (energy.channelData[0].Values.Count < (index + 24))
+            if (energy.channelData[0].Values.Count < (index + 25))
             {
                 return DateTime.MaxValue;
             }
