@@ -595,8 +595,8 @@ namespace TeldaVo
             try
             {
                 // Any previous readouts are removed by tag first, so repeated calls replace the
-                // texts instead of stacking them. Missing tags throw, and all exceptions here are
-                // swallowed.
+                // texts instead of stacking them. A missing tag gives null, which Remove ignores;
+                // all exceptions here are swallowed.
                 gp.GraphObjList.Remove(gp.GraphObjList["CROSSHAIRS_INFO_A"]);
                 gp.GraphObjList.Remove(gp.GraphObjList["CROSSHAIRS_INFO_B"]);
                 gp.GraphObjList.Remove(gp.GraphObjList["CROSSHAIRS_INFO_DELTA"]);
@@ -1222,11 +1222,10 @@ namespace TeldaVo
 
                                 try
                                 {
-                                    // The title and unit are looked up by slot number (slot + 1),
-                                    // not by the channel number. If the lookup or the
-                                    // configuration key fails, the chart falls back to "channel N"
-                                    // with an empty unit.
-                                    giType = (LongTimeData.LtdType)Enum.Parse(typeof(LongTimeData.LtdType), "GENERAL_INPUT_" + (giGroupsCount + 1));
+                                    // The title and unit are looked up by the channel number. If
+                                    // the lookup or the configuration key fails, the chart falls
+                                    // back to "channel N" with an empty unit.
+                                    giType = (LongTimeData.LtdType)Enum.Parse(typeof(LongTimeData.LtdType), "GENERAL_INPUT_" + giIndex);
                                     string configKey = GetGITitle(giType);
                                     if (configKey != "fel nyckel")
                                     {
@@ -2226,16 +2225,17 @@ namespace TeldaVo
                                     //multiple inläsning i samma event för att skapa max och min phasor vid swell och dips
                                     RecordDataModel rdm = analyzeControler.GetRDM(ev, "WAVE");
                                     // For data type "0D", the min and max channels belonging to
-                                    // voltage channels 0, 1 and 2 are drawn as well: 0 uses 8/9, 1
-                                    // uses 10/11 and 2 uses 12/13. They appear dotted and dashed
-                                    // around the solid main curve.
+                                    // voltage channels 0, 1 and 2 (U1, U2 and U3) are drawn as
+                                    // well: 0 uses 8/9, 1 uses 10/11 and 2 uses 12/13. They appear
+                                    // dotted and dashed around the solid main curve.
+                                    String eaChannelKey = getEaChannelKey(channel);
                                     if (rdm != null && rdm.DataType.ToUpper().Equals("0D"))
                                     {
-                                        if (channel.Equals("0") || channel.Equals("1") || channel.Equals("2"))
+                                        if (eaChannelKey.Equals("0") || eaChannelKey.Equals("1") || eaChannelKey.Equals("2"))
                                         {
                                             String minChannel = "";
                                             String maxChannel = "";
-                                            switch (channel)
+                                            switch (eaChannelKey)
                                             {
                                                 case "0":
                                                     minChannel = "8";

@@ -25,7 +25,7 @@ namespace Tests.ViewerEvents
 {
     /// <summary>
     /// The viewer's event and report jobs on data/ZalraNo/events.mpq (make_sample_mpq.py --events): a sag, a digital
-    /// trig, a DC trig and a transient with recorded data, a swell and a long interruption without, and reports.
+    /// trig, a DC trig and a transient (data type 0D) with recorded data, a swell and a long interruption without, and reports.
     /// </summary>
     public class EventViewerTests
     {
@@ -111,6 +111,12 @@ namespace Tests.ViewerEvents
                 ViewerHarness.Named<CheckBox>(viewer, "eaCurvCheckBox").Checked = true;
                 ViewerHarness.Named<Button>(viewer, "reDrawButton").PerformClick();
                 Assert.Equal(2, PaneTitles(viewer).Count(t => t.Contains("(RMS)") || t.Contains("(waveform)")));
+
+                // The transient's waveform (data type 0D) brings the min and max curves of each ticked voltage.
+                for (int i = 0; i < 3; i++)
+                    next.PerformClick();
+                Assert.True(Ys(viewer, "(waveform)", "U3 " + AppTextsCalrevel.MAX_SHORT_MAXIMUM).Max() > Ys(viewer, "(waveform)", "U3").Max());
+                Assert.True(Ys(viewer, "(waveform)", "U1 " + AppTextsCalrevel.MIN_SHORT_MINIMUM).Min() < Ys(viewer, "(waveform)", "U1").Min());
             }
             finally
             {

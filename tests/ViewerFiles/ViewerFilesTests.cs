@@ -244,6 +244,12 @@ namespace Tests.ViewerFiles
                 Assert.StartsWith("Temperature", Title(input));
                 Assert.Equal("degC", input.YAxis.Title.Text);
                 Assert.Equal(Values(Tabs, "0014", 0), Ys(input.CurveList[0]));
+                // General input 3 alone takes its own (unset) name, not input 1's.
+                Box(viewer, "GI_mean1").Checked = false;
+                Box(viewer, "GI_mean3").Checked = true;
+                ReDraw(viewer);
+                Assert.StartsWith(AppTextsCalrevel.CHANNEL + " 3", Title(Pane(viewer, ChartModel.ChartType.GI)));
+                Assert.Equal("", Pane(viewer, ChartModel.ChartType.GI).YAxis.Title.Text);
                 Assert.Equal(Values(Tabs, "0003", 0), Ys(Pane(viewer, ChartModel.ChartType.FREQUENCY).CurveList[AppTextsCalrevel.FREQUENCY]));
 
                 // A colour button opens the colour dialog (the energy tab's too).

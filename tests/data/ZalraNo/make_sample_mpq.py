@@ -148,13 +148,15 @@ if sys.argv[1:2] != ['--events']:
 
 # --events [events.mpq]: events of more kinds, no long-time data. A sag (phase 3, upstream), a digital
 # trig with RMS and digital-input data, a DC trig with 5 Hz and 1 Hz DC/AC data, a transient with a
-# waveform; a swell whose data block is missing and a long interruption without data; reports: a
+# waveform of data type 0D (U1-U4, I1-I4, then the min and max of U1, U2 and U3); a swell whose data block is missing and a long interruption without data; reports: a
 # complete passed one, a complete failed one (latest) and an incomplete passed one (3 days).
 def chans(n, rows):             # rows of n channel values, float32 interleaved
     return b''.join(struct.pack('<%df' % n, *r) for r in rows)
 
 digit = chans(4, [(1.0 if i >= 20 else 0.0, 1.0, 0.0 if i >= 20 else 1.0, 1.0 if 20 <= i < 40 else 0.0) for i in range(100)])
 dc = lambda n, step: chans(16, [[10.0 * (c + 1) + (step if i >= n // 2 else 0.0) for c in range(16)] for i in range(n)])
+u = struct.unpack('<480f', wave(230, 70, 72, 3.1))
+transient = chans(14, [u[3 * i:3 * i + 3] + (0.0,) * 5 + sum(((v - 5.0, v + 5.0) for v in u[3 * i:3 * i + 3]), ()) for i in range(160)])
 ev = [header(0, T0, '201', [], [0, 0, 0], '0508013300 1.4.2'),
       header(1, T0 + timedelta(seconds=1), '203', [], [0, 0, 0], 'Parameter setup'),
       header(2, datetime(2024, 3, 5, 7, 30, 0, 500000), '020', [2, 0.12, 184.0, 80.0, 230.0, 0, 0, 1, 0, 0], [1600, 2, 6], 'Sag'),
@@ -170,7 +172,7 @@ blocks = [block(1, '64', config),
           block(2, '01', wave(230, 60, 100, 0.8), 3, 20, 80, 1600), block(2, '00', rms([230] * 4 + [184] * 4 + [230] * 2), 3, 20, 80, 100),
           block(3, '00', rms([230] * 10), 3, 20, 80, 100), block(3, '0C', digit, 4, 20, 80, 1000),
           block(4, '0E', dc(10, 5.0), 16, 1000, 1000, 5), block(4, '0F', dc(6, 2.0), 16, 3000, 3000, 1),
-          block(5, '01', wave(230, 70, 72, 3.1), 3, 20, 80, 1600),
+          block(5, '0D', transient, 14, 20, 80, 1600),
           block(8, '14', report(True)), block(9, '14', report(False)), block(10, '14', report(True))]
 body = ('%04x\n' % len(ev) + '\n'.join(ev) + '\n$').encode()
 for i, b in enumerate(blocks):
